@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HelpButtonGUITooltip : TallenorGUITooltip
+{
+	public override void OnTooltip(bool show)
+	{
+		// The text is set before base.OnTooltip so the base class sees the localized string.
+		text = LocalizeManager.Instance.strFor(LocalizedStrCode.GeneralStrings_Help_TT_ClickToShow);
+
+		// Actual tooltip showing
+		base.OnTooltip(show);
+		UITooltip.Show(text);
+	}
+}

@@ -1,0 +1,6 @@
+public enum NationConflictStateType
+{
+	Undefined,
+	War,
+	Peace
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Self is the value a nation has in relation to itself.
+/// </summary>
+public enum NationRelationType
+{
+	Undefined,
+	Neutral,
+	Allied,
+	Enemy,
+	Self
+}

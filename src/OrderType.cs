@@ -1,0 +1,11 @@
+public enum OrderType
+{
+	Undefined,
+	Build,
+	Fortify,
+	EconomicHelp,
+	Spy,
+	Subversion,
+	Move,
+	Attack
+}

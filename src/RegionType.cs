@@ -1,0 +1,6 @@
+public enum RegionType
+{
+	Undefined,
+	Ground,
+	Sea
+}
