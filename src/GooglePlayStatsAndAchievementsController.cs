@@ -8,7 +8,6 @@ using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.SocialPlatforms.Impl;
 
 using AOT;
-using SimpleJSON;
 
 /// <summary>
 /// GooglePlayStatsAndAchievementsController

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Boomlagoon.JSON;
 using System.Collections.Generic;
 
 #region Region class
