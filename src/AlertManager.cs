@@ -144,7 +144,7 @@ public class AlertManager : MonoSingleton <AlertManager> {
 		           ok);
     }
 	// Alert send when the musical sound is not found, display only the Ok button
-	public void alertSoundFileNotFound (simpleMsBoxEvent ok) {
+	public void alertSoundFileNotFound (simpleMsBoxEvent ok = null) {
 		showAlert (LocalizeManager.Instance.strFor (LocalizedStrCode.Alert_SoundFileNotFound_Title), 
 		           LocalizeManager.Instance.strFor (LocalizedStrCode.Alert_SoundFileNotFound_Msg), 
 		           MsBoxType.ERROR, 

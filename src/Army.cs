@@ -78,9 +78,9 @@ public class Army : Unit
 		{
 			return;
 		}
-		this.setMoral(nation.army.moral);
-		this.setAttack(nation.army.offensiveFactor);
-		this.setDefense(nation.army.defensiveFactor);
+		this.setMoral((uint)nation.army.moral);
+		this.setAttack((uint)nation.army.offensiveFactor);
+		this.setDefense((uint)nation.army.defensiveFactor);
 	}
 
 	public override Dictionary<string, object> toDictionary()

@@ -13,9 +13,9 @@ public static class DebugCommandDefs {
 
 		/// <summary>
 		/// The body defaults to an empty string, not null, so callers can append it without a
-		/// check.
+		/// check. Without a severity the result is an error.
 		/// </summary>
-		public CommandResult(string message, LogType logType, string result="") {
+		public CommandResult(string message, LogType logType=LogType.Error, string result="") {
 			this.message = message;
 			this.logType = logType;
 			this.result = result;

@@ -435,7 +435,7 @@ public class GUIRegionInfos : MonoBehaviour {
     /// </summary>
     protected string readableRank(RegionRankType rank)
     {
-        if(rank == RegionRankType.NoRank)
+        if(rank == RegionRankType.Rank_0)
         {
             return "0";
         } else if(rank == RegionRankType.Rank_A)

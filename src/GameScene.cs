@@ -38,7 +38,7 @@ public class GameScene : MonoBehaviour
 
 		if (MonoSingleton<GameController>.Instance.scenario != null)
 		{
-			// Nations whose slot has PlayerType.None are disabled in the scenario. Slots without a
+			// Nations whose slot has PlayerType.Disabled are disabled in the scenario. Slots without a
 			// resolvable nation are skipped.
 			int n = MonoSingleton<GameController>.Instance.players.list.Length;
 			Nation nation = null;
@@ -47,7 +47,7 @@ public class GameScene : MonoBehaviour
 				nation = MonoSingleton<GameController>.Instance.players.list[i].nationId.toNation();
 				if (nation == null)
 					continue;
-				if (MonoSingleton<GameController>.Instance.players.list[i].playerType == PlayerType.None)
+				if (MonoSingleton<GameController>.Instance.players.list[i].playerType == PlayerType.Disabled)
 					MonoSingleton<GameController>.Instance.scenario.disableNation(nation);
 			}
 		}

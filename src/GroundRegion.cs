@@ -11,15 +11,15 @@ public class GroundRegion : Region {
 		// A new ground area starts with no owner.
 		this.nationId = (NationId)TallenorId.noID;
 		this.graphic = PreferencesManager.groundRegionColor;
-		this.type = Region.RegionType.Ground;
-		this.landType = Region.RegionLandType.Plain;
+		this.type = RegionType.Ground;
+		this.landType = RegionLandType.Plain;
 		// The allowed set is a flag combination, so one area admits all three unit kinds at once.
-		this.unitTypeAllowed = UnitSortedByType.UnitType.Army | UnitSortedByType.UnitType.Navy | UnitSortedByType.UnitType.Vehicle;
+		this.unitTypeAllowed = UnitType.Army | UnitType.Navy | UnitType.Vehicle;
 		// Minimums are read from preferences at construction time, so later preference changes do
 		// not reach existing areas.
-		this.pMinUnitAllowed[UnitSortedByType.UnitType.Army] = PreferencesManager.groundRegionsMinArmyAllowedInLifePoints; 
-		this.pMinUnitAllowed[UnitSortedByType.UnitType.Navy] = PreferencesManager.groundRegionsMinNavyAllowedInLifePoints;
-		this.pMinUnitAllowed[UnitSortedByType.UnitType.Vehicle] = PreferencesManager.groundRegionsMinVehicleAllowedInLifePoints;
+		this.pMinUnitAllowed[UnitType.Army] = PreferencesManager.groundRegionsMinArmyAllowedInLifePoints; 
+		this.pMinUnitAllowed[UnitType.Navy] = PreferencesManager.groundRegionsMinNavyAllowedInLifePoints;
+		this.pMinUnitAllowed[UnitType.Vehicle] = PreferencesManager.groundRegionsMinVehicleAllowedInLifePoints;
 	}
 	
 	/// <summary>
@@ -29,12 +29,12 @@ public class GroundRegion : Region {
 	/// </summary>
 	public GroundRegion(Region region) : base(region) {
 		this.graphic = PreferencesManager.groundRegionColor;
-		this.type = Region.RegionType.Ground;
-		this.landType = Region.RegionLandType.Plain;
-		this.unitTypeAllowed = UnitSortedByType.UnitType.Army | UnitSortedByType.UnitType.Navy | UnitSortedByType.UnitType.Vehicle;
-		this.pMinUnitAllowed[UnitSortedByType.UnitType.Army] = PreferencesManager.groundRegionsMinArmyAllowedInLifePoints; 
-		this.pMinUnitAllowed[UnitSortedByType.UnitType.Navy] = PreferencesManager.groundRegionsMinNavyAllowedInLifePoints;
-		this.pMinUnitAllowed[UnitSortedByType.UnitType.Vehicle] = PreferencesManager.groundRegionsMinVehicleAllowedInLifePoints;
+		this.type = RegionType.Ground;
+		this.landType = RegionLandType.Plain;
+		this.unitTypeAllowed = UnitType.Army | UnitType.Navy | UnitType.Vehicle;
+		this.pMinUnitAllowed[UnitType.Army] = PreferencesManager.groundRegionsMinArmyAllowedInLifePoints; 
+		this.pMinUnitAllowed[UnitType.Navy] = PreferencesManager.groundRegionsMinNavyAllowedInLifePoints;
+		this.pMinUnitAllowed[UnitType.Vehicle] = PreferencesManager.groundRegionsMinVehicleAllowedInLifePoints;
 		
 	}
 	

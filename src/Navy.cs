@@ -117,9 +117,9 @@ public class Navy : Unit
 		{
 			return;
 		}
-		this.setMoral(nation.navy.moral);
-		this.setAttack(nation.navy.offensiveFactor);
-		this.setDefense(nation.navy.defensiveFactor);
+		this.setMoral((uint)nation.navy.moral);
+		this.setAttack((uint)nation.navy.offensiveFactor);
+		this.setDefense((uint)nation.navy.defensiveFactor);
 	}
 
 	public override Dictionary<string, object> toDictionary()

@@ -13,12 +13,12 @@ public class NewGameDifficultyTooltip : TallenorGUITooltip {
             return;
         }
 
-        // Only Medium and Standard set a text; any other level keeps the previous tooltip text.
-        // Medium shows the "High" string.
+        // Only Medium and Easy set a text; any other level keeps the previous tooltip text.
+        // Medium shows the "High" string and Easy the "Standard" one.
         if (btn.difficulty == DifficultyLevel.Medium) {
             this.text = string.Format("{0}", MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.NewGame_TT_Difficulty_Level_High));
         }
-        else if (btn.difficulty == DifficultyLevel.Standard) {
+        else if (btn.difficulty == DifficultyLevel.Easy) {
             this.text = string.Format("{0}", MonoSingleton<LocalizeManager>.Instance.strFor(LocalizedStrCode.NewGame_TT_Difficulty_Level_Standard));
         }
 

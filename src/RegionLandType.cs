@@ -9,5 +9,6 @@ public enum RegionLandType
 	Plain = 0x4,
 	Desert = 0x8,
 	Jungle = 0x10,
-	Forest = 0x20
+	Forest = 0x20,
+	Impassable = 0x40
 }

@@ -75,10 +75,10 @@ public class SeaRegionView : RegionView
 
     public override GameObject addAnchorView(RegionAnchor anchor)
     {
-        // The sea-port branch below dereferences go, so the base prefab load must have succeeded.
+        // go is null when the base could not load the anchor prefab.
         GameObject go = base.addAnchorView(anchor);
         // we need to convert RegionAnchorView into RegionAnchorSeaPortView --> such as it can display at right place (and handle linked fleets icons)
-        if (anchor.type == RegionAnchorType.SeaPort)
+        if (go != null && anchor.type == RegionAnchorType.SeaPort)
         {
             RegionAnchorView regionAnchorView = go.GetComponent<RegionAnchorView>();
             if (regionAnchorView != null)

@@ -20,7 +20,7 @@ public class StatisticsPlayer {
 
 	// Player can be null, used to add stats without a player.
 	public StatisticsPlayer(Player player) {
-		playerType = player == null ? PlayerType.Undefined : player.playerType;
+		playerType = player == null ? PlayerType.Disabled : player.playerType;
 		pvScore = player == null ? 0 : player.score;
 		
 		// A null player leaves treasuryEarned at 0. The treasury value is cast to ulong, so it
@@ -36,7 +36,7 @@ public class StatisticsPlayer {
 	/// survive a change of player type.
 	/// </summary>
 	public void updatePlayer(Player player) {	// The player can become non human.
-		playerType = player == null ? PlayerType.Undefined : player.playerType;
+		playerType = player == null ? PlayerType.Disabled : player.playerType;
 		pvScore = player == null ? 0 : player.score;
 		
 		Nation playerCapitol = player == null ? null : player.nationId.toNation();	// get ability to make income
@@ -503,9 +503,9 @@ public class StatisticsPlayer {
 		Dictionary<string, object> result = new Dictionary<string, object>();
 
 		// Fields equal to their default are left out. fromDictionary fills any missing key with a
-		// default, but playerType comes back as Disabled rather than Undefined.
+		// default, Disabled for playerType.
 		if(this.treasuryEarned != 0) result["treasuryEarned"] = this.treasuryEarned;
-		if(this.playerType != PlayerType.Undefined) result["playerType"] = this.playerType.ToString();
+		if(this.playerType != PlayerType.Disabled) result["playerType"] = this.playerType.ToString();
 		if(this.pvScore != 0) result["pvScore"] = this.pvScore;
 		
 		if(this.pOrdersResults != null) {
