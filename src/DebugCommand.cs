@@ -657,7 +657,7 @@ public class DebugCommand : MonoBehaviour
 		// pHistory is written as-is.
 		Dictionary<string, object> json	= new Dictionary<string, object>(1);
 		json[DebugCommandDefs.pHistoryJSONKey]	= pHistory;
-		ParserUtil.save(json, filename);
+		ParserUtil.save(json, filename, true);
 	}
 
 

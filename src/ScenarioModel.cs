@@ -446,11 +446,11 @@ public class ScenarioModel
     dict["economicHelpMinorBuildCountLifePointPerStep"] = PreferencesManager.economicHelpMinorBuildCountLifePointPerStep;
 
     dict["maxMouvementPerRounds"] = PreferencesManager.maxMouvementPerRounds; 
-    dict["economicIncomeValueForRank0Dice"] = PreferencesManager.economicIncomeValueForRank0Dice;
-    dict["economicIncomeValueForRankADice"] = PreferencesManager.economicIncomeValueForRankADice;
-    dict["economicIncomeValueForRankBDice"] = PreferencesManager.economicIncomeValueForRankBDice;
-    dict["economicIncomeValueForRankCDice"] = PreferencesManager.economicIncomeValueForRankCDice;
-    dict["economicIncomeValueForRankDDice"] = PreferencesManager.economicIncomeValueForRankDDice;
+    dict["economicIncomeValueForRank0Dice"] = LocalTypes.diceType2Int(PreferencesManager.economicIncomeValueForRank0Dice);
+    dict["economicIncomeValueForRankADice"] = LocalTypes.diceType2Int(PreferencesManager.economicIncomeValueForRankADice);
+    dict["economicIncomeValueForRankBDice"] = LocalTypes.diceType2Int(PreferencesManager.economicIncomeValueForRankBDice);
+    dict["economicIncomeValueForRankCDice"] = LocalTypes.diceType2Int(PreferencesManager.economicIncomeValueForRankCDice);
+    dict["economicIncomeValueForRankDDice"] = LocalTypes.diceType2Int(PreferencesManager.economicIncomeValueForRankDDice);
     dict["economicIncomeValueForRank0Factor"] = PreferencesManager.economicIncomeValueForRank0Factor;  
     dict["economicIncomeValueForRankAFactor"] = PreferencesManager.economicIncomeValueForRankAFactor;
     dict["economicIncomeValueForRankBFactor"] = PreferencesManager.economicIncomeValueForRankBFactor;
@@ -462,11 +462,11 @@ public class ScenarioModel
     dict["economicIncomeValueForRankCBase"] = PreferencesManager.economicIncomeValueForRankCBase;
     dict["economicIncomeValueForRankDBase"] = PreferencesManager.economicIncomeValueForRankDBase;          
 
-    dict["militaryDefenseValueForRank0Dice"] = PreferencesManager.militaryDefenseValueForRank0Dice;
-    dict["militaryDefenseValueForRankADice"] = PreferencesManager.militaryDefenseValueForRankADice;
-    dict["militaryDefenseValueForRankBDice"] = PreferencesManager.militaryDefenseValueForRankBDice;
-    dict["militaryDefenseValueForRankCDice"] = PreferencesManager.militaryDefenseValueForRankCDice;
-    dict["militaryDefenseValueForRankDDice"] = PreferencesManager.militaryDefenseValueForRankDDice;
+    dict["militaryDefenseValueForRank0Dice"] = LocalTypes.diceType2Int(PreferencesManager.militaryDefenseValueForRank0Dice);
+    dict["militaryDefenseValueForRankADice"] = LocalTypes.diceType2Int(PreferencesManager.militaryDefenseValueForRankADice);
+    dict["militaryDefenseValueForRankBDice"] = LocalTypes.diceType2Int(PreferencesManager.militaryDefenseValueForRankBDice);
+    dict["militaryDefenseValueForRankCDice"] = LocalTypes.diceType2Int(PreferencesManager.militaryDefenseValueForRankCDice);
+    dict["militaryDefenseValueForRankDDice"] = LocalTypes.diceType2Int(PreferencesManager.militaryDefenseValueForRankDDice);
     dict["militaryDefenseValueForRank0Factor"] = PreferencesManager.militaryDefenseValueForRank0Factor;  
     dict["militaryDefenseValueForRankAFactor"] = PreferencesManager.militaryDefenseValueForRankAFactor;
     dict["militaryDefenseValueForRankBFactor"] = PreferencesManager.militaryDefenseValueForRankBFactor;
