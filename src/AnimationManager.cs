@@ -35,7 +35,11 @@ public class AnimationManager : MonoSingleton<AnimationManager>
 			}
 
 			regions.highlightRegion(destination.id, true);
-			yield return new WaitForSeconds(stepDuration);
+			// the player timer pauses the game's time at the end of the turn: wait in real time
+			for (float waited = 0f; waited < stepDuration; waited += Time.unscaledDeltaTime)
+			{
+				yield return null;
+			}
 			regions.highlightRegion(destination.id, false);
 
 			regions.updateViewForRegion(order.regionOriginId.toRegion(), true, true);

@@ -362,8 +362,11 @@ public class GameController : MonoSingleton<GameController>
 	/// </summary>
 	public void loadGame(string savePath)
 	{
+		ScenarioController previous = scenario;
 		ScenarioController loaded = new ScenarioController();
 		loaded.scenarioBaseDirPath = savePath;
+		// The loaders reach units, regions and nations by id through the controller's lists.
+		scenario = loaded;
 
 		MonoSingleton<StatisticsManager>.Instance.reset();
 		MonoSingleton<TallenorFlashInfoManager>.Instance.reset();
@@ -379,11 +382,11 @@ public class GameController : MonoSingleton<GameController>
 
 		if (!done)
 		{
+			scenario = previous;
 			MonoSingleton<AlertManager>.Instance.alertScenarioFailedToLoad(null);
 			return;
 		}
 
-		scenario = loaded;
 		userProfile.lastSave = Path.GetFileName(savePath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
 		userProfile.lastScenario = scenario.current.name;
 		saveUserProfile();

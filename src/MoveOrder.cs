@@ -19,10 +19,10 @@ public class MoveOrder : Order
 		Player player = playerId.toPlayer();
 		if (player == null)
 			throw new UnvalidPlayerException("UnvalidPlayerException : Player is not valid.");
-		// Check movements
+		// Check movements (before any life point leaves the origin)
 		if (player.orderCountLeft(UnitType.Army) == 0)
 		{
-
+			throw new NoMouvementLeftException("NoMouvementLeftException : No enough mouvement left.");
 		}
 		Unit unit = null;
 		Region regionOriginVal = fromRegionId.toRegion();
@@ -45,8 +45,7 @@ public class MoveOrder : Order
 				throw new UnvalidRegionException("UnvalidUnitException : Unit Navy to move is not valid.");
 			unit.removeLifePoints(movedNavyUnitLifePoints);
 		}
-		// One movement is counted for the player even when only navy moves; this runs after life
-		// points were removed, so a throw here leaves them removed.
+		// One movement is counted for the player even when only navy moves.
 		if (!playerId.toPlayer().orderAdd(UnitType.Army))
 			throw new NoMouvementLeftException("NoMouvementLeftException : No enough mouvement left.");
 		this.regionDestinationId = toRegionId;

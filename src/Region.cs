@@ -322,6 +322,10 @@ public class Region {
 			pUnitsId = new Dictionary<UnitType, UnitId>();
 		}
 
+		// A new unit, in no region yet, is placed in this one (its nation is its region's).
+		if(!unit.regionId.valid()) {
+			unit.regionId = id;
+		}
 		// A unit is accepted only if its type is in the allowed flags and it belongs to the owner,
 		// unless forced. It replaces any unit of the same type, since one unit id is kept per
 		// type.

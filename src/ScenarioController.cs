@@ -688,13 +688,13 @@ public class ScenarioController
 		string gameLocaFileStoragePath = SystemUtil.combinePath(
 			PreferencesManager.pathToGameMapsDir,
 			current.name.ToString(),
-			PreferencesManager.localizationGameDataFileName);
+			PreferencesManager.localizationScenarioDataFileName);
 		string gameLocaFileNewPath = SystemUtil.combinePath(
 			scenarioBaseDirPath,
-			PreferencesManager.localizationGameDataFileName);
+			PreferencesManager.localizationScenarioDataFileName);
 
-		// The map's game localization file is copied only when it exists, overwriting any copy in
-		// the save.
+		// The map's scenario localization file, which load reads back, is copied only when it
+		// exists, overwriting any copy in the save.
 		if (SystemUtil.fileExists(gameLocaFileStoragePath))
 			SystemUtil.copyFile(gameLocaFileStoragePath, gameLocaFileNewPath, true);
 	}

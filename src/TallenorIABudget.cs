@@ -15,6 +15,7 @@ public partial class TallenorIA
 	/// cheapest and each hands what it leaves unspent to the next, so the small change ends on the
 	/// cheap orders. With a treasury of 40,000 and an army key of 0.25, the army line has 10,000; at
 	/// 300 a life point that buys 33 life points (above a threshold of 10) and passes 100 on.
+	/// Moves are not part of the budget: they cost nothing.
 	/// </summary>
 	protected void computeBudget(ScenarioController sController, AIProperties aiProps)
 	{
@@ -70,7 +71,7 @@ public partial class TallenorIA
 
 			ulong count = budget / component.singlePrice;
 
-			this.logToFile(string.Format("\n - {0, -14} key {1} % + carry -> budget {2} / price {3} = {4} (threshold {5} = {6})",
+			this.logToFile(string.Format("\n - {0, -14} key {1:0.##} % + carry -> budget {2} / price {3} = {4} (threshold {5} = {6})",
 			                             lineName, component.distKey * 100, this.p(budget), this.p(component.singlePrice),
 			                             count, component.threshold, this.p(component.thresholdPrice())));
 
@@ -81,37 +82,36 @@ public partial class TallenorIA
 			}
 
 			uint orderCount = (uint)Math.Min(count, (ulong)uint.MaxValue);
-			bool done = true;
+			ulong treasuryBefore = this.treasury(sController);
 
 			switch (component.orderType)
 			{
 				case OrderType.Build:
-					done = this.actionBuild(sController, component.unitType, orderCount);
+					this.actionBuild(sController, component.unitType, orderCount);
 					break;
 				case OrderType.Fortify:
 					this.actionBuyFortification(sController, orderCount);
 					break;
 				case OrderType.EconomicHelp:
-					done = this.actionEcoHelp(sController, (ulong)orderCount * component.singlePrice);
+					this.actionEcoHelp(sController, (ulong)orderCount * component.singlePrice);
 					break;
 				case OrderType.Spy:
-					done = this.actionSpy(sController, orderCount);
+					this.actionSpy(sController, orderCount);
 					break;
 				case OrderType.Subversion:
 					this.actionSubversion(sController, (int)Math.Min(orderCount, (uint)int.MaxValue));
 					break;
 			}
 
-			// A line that could not act (no port for a fleet, no region to help or spy) leaves its
-			// whole budget to the next one; otherwise only the change is carried.
-			if (done)
-			{
-				carry = budget - (ulong)orderCount * component.singlePrice;
-			}
-			else
-			{
-				this.logToFile("\tNothing done, the budget goes to the next line.");
-			}
+			// These orders are paid when they are given, so the treasury tells what the line
+			// really spent: fewer regions to spy or fortify than planned, no port for a fleet or no
+			// region to help leave the rest of the budget to the next line.
+			ulong treasuryAfter = this.treasury(sController);
+			ulong spent = (treasuryBefore > treasuryAfter ? treasuryBefore - treasuryAfter : 0);
+
+			carry = (spent >= budget ? 0 : budget - spent);
+
+			this.logToFile("\tSpent " + this.p(spent) + ", " + this.p(carry) + " goes to the next line.");
 		}
 
 		this.logToFile("\nUnspent budget : " + this.p(carry) + " - Treasury left : " + this.p(this.treasury(sController)));

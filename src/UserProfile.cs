@@ -87,7 +87,7 @@ public class UserProfile
 				pSoundVolume = value % (PreferencesManager.maxSoundVolume+1);
 			// Setting the volume also pushes it to the SoundManager right away, so this setter
 			// needs that singleton to be available, even from the constructor.
-			MonoSingleton<SoundManager>.Instance.changeSoundVolume(pSoundVolume / PreferencesManager.maxSoundVolume);
+			MonoSingleton<SoundManager>.Instance.changeSoundVolume((float)pSoundVolume / PreferencesManager.maxSoundVolume);
 
 		}
 	}
@@ -102,7 +102,7 @@ public class UserProfile
 				pMusicVolume = 0;
 			else
 				pMusicVolume = value % (PreferencesManager.maxSoundVolume+1);
-			MonoSingleton<SoundManager>.Instance.changeMusicVolume(pMusicVolume / PreferencesManager.maxSoundVolume);
+			MonoSingleton<SoundManager>.Instance.changeMusicVolume((float)pMusicVolume / PreferencesManager.maxSoundVolume);
 		}
 	}
 

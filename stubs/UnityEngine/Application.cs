@@ -119,10 +119,12 @@ namespace UnityEngine
 
 		public static float time { get { return (float)timeValue; } }
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance(float frameTime)
 		{
+			unscaledDeltaTime = frameTime;
 			deltaTime = frameTime * timeScale;
 			timeValue += deltaTime;
 		}
@@ -131,6 +133,7 @@ namespace UnityEngine
 		{
 			timeValue = 0;
 			deltaTime = 0f;
+			unscaledDeltaTime = 0f;
 			timeScale = 1f;
 		}
 	}

@@ -1,0 +1,43 @@
+// A battle fought at the end of the turn and counted in the statistics (jobs 4 and 10), and a
+// computer player's turn (job 6), on the small game of SmallGame (OrdersTests.cs).
+using Xunit;
+
+public class BattleAndAITests : SmallGame
+{
+	[Fact]
+	public void anAttackIsFoughtAtTurnEndToAWinnerAndCountedInTheStatistics()
+	{
+		// 23 English armies from Ashdale against the 3 of French Port Solenne.
+		new BuildOrder(england.id, 2u, UnitType.Army, 20).execute(england.id);
+		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 23, 0), england.id);
+
+		GameController.Instance.turnEndedEvent();
+
+		Nation france = ((NationId)2u).toNation();
+		Assert.Equal(england.nationId, region(5).nationId);
+		Assert.Equal(NationRelationType.Enemy, game.nations.nationsRelation(nation(england), france));
+		StatisticsManager statistics = StatisticsManager.Instance;
+		int turn = game.turnCount - 1;
+		Assert.Equal(1, statistics.nbBattle(turn, england.id));
+		Assert.Contains((RegionId)5u, statistics.gainedRegion(turn, england.id));
+		BattleStats battle = statistics.statsForAttackedRegion(turn, england.id, 5u);
+		Assert.True(battle.attackerWonLastBattle());
+		Assert.Equal(23u - battle.totalAttackerUnitLost(UnitType.Army), armies(5));
+		Assert.Equal(0u, armies(2));
+		Assert.Equal(PreferencesManager.pvAmountWinBattle + (int)region(5).pvValue, england.score);
+	}
+
+	[Fact]
+	public void aComputerTurnSpendsItsBudgetOnOrdersThatAreRecorded()
+	{
+		game.players.current = germany;
+		germany.playIA(game);
+
+		Assert.False(germany.isIAWorking());
+		StatisticsManager statistics = StatisticsManager.Instance;
+		ulong spent = 3000ul - nation(germany).treasury;
+		Assert.True(spent > 0);
+		Assert.Equal(spent, (ulong)statistics.treasurySpent(game.turnCount, germany.id));
+		Assert.True(statistics.builtUnitsLifePoints(game.turnCount, germany.id, UnitType.Army) > 0);
+	}
+}

@@ -1,0 +1,269 @@
+// Tests of the game controller as the game joins it: a new game played turn after turn in the game
+// scene, save and load, the user profile, and the end-of-turn rules they rest on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The engine's part for these tests: the scenes the game asks for, built as their scene files
+/// would be, with the scripts their Awake and Start look up; and the preferences restored after
+/// each test.
+/// </summary>
+public abstract class GameSessionTest : IDisposable
+{
+	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
+
+	protected GameSessionTest()
+	{
+		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (!field.IsLiteral && !field.IsInitOnly)
+				savedPreferences[field] = field.GetValue(null);
+	}
+
+	public void Dispose()
+	{
+		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
+			pair.Key.SetValue(null, pair.Value);
+	}
+
+	protected static string shippedScenario
+	{
+		get { return SystemUtil.combinePath(PreferencesManager.pathToGameMapsDir, "Narrows"); }
+	}
+
+	/// <summary>The engine opens the first scene: the game controller starts on its root.</summary>
+	protected static GameController start()
+	{
+		Application.sceneLoader = loadScene;
+		// The map's views load their anchor and connection prefabs: blank ones here.
+		Resources.loader = (path, type) => path == PreferencesManager.prefabsRegionAnchorPath || path == PreferencesManager.prefabsRegionConnectionsPath ? new GameObject(path) : null;
+		Application.LoadLevel(SceneUtil.start);
+		// the first scene, then the main menu that the controller's Start asks for
+		TestGame.frames(3);
+		return GameController.Instance;
+	}
+
+	/// <summary>A later session of the game on the same user folder.</summary>
+	protected static GameController restart(string userDir)
+	{
+		TestGame.reset();
+		Application.persistentDataPath = userDir;
+		return start();
+	}
+
+	static void loadScene(string name, bool additive)
+	{
+		GameObject root = new GameObject(name);
+		root.SetActive(false);
+		if (name == SceneUtil.start)
+		{
+			root.AddComponent<GameController>();
+		}
+		else
+		{
+			if (name == SceneUtil.loading)
+				root.AddComponent<LoadingContinueButton>();
+			else if (name == SceneUtil.newGame)
+				root.AddComponent<NewGame>();
+			else if (name == SceneUtil.game)
+				gameScene(root);
+			root.AddComponent<SceneCommon>();
+		}
+		root.SetActive(true);
+	}
+
+	// GameScene uses its map, commands, HUD (with its nation flags) and info box without checks.
+	static void gameScene(GameObject root)
+	{
+		GameScene scene = root.AddComponent<GameScene>();
+		scene.map = root.AddComponent<Map>();
+		scene.commands = root.AddComponent<GamePhaseCommands>();
+		scene.gameHUD = root.AddComponent<HUD>();
+		scene.gameHUD.nationsRoot = root.AddComponent<HUDNations>();
+		GameObject box = new GameObject("InfoBox");
+		box.transform.parent = root.transform;
+		scene.infoBox = box.AddComponent<InfoBox>();
+	}
+
+	/// <summary>
+	/// The new game screen with the shipped scenario selected and the first players computers, the
+	/// others off, launched from its button; the no-human alert is answered yes, then the loading
+	/// screen goes on.
+	/// </summary>
+	protected static GameController newGame(int computers)
+	{
+		GameController game = start();
+		game.showNewGame();
+		TestGame.frames(2);
+		game.scenario.scenarioBaseDirPath = shippedScenario;
+		Assert.True(game.scenario.loadBaseScenarioFiles());
+		for (int i = 0; i < game.players.count; i++)
+			game.players.playerAtIndex(i).playerType = i < computers ? PlayerType.Computer : PlayerType.Disabled;
+		UnityEngine.Object.FindObjectOfType<NewGame>().onLaunchNewGame();
+		TestGame.frames(2);
+		game.answerAlert(true);
+		continueLoading();
+		return game;
+	}
+
+	/// <summary>The loading screen shows, and its button goes on to the scene being loaded.</summary>
+	protected static void continueLoading()
+	{
+		TestGame.frames(2);
+		UnityEngine.Object.FindObjectOfType<LoadingContinueButton>().SendMessage("OnClick");
+	}
+
+	/// <summary>Runs frames, closing the game scene's info box as a player would, until done.</summary>
+	protected static void playUntil(Func<bool> done)
+	{
+		for (int frame = 0; !done(); frame++)
+		{
+			Assert.True(frame < 2000, "the game stopped moving");
+			InfoBox box = UnityEngine.Object.FindObjectOfType<InfoBox>();
+			if (box != null && box.isVisible)
+				box.show(false);
+			TestGame.frames(1);
+		}
+	}
+
+	/// <summary>Both save folders hold the same files with the same data (the save's times apart).</summary>
+	protected static void assertSameSave(string expectedDir, string actualDir)
+	{
+		foreach (string file in Directory.GetFiles(expectedDir))
+		{
+			string name = Path.GetFileName(file);
+			Assert.True(File.Exists(Path.Combine(actualDir, name)), name + " is missing");
+			Assert.Equal(withoutTimes(file), withoutTimes(Path.Combine(actualDir, name)));
+		}
+	}
+
+	static string withoutTimes(string file)
+	{
+		List<string> lines = new List<string>(File.ReadAllLines(file));
+		lines.RemoveAll(line => line.Contains("\"playedTime\"") || line.Contains("\"lastDatePlayed\""));
+		return string.Join("\n", lines);
+	}
+}
+
+public class GameControllerTests : GameSessionTest
+{
+	[Fact]
+	public void aNewGameWithTwoComputerPlayersPlaysWholeTurnsUntilTheYearChanges()
+	{
+		TestGame.reset();
+		GameController game = newGame(2);
+		Assert.Equal(new[] { SceneUtil.start, SceneUtil.mainMenu, SceneUtil.newGame, SceneUtil.guiMessageBox, SceneUtil.loading, SceneUtil.game }, Application.loadRequests.ToArray());
+		Assert.NotNull(game.players.playerAtIndex(0).computerIA);
+		Assert.NotNull(game.players.playerAtIndex(1).computerIA);
+		int year = game.scenario.year;
+
+		playUntil(() => game.scenario.year != year);
+
+		Assert.Equal(year + 1, game.scenario.year);
+		Assert.Equal(SeasonType.Spring, game.scenario.current.season);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void aGameSavedThenLoadedInALaterSessionIsTheSameGame()
+	{
+		string user = TestGame.reset();
+		// Every major nation played: a nation switched off comes back from a save with other units.
+		GameController game = newGame(3);
+		// The first computer player has played its orders; the second one is playing.
+		playUntil(() => game.players.current.id.value == 1);
+		PlayerId first = game.players.playerAtIndex(0).id;
+		int orders = game.orders.ordersForPlayer(first).Length;
+		Assert.True(orders > 0);
+		TallenorFlashInfo info = MonoSingleton<TallenorFlashInfoManager>.Instance.pickRandomFlashInfo();
+		MonoSingleton<TallenorFlashInfoManager>.Instance.addFlashInfo(first, info);
+		game.save("Before the battles");
+		string saved = Path.Combine(PreferencesManager.pathToUserSaveDir, "Before the battles");
+
+		game = restart(user);
+		game.loadGame(saved);
+
+		Assert.True(game.justLoadedGame);
+		Assert.Equal(SceneUtil.loading, Application.loadRequests[Application.loadRequests.Count - 1]);
+		Assert.Equal(1u, game.players.current.id.value);
+		Assert.Equal(orders, game.orders.ordersForPlayer(first).Length);
+		Assert.Equal(info.type, MonoSingleton<TallenorFlashInfoManager>.Instance.infosEventsForPlayer(first)[0].type);
+		Assert.NotNull(game.players.playerAtIndex(1).computerIA);
+		game.save("Again");
+		assertSameSave(saved, Path.Combine(PreferencesManager.pathToUserSaveDir, "Again"));
+		// and it plays on from there
+		continueLoading();
+		playUntil(() => game.scenario.turnCount == 1);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void theProfilesLanguageAndVolumesSurviveASaveAndALoadAndReachTheSoundManager()
+	{
+		string user = TestGame.reset();
+		GameController game = start();
+		// The language button, then the options' sliders, then the options' close button.
+		game.onChangeLocalization(SystemLanguage.French);
+		game.userProfile.soundVolume = 35;
+		game.userProfile.musicVolume = 45;
+		game.saveUserProfile();
+
+		game = restart(user);
+
+		Assert.Equal(SystemLanguage.French, game.userProfile.language);
+		Assert.Equal(SystemLanguage.French, LocalizeManager.Instance.currentLocale);
+		Assert.Equal(35, game.userProfile.soundVolume);
+		Assert.Equal(45, game.userProfile.musicVolume);
+		// The sound manager's sources: music, effects, jingles.
+		AudioSource[] sources = SoundManager.Instance.GetComponents<AudioSource>();
+		Assert.Equal(0.45f, sources[0].volume, 3);
+		Assert.Equal(0.35f, sources[1].volume, 3);
+		Assert.Equal(0.35f, sources[2].volume, 3);
+	}
+
+	[Fact]
+	public void aNationLeftWithoutRegionsAtTheEndOfATurnIsEliminatedAndTheLastOneStandingWins()
+	{
+		TestGame.reset();
+		GameController game = newGame(2);
+		Player loser = game.players.playerAtIndex(1);
+		// Both have played: the battles wait for the box to close. The first takes every region.
+		playUntil(() => game.players.current == loser && UnityEngine.Object.FindObjectOfType<GameScene>().infoBox.isVisible);
+		foreach (Region region in game.regions.list)
+			if (region.nationId == loser.nationId)
+				region.changeNationality(game.players.playerAtIndex(0).nationId, game.scenario.year);
+
+		playUntil(() => Application.loadRequests.Contains(SceneUtil.rankScreen));
+
+		Assert.True(loser.eliminated);
+		Assert.Equal(PlayerType.Disabled, loser.playerType);
+		Assert.Same(game.players.playerAtIndex(0), game.scenario.hasAWinner(game.scenario.current.winningScore));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void savingUnderAnExistingNameReplacesThatSaveAndNoNameLeavesTheSaveFolder()
+	{
+		TestGame.reset();
+		GameController game = newGame(2);
+		string slot = Path.Combine(PreferencesManager.pathToUserSaveDir, "Slot");
+		game.save("Slot");
+		File.WriteAllText(Path.Combine(slot, "stray.json"), "{}");
+		game.nations.nationAtIndex(0).treasury = 12345;
+		game.save("Slot");
+
+		Assert.False(File.Exists(Path.Combine(slot, "stray.json")));
+		List<object> nations = (List<object>)ParserUtil.load(Path.Combine(slot, PreferencesManager.nationsDataFileName))["nations"];
+		Assert.Equal(12345L, ((Dictionary<string, object>)nations[0])["treasury"]);
+
+		game.save("../../outside");
+		game.save("  ");
+		string[] saves = Array.ConvertAll(Directory.GetDirectories(PreferencesManager.pathToUserSaveDir), Path.GetFileName);
+		Array.Sort(saves, StringComparer.Ordinal);
+		Assert.Equal(new[] { ".._.._outside", "Narrows 1850 Spring", "Slot" }, saves);
+		Assert.Equal("Narrows 1850 Spring", game.userProfile.lastSave);
+	}
+}

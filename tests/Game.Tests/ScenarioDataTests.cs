@@ -1,0 +1,82 @@
+// Tests of the shipped scenario: it loads, saves and loads back the same, a computer player plays
+// on it, and its turns end by the season and income rules.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ScenarioDataTests : GameSessionTest
+{
+	// The shipped scenario loaded as the controller's running one (ids reach it through the
+	// controller), as a new game does.
+	static ScenarioController loadShipped(GameController game)
+	{
+		MonoSingleton<StatisticsManager>.Instance.reset();
+		game.scenario = new ScenarioController();
+		game.scenario.scenarioBaseDirPath = shippedScenario;
+		Assert.True(game.scenario.load(true));
+		game.scenario.gameStartedEvent();
+		return game.scenario;
+	}
+
+	[Fact]
+	public void theShippedScenarioLoadsSavesAndLoadsBackTheSameAndAComputerPlaysATurnOnIt()
+	{
+		string user = TestGame.reset();
+		GameController game = start();
+		ScenarioController scenario = loadShipped(game);
+		NationId[] owners = scenario.regions.list.Select(r => r.nationId).Where(id => id.valid()).Distinct().ToArray();
+		Assert.Equal(3, owners.Count(id => !id.toNation().isMinor));
+		Assert.Equal(1, owners.Count(id => id.toNation().isMinor));
+		Assert.Equal(2, scenario.regions.list.Count(r => r.type == RegionType.Sea));
+		Assert.True(scenario.regions.list.Count(r => r.type != RegionType.Sea) >= 12);
+		Assert.Equal(2, scenario.regions.list.Where(r => r.type != RegionType.Sea).Select(r => r.theater).Distinct().Count());
+		string first = Path.Combine(user, "first");
+		scenario.scenarioBaseDirPath = first;
+		scenario.save(true);
+
+		game.scenario = new ScenarioController();
+		game.scenario.scenarioBaseDirPath = first;
+		Assert.True(game.scenario.load(false));
+		// The names come from the scenario's localization file, copied into the save.
+		Assert.Equal("England", game.nations.nationAtIndex(0).nameM);
+		string second = Path.Combine(user, "second");
+		game.scenario.scenarioBaseDirPath = second;
+		game.scenario.save(true);
+		assertSameSave(first, second);
+
+		Player player = game.players.current;
+		player.playerType = PlayerType.Computer;
+		player.setIA(new TallenorIA());
+		player.playIA(game.scenario);
+		Assert.False(player.isIAWorking());
+		Assert.NotEmpty(game.orders.ordersForPlayer(player.id));
+	}
+
+	[Fact]
+	public void eachEndOfTurnIsASeasonAndTheNationsEarnTheirRegionsIncomeWhenTheYearTurns()
+	{
+		TestGame.reset();
+		GameController game = start();
+		ScenarioController scenario = loadShipped(game);
+		Nation major = scenario.nations.nationAtIndex(0);
+		Nation minor = scenario.nations.listMinor[0];
+		ulong treasury = major.treasury;
+		ulong income = (ulong)scenario.regions.regionsForNation(major.id).Sum(id => (long)id.toRegion().income);
+		Assert.Empty(scenario.regions.theatersFullForNation(major.id) ?? new string[0]);
+
+		SeasonType[] seasons = { SeasonType.Summer, SeasonType.Autumn, SeasonType.Winter, SeasonType.Spring };
+		for (int turn = 1; turn <= 4; turn++)
+		{
+			Assert.Equal(treasury, major.treasury);
+			scenario.turnEndedEvent();
+			Assert.Equal(seasons[turn - 1], scenario.current.season);
+			Assert.Equal(turn, scenario.turnCount);
+			Assert.Equal(turn < 4 ? 1850 : 1851, scenario.year);
+		}
+		Assert.Equal(treasury + income, major.treasury);
+		Assert.Equal(0ul, minor.treasury);
+		Assert.True(scenario.current.allowAdvCommand);
+	}
+}
