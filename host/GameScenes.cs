@@ -36,13 +36,14 @@ static partial class Scenes
 		return c.gameObject.AddComponent<TallenorGUITooltip>();
 	}
 
-	// The map: its collider takes the clicks, its camera shows screen points at the same map
-	// coordinates (the point (x, y) of the screen is the point (x, y) of the map).
+	// The map: its collider takes the clicks, its camera (named as the arrows look it up) shows
+	// screen points at the same map coordinates (the point (x, y) of the screen is the point (x, y)
+	// of the map).
 	static Map MapObject(GameObject root)
 	{
 		Map map = Build.Add<Map>(root, "Map");
 		map.gameObject.AddComponent<BoxCollider>().size = new Vector3(100000f, 100000f, 1f);
-		map.mapCamera = Build.Add<Camera>(root, "MapCamera");
+		map.mapCamera = Build.Add<Camera>(root, "2D Camera");
 		map.mapCamera.orthographicSize = Screen.height / 2f;
 		map.mapCamera.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -10f);
 		map.regionMaterial = new Material { name = "RegionMaterial" };

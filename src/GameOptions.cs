@@ -63,13 +63,13 @@ public class GameOptions : MonoBehaviour {
 	
 	public void onChangeSoundVolume() {
 		// Stored as an integer on the profile's scale, while the sound manager gets the raw 0–1
-		// value; e.g. 0.5 with a max of 100 stores 50. The cast truncates.
-		GameController.Instance.userProfile.soundVolume = (int)(UIProgressBar.current.value*PreferencesManager.maxSoundVolume);
+		// value; e.g. 0.5 with a max of 100 stores 50.
+		GameController.Instance.userProfile.soundVolume = Mathf.RoundToInt(UIProgressBar.current.value*PreferencesManager.maxSoundVolume);
 		SoundManager.Instance.changeSoundVolume(UIProgressBar.current.value);
 	}
 	
 	public void onChangeMusicVolume() {
-		GameController.Instance.userProfile.musicVolume = (int)(UIProgressBar.current.value*PreferencesManager.maxSoundVolume);
+		GameController.Instance.userProfile.musicVolume = Mathf.RoundToInt(UIProgressBar.current.value*PreferencesManager.maxSoundVolume);
 		SoundManager.Instance.changeMusicVolume(UIProgressBar.current.value);
 	}
 	

@@ -26,7 +26,8 @@ public class LocalizeLabelFont : MonoBehaviour {
 		font = label.bitmapFont;
 		if(font==null)
 			return;
-		initialFontName = font.name;
+		if (initialFontName == null)
+			initialFontName = font.name;
 		FontManager.Instance.loadFont(font.name);
 		setLocaleFont();
 	}

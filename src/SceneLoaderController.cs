@@ -244,7 +244,7 @@ public class SceneLoaderController
     /// </summary>
     public void closeGUIScenes () 
 	{
-        if (model.isGUI()) 
+        if (model.isGUI() && !loading) 
 		{
             popScene();
         } 

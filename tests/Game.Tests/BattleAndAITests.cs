@@ -1,5 +1,6 @@
 // A battle fought at the end of the turn and counted in the statistics (jobs 4 and 10), and a
 // computer player's turn (job 6), on the small game of SmallGame (OrdersTests.cs).
+using System.Linq;
 using Xunit;
 
 public class BattleAndAITests : SmallGame
@@ -28,16 +29,24 @@ public class BattleAndAITests : SmallGame
 	}
 
 	[Fact]
-	public void aComputerTurnSpendsItsBudgetOnOrdersThatAreRecorded()
+	public void aComputerTurnSpendsItsBudgetOnRecordedOrdersAndLosesNoArmy()
 	{
+		// No human to declare war on, so no war bonus changes the treasury.
+		england.playerType = PlayerType.Computer;
 		game.players.current = germany;
 		germany.playIA(game);
 
 		Assert.False(germany.isIAWorking());
 		StatisticsManager statistics = StatisticsManager.Instance;
 		ulong spent = 3000ul - nation(germany).treasury;
-		Assert.True(spent > 0);
+		uint built = statistics.builtUnitsLifePoints(game.turnCount, germany.id, UnitType.Army);
+		Assert.True(spent > 0 && built > 0);
 		Assert.Equal(spent, (ulong)statistics.treasurySpent(game.turnCount, germany.id));
-		Assert.True(statistics.builtUnitsLifePoints(game.turnCount, germany.id, UnitType.Army) > 0);
+		// Every army is in a German region or on its way in a queued move: 3 + 8 + 3 + built.
+		Order[] moves = game.orders.ordersForPlayer(germany.id);
+		Assert.NotNull(moves);
+		uint moving = (uint)moves.Cast<MoveOrder>().Sum(move => move.movedArmyUnitLifePoints);
+		uint standing = (uint)game.regions.list.Where(r => r.nationId == germany.nationId).Sum(r => r.unitLifePointsForType(UnitType.Army));
+		Assert.Equal(14 + built, standing + moving);
 	}
 }

@@ -8,9 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The engine's part for these tests: the scenes the game asks for, built as their scene files
-/// would be, with the scripts their Awake and Start look up; and the preferences restored after
-/// each test.
+/// The engine's part for these tests, as the host does it (the scenes the game asks for and the
+/// assets it loads), and the preferences restored after each test.
 /// </summary>
 public abstract class GameSessionTest : IDisposable
 {
@@ -34,12 +33,11 @@ public abstract class GameSessionTest : IDisposable
 		get { return SystemUtil.combinePath(PreferencesManager.pathToGameMapsDir, "Narrows"); }
 	}
 
-	/// <summary>The engine opens the first scene: the game controller starts on its root.</summary>
+	/// <summary>The engine opens the first scene (the host's scenes and prefabs): the game controller starts on its root.</summary>
 	protected static GameController start()
 	{
-		Application.sceneLoader = loadScene;
-		// The map's views load their anchor and connection prefabs: blank ones here.
-		Resources.loader = (path, type) => path == PreferencesManager.prefabsRegionAnchorPath || path == PreferencesManager.prefabsRegionConnectionsPath ? new GameObject(path) : null;
+		Application.sceneLoader = Scenes.Load;
+		Resources.loader = Prefabs.Load;
 		Application.LoadLevel(SceneUtil.start);
 		// the first scene, then the main menu that the controller's Start asks for
 		TestGame.frames(3);
@@ -52,40 +50,6 @@ public abstract class GameSessionTest : IDisposable
 		TestGame.reset();
 		Application.persistentDataPath = userDir;
 		return start();
-	}
-
-	static void loadScene(string name, bool additive)
-	{
-		GameObject root = new GameObject(name);
-		root.SetActive(false);
-		if (name == SceneUtil.start)
-		{
-			root.AddComponent<GameController>();
-		}
-		else
-		{
-			if (name == SceneUtil.loading)
-				root.AddComponent<LoadingContinueButton>();
-			else if (name == SceneUtil.newGame)
-				root.AddComponent<NewGame>();
-			else if (name == SceneUtil.game)
-				gameScene(root);
-			root.AddComponent<SceneCommon>();
-		}
-		root.SetActive(true);
-	}
-
-	// GameScene uses its map, commands, HUD (with its nation flags) and info box without checks.
-	static void gameScene(GameObject root)
-	{
-		GameScene scene = root.AddComponent<GameScene>();
-		scene.map = root.AddComponent<Map>();
-		scene.commands = root.AddComponent<GamePhaseCommands>();
-		scene.gameHUD = root.AddComponent<HUD>();
-		scene.gameHUD.nationsRoot = root.AddComponent<HUDNations>();
-		GameObject box = new GameObject("InfoBox");
-		box.transform.parent = root.transform;
-		scene.infoBox = box.AddComponent<InfoBox>();
 	}
 
 	/// <summary>

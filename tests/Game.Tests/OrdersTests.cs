@@ -63,7 +63,7 @@ public class OrdersTests : SmallGame
 	public void buildChargesTheRegionOwnerAtOnceAndRaisesTheForcesWhenExecuted()
 	{
 		BuildOrder army = new BuildOrder(england.id, 1u, UnitType.Army, 5);
-		BuildOrder navy = new BuildOrder(england.id, 2u, UnitType.Navy, 2);
+		BuildOrder navy = new BuildOrder(england.id, 2u, UnitType.Navy, 2); // Ashdale has no fleet: a new unit
 		Assert.Equal(3000ul - 500 - 400, nation(england).treasury);
 		Assert.Equal(8u, armies(1));
 

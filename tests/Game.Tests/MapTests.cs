@@ -1,0 +1,267 @@
+// Tests of the game scene's map as the host program joins it: region clicks, the commands they allow,
+// the move targeting, the move's arrow, and the anchor views that follow their regions.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class MapTests : IDisposable
+{
+	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
+
+	public MapTests()
+	{
+		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (!field.IsLiteral && !field.IsInitOnly)
+				savedPreferences[field] = field.GetValue(null);
+	}
+
+	public void Dispose()
+	{
+		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
+			pair.Key.SetValue(null, pair.Value);
+		UICamera.lastEventPosition = Vector2.zero;
+	}
+
+	static GameController game { get { return GameController.Instance; } }
+
+	/// <summary>
+	/// A new game as a person starts it in the program: the main menu's New Game, the new game screen's
+	/// Launch (the shipped scenario; a human, then two computers), the loading screen's Continue, and
+	/// the click that closes the human's turn box. The human (nation 0) plays.
+	/// </summary>
+	static GameScene newGame()
+	{
+		TestGame.reset();
+		Application.sceneLoader = Scenes.Load;
+		Resources.loader = Prefabs.Load;
+		Application.LoadLevel(SceneUtil.scenes[0]);
+		TestGame.frames(30);
+		click("NewGame");
+		click("Launch");
+		click("Continue");
+		GameScene scene = UnityEngine.Object.FindObjectOfType<GameScene>();
+		Assert.True(scene.infoBox.isVisible);
+		click("InfoBox");
+		Assert.Equal(PlayerType.Human, game.players.current.playerType);
+		return scene;
+	}
+
+	// The active object of that name built last (the scene in front's) gets the click.
+	static void click(string name)
+	{
+		GameObject found = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.name == name)
+				found = t.gameObject;
+		Assert.True(UICamera.Click(found), name + " can't be clicked");
+		TestGame.frames(30);
+	}
+
+	// A click on the map at that screen point (the map's camera shows the point (x, y) of the map there).
+	static bool clickAt(GameScene scene, float x, float y)
+	{
+		UICamera.lastEventPosition = new Vector2(x, y);
+		Input.mousePosition = new Vector3(x, y, 0f);
+		Input.SetMouseButton(0);
+		bool clicked = UICamera.Click(scene.map.gameObject);
+		TestGame.frames(2);
+		return clicked;
+	}
+
+	// A click a little off the region's centre (each zone fans out from its region's position).
+	static void clickOn(GameScene scene, Region region)
+	{
+		Assert.True(clickAt(scene, region.position.x + 100f, region.position.y + 50f));
+	}
+
+	static Region region(string name)
+	{
+		return game.regions.regionWithName(name, true);
+	}
+
+	static RegionView viewOf(Region region)
+	{
+		return game.regions.viewForRegion(region)[0];
+	}
+
+	[Fact]
+	public void aClickInARegionSelectsItAndShowsTheCommandsAllowedThere()
+	{
+		GameScene scene = newGame();
+		Region kingsport = region("Kingsport");
+
+		clickOn(scene, kingsport);
+		Assert.Same(kingsport, game.regions.currentSelected);
+		Assert.True(kingsport.selected);
+		Assert.False(scene.commands.hidden);
+		Assert.True(scene.commands.commandMoveEnabled());
+		Assert.True(scene.commands.commandInfosEnabled());
+		// the first turn allows no advanced command
+		Assert.False(scene.commands.build.gameObject.activeSelf);
+		Assert.False(scene.commands.fortify.gameObject.activeSelf);
+		Assert.Equal(kingsport.name, scene.gameHUD.regionInfos.regionName.text);
+
+		// another nation's region: its infos, no move
+		Region hafenmark = region("Hafenmark");
+		clickOn(scene, hafenmark);
+		Assert.Same(hafenmark, game.regions.currentSelected);
+		Assert.False(kingsport.selected);
+		Assert.True(scene.commands.commandInfosEnabled());
+		Assert.False(scene.commands.move.gameObject.activeSelf);
+	}
+
+	/// <summary>
+	/// The second click opens the move window, whose script is not in the sources: the test does its
+	/// part (the order, and the connection carrying it with its view, through RegionList), then closes
+	/// it as a person would.
+	/// </summary>
+	[Fact]
+	public void aMoveCommandThenAClickOnANeighbourOpensTheMoveWindowAndTheOrderDrawsItsArrow()
+	{
+		GameScene scene = newGame();
+		Region kingsport = region("Kingsport");
+		Region ashdale = region("Ashdale");
+		clickOn(scene, kingsport);
+
+		click("Move");
+		Assert.True(scene.map.highlighted);
+		Assert.True(ashdale.highlighted);
+		Assert.False(game.allowUserInteraction);
+
+		clickOn(scene, ashdale);
+		Assert.Equal(SceneUtil.guiMoveForces, Application.loadRequests[Application.loadRequests.Count - 1]);
+		Assert.False(scene.map.highlighted);
+		Assert.False(ashdale.highlighted);
+		Assert.True(game.allowUserInteraction);
+
+		// the move window's part
+		Player player = game.players.current;
+		MoveOrder order = new MoveOrder(player.id, kingsport.id, ashdale.id, 3, 0);
+		game.orders.addOrderForPlayer(order, player.id);
+		RegionConnection connection = new RegionConnection(kingsport.nextFreeConnectionId(), ashdale.id, RegionConnectionType.MoveConnection);
+		connection.properties.orderId = order.id;
+		game.regions.addConnectionUnidirectional(kingsport.id, connection, true);
+		click("Close");
+
+		Assert.Same(order, game.orders.ordersForPlayer(player.id)[0]);
+		Assert.Equal(5u, kingsport.unitIdForType(UnitType.Army).toUnit().lifePoints);
+		Assert.Same(kingsport, game.regions.currentSelected);
+		GroundMoveView move = Assert.Single(viewOf(kingsport).GetComponentsInChildren<GroundMoveView>());
+		Assert.True(move.gameObject.activeInHierarchy);
+		Assert.Equal(new[] { order.id }, move.ordersId);
+		MoveArrow arrow = move.moveOrderArrowView.moveArrow;
+		Assert.NotNull(arrow);
+		// from the origin's fortification towards the destination's
+		Vector3 from = viewOf(kingsport).fortified.transform.position;
+		Vector3 to = viewOf(ashdale).fortified.transform.position;
+		Assert.True(Vector3.Distance(arrow.start, from) < Vector3.Distance(arrow.start, to));
+		Assert.True(Vector3.Distance(arrow.end, to) < Vector3.Distance(arrow.end, from));
+	}
+
+	[Fact]
+	public void aRegionsFortificationIconFollowsItsFortifiedStateWhenTheMapUpdatesItsAnchors()
+	{
+		GameScene scene = newGame();
+		Region northmarch = region("Northmarch");
+		RegionAnchorView fortification = viewOf(northmarch).fortified;
+		Assert.False(fortification.gameObject.activeSelf);
+
+		northmarch.fortified = true;
+		scene.map.updateRegionsAnchors();
+		Assert.True(fortification.gameObject.activeSelf);
+
+		northmarch.fortified = false;
+		scene.map.updateRegionsAnchors();
+		Assert.False(fortification.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void aClickOutsideEveryRegionOrOnASeaZoneSelectsNothingAndHidesTheCommands()
+	{
+		GameScene scene = newGame();
+		Region kingsport = region("Kingsport");
+		Region strait = region("Northern_Strait");
+		Assert.Null(scene.map.getRegionViewTouched(new Vector2(100f, 100f)));
+		// a sea zone is touched nowhere, not even on its port
+		Assert.Null(scene.map.getRegionViewTouched(new Vector2(strait.position.x, strait.position.y)));
+
+		foreach (Vector2 point in new[] { new Vector2(100f, 100f), new Vector2(strait.position.x, strait.position.y) })
+		{
+			clickOn(scene, kingsport);
+			Assert.True(clickAt(scene, point.x, point.y));
+			Assert.Null(game.regions.currentSelected);
+			Assert.False(kingsport.selected);
+			Assert.True(scene.commands.hidden);
+			Assert.False(scene.commands.commandInfosEnabled());
+		}
+	}
+
+	[Fact]
+	public void aDoubleClickCentresTheMapOnTheRegionAndLaterClicksFollowTheCamera()
+	{
+		GameScene scene = newGame();
+		Region hafenmark = region("Hafenmark");
+		UICamera.lastEventPosition = new Vector2(hafenmark.position.x + 100f, hafenmark.position.y + 50f);
+		UICamera.Notify(scene.map.gameObject, "OnDoubleClick", null);
+
+		// the screen's centre now shows the region
+		Assert.True(clickAt(scene, Screen.width / 2f, Screen.height / 2f));
+		Assert.Same(hafenmark, game.regions.currentSelected);
+	}
+
+	[Fact]
+	public void whileAMoveWaitsForItsDestinationOnlyAHighlightedRegionTakesTheClickAndEscapeCancels()
+	{
+		GameScene scene = newGame();
+		Region kingsport = region("Kingsport");
+		clickOn(scene, kingsport);
+		click("Move");
+		int loads = Application.loadRequests.Count;
+
+		// the origin itself, a region out of reach, a point outside every region
+		foreach (Region target in new[] { kingsport, region("Kronwald") })
+			clickOn(scene, target);
+		Assert.True(clickAt(scene, 100f, 100f));
+		Assert.Equal(loads, Application.loadRequests.Count);
+		Assert.True(scene.map.highlighted);
+		Assert.Same(kingsport, game.regions.currentSelected);
+
+		Input.PressKey(KeyCode.Escape);
+		TestGame.frames(1);
+		Assert.False(scene.map.highlighted);
+		Assert.False(region("Ashdale").highlighted);
+		Assert.True(game.allowUserInteraction);
+		Assert.True(scene.commands.commandMoveEnabled());
+
+		// no command waits: a click selects again
+		clickOn(scene, region("Ashdale"));
+		Assert.Same(region("Ashdale"), game.regions.currentSelected);
+		Assert.Equal(loads, Application.loadRequests.Count);
+	}
+
+	[Fact]
+	public void theFleetsBesideAStraitGiveItsPortTheirFlagAndACounterHidesWithItsLastLifePoint()
+	{
+		GameScene scene = newGame();
+		RegionAnchorSeaPortView port = (RegionAnchorSeaPortView)((SeaRegionView)viewOf(region("Northern_Strait"))).seaPortAnchorView();
+		Unit kingsportNavy = region("Kingsport").unitIdForType(UnitType.Navy).toUnit();
+		Unit hafenmarkNavy = region("Hafenmark").unitIdForType(UnitType.Navy).toUnit();
+		Assert.True(port.gameObject.activeSelf);
+		Assert.Equal(ResourceManager.flagNameForNation(region("Kingsport").nationId.toNation()), port.nationFlag.spriteName);
+
+		// the bigger fleet's nation
+		kingsportNavy.removeLifePoints(kingsportNavy.lifePoints - 1);
+		scene.map.updateRegionsAnchors();
+		Assert.Equal(ResourceManager.flagNameForNation(region("Hafenmark").nationId.toNation()), port.nationFlag.spriteName);
+
+		// no major fleet beside it (the third neighbour's nation is minor)
+		kingsportNavy.removeLifePoints(kingsportNavy.lifePoints);
+		hafenmarkNavy.removeLifePoints(hafenmarkNavy.lifePoints);
+		scene.map.updateRegionsAnchors();
+		Assert.False(port.gameObject.activeSelf);
+		Assert.False(viewOf(region("Kingsport")).navy.gameObject.activeSelf);
+		Assert.True(viewOf(region("Kingsport")).army.gameObject.activeSelf);
+	}
+}
