@@ -611,7 +611,7 @@ public class DebugCommand : MonoBehaviour
 		else if (type == LogType.Error)
 			outputCommand.text = string.Format("{0}> Command Error : {1}{2}", DebugCommandDefs.commandErrorColor,text,DebugCommandDefs.commandEndColor);
 		else if (type == LogType.Warning)
-			outputCommand.text = string.Format("{0}> Command Warning : {1}{2}", DebugCommandDefs.commandWarningColor,text,DebugCommandDefs.commandEndColor);
+			outputCommand.text = string.Format("{0}> Command Warning : {1}{2}\n{3}{4}{5}", DebugCommandDefs.commandWarningColor,text,DebugCommandDefs.commandEndColor, DebugCommandDefs.commandOutputColor, output,DebugCommandDefs.commandEndColor);
 	}
 
 	//-------------------------------------------------------------------
@@ -1588,32 +1588,32 @@ public class DebugCommand : MonoBehaviour
 		// the command still reports success.
 		string json	= string.Empty;
 
-		if (parameters[0].Equals("logregions"))
+		if (parameters[0].Equals("logRegions"))
 		{
 			if (MonoSingleton<GameController>.Instance.regions != null)
 				json	= MonoSingleton<GameController>.Instance.regions.log();
 		}
-		else if (parameters[0].Equals("lognations"))
+		else if (parameters[0].Equals("logNations"))
 		{
 			if (MonoSingleton<GameController>.Instance.nations != null)
 				json	= MonoSingleton<GameController>.Instance.nations.log();
 		}
-		else if (parameters[0].Equals("logorders"))
+		else if (parameters[0].Equals("logOrders"))
 		{
 			if (MonoSingleton<GameController>.Instance.orders != null)
 				json	= MonoSingleton<GameController>.Instance.orders.log();
 		}
-		else if (parameters[0].Equals("logplayers"))
+		else if (parameters[0].Equals("logPlayers"))
 		{
 			if (MonoSingleton<GameController>.Instance.players != null)
 				json	= MonoSingleton<GameController>.Instance.players.log();
 		}
-		else if (parameters[0].Equals("loguserprofile"))
+		else if (parameters[0].Equals("logUserProfile"))
 		{
 			if (MonoSingleton<GameController>.Instance.userProfile != null)
 				json	= MonoSingleton<GameController>.Instance.userProfile.log();
 		}
-		else if (parameters[0].Equals("logscenario"))
+		else if (parameters[0].Equals("logScenario"))
 		{
 			if (MonoSingleton<GameController>.Instance.scenario != null && MonoSingleton<GameController>.Instance.scenario.current != null)
 				json	= MonoSingleton<GameController>.Instance.scenario.current.log();

@@ -416,7 +416,7 @@ public static class DebugCommandNations {
 				relation = new NationRelation(NationRelationType.Enemy,MonoSingleton<GameController>.Instance.scenario.turnCount);
 				MonoSingleton<GameController>.Instance.nations.setRelation(nationA.id,nationB.id,relation);
 			} else if (parameters[3].Trim().Equals("Peace")) {
-				relation = new NationRelation(NationRelationType.Enemy,MonoSingleton<GameController>.Instance.scenario.turnCount);
+				relation = new NationRelation(NationRelationType.Neutral,MonoSingleton<GameController>.Instance.scenario.turnCount);
 				MonoSingleton<GameController>.Instance.nations.setRelation(nationA.id,nationB.id,relation);
 			}
 		}	

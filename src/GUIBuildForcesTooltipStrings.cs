@@ -14,8 +14,7 @@ public class GUIBuildForcesTooltipStrings : MonoBehaviour {
 	void Start () {
         if(commandIcon != null) {
             commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_BuildForces);
-            // This overwrites the title set just above, so only the description remains.
-            commandIcon.text = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc);
+            commandIcon.advText = LocalizeManager.Instance.strFor(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc);
         }
 
         if(buildForcesButton != null) {

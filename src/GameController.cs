@@ -285,7 +285,8 @@ public class GameController : MonoSingleton<GameController>
 		alert.title = title;
 		alert.message = message;
 		alert.msType = type;
-		alert.buttonType = cancelDelegate == null ? MsBoxButtonsType.OK : MsBoxButtonsType.OK_CANCEL;
+		// A question always offers Cancel; another box only when it has a cancel answer.
+		alert.buttonType = cancelDelegate == null && type != MsBoxType.QUESTION ? MsBoxButtonsType.OK : MsBoxButtonsType.OK_CANCEL;
 		alert.onOk = okDelegate;
 		alert.onCancel = cancelDelegate;
 		alert.onDontShow = dontShowDelegate;

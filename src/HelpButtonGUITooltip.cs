@@ -9,6 +9,6 @@ public class HelpButtonGUITooltip : TallenorGUITooltip
 
 		// Actual tooltip showing
 		base.OnTooltip(show);
-		UITooltip.Show(text);
+		UITooltip.Show(show ? text : null);
 	}
 }

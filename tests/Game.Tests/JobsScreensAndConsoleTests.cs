@@ -1,0 +1,420 @@
+// Jobs 8, 14, 17 and 18 in a running game as the host program joins it: the information screens,
+// the debug console, tooltips and message boxes, the rating row and the screen-fitting and
+// diagnostic components; each followed by the faults found in the rules it rests on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class JobsScreensAndConsoleTests : IDisposable
+{
+	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
+
+	public JobsScreensAndConsoleTests()
+	{
+		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (!field.IsLiteral && !field.IsInitOnly)
+				savedPreferences[field] = field.GetValue(null);
+	}
+
+	public void Dispose()
+	{
+		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
+			pair.Key.SetValue(null, pair.Value);
+	}
+
+	static GameController game { get { return GameController.Instance; } }
+
+	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
+
+	// The program's start: the host's scenes and prefabs, the first scene, then the main menu.
+	static void start()
+	{
+		TestGame.reset();
+		Application.sceneLoader = Scenes.Load;
+		Resources.loader = Prefabs.Load;
+		Application.LoadLevel(SceneUtil.scenes[0]);
+		TestGame.frames(30);
+	}
+
+	/// <summary>
+	/// A new game as a person starts it: New Game, Launch (the shipped scenario; England human, two
+	/// computers), Continue, and the click that closes England's turn box.
+	/// </summary>
+	static GameScene newGame()
+	{
+		start();
+		click("NewGame");
+		click("Launch");
+		click("Continue");
+		click("InfoBox");
+		Assert.Equal(PlayerType.Human, game.players.current.playerType);
+		return UnityEngine.Object.FindObjectOfType<GameScene>();
+	}
+
+	// The active object of that name built last (the scene in front's), as the host finds it.
+	static GameObject find(string name)
+	{
+		GameObject found = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.name == name)
+				found = t.gameObject;
+		return found;
+	}
+
+	static void click(string name)
+	{
+		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
+		TestGame.frames(30);
+	}
+
+	static string text(string label)
+	{
+		return find(label).GetComponent<UILabel>().text;
+	}
+
+	// A click on the region on the map (its camera shows the map's point (x, y) at the screen's).
+	static void select(GameScene scene, string regionName)
+	{
+		Region region = game.regions.regionWithName(regionName, true);
+		UICamera.lastEventPosition = new Vector2(region.position.x + 100f, region.position.y + 50f);
+		Input.mousePosition = new Vector3(region.position.x + 100f, region.position.y + 50f, 0f);
+		Input.SetMouseButton(0);
+		Assert.True(UICamera.Click(scene.map.gameObject));
+		TestGame.frames(2);
+		Assert.Same(region, game.regions.currentSelected);
+	}
+
+	// The line typed into the open console's field and ended with Return; the output it shows.
+	static string type(string line)
+	{
+		DebugCommand console = UnityEngine.Object.FindObjectOfType<DebugCommand>();
+		console.inputCommand.isSelected = true;
+		console.inputCommand.value = line;
+		Input.PressKey(KeyCode.Return);
+		TestGame.frames(2);
+		return NGUIText.StripSymbols(console.outputCommand.text);
+	}
+
+	static bool shown(string scene) { return find(scene) != null; }
+
+	// Runs frames, closing the game scene's boxes as a player would, until done.
+	static void playUntil(Func<bool> done)
+	{
+		for (int frame = 0; !done(); frame++)
+		{
+			Assert.True(frame < 3000, "the game stopped moving");
+			InfoBox box = UnityEngine.Object.FindObjectOfType<InfoBox>();
+			if (box != null && box.isVisible)
+				UICamera.Click(box.gameObject);
+			TestGame.frames(1);
+		}
+	}
+
+	// What NGUI's event camera sends to the object under the mouse as it comes and goes.
+	static void hover(string name, bool over)
+	{
+		Assert.NotNull(find(name));
+		UICamera.Notify(find(name), "OnTooltip", over);
+		TestGame.frames(1);
+	}
+
+	// A row of a window whose script is not in the sources, made as its prefab would be.
+	static T row<T>(string name) where T : Component
+	{
+		return Build.Prefab(name).AddComponent<T>();
+	}
+
+	[Fact]
+	public void theNationAndRegionInfosTheWarTableAndTheWarReportShowTheGamesFigures()
+	{
+		GameScene scene = newGame();
+		Player england = game.players.current;
+		Nation nation = england.nationId.toNation();
+
+		// the playing nation's flag: its infos; no battle yet, so no war report but an alert
+		click("NationEnSelected");
+		Assert.True(shown(SceneUtil.guiNationInfos));
+		Assert.Equal(LocalizeManager.formatLocalDevise(3000u), text("Treasury"));
+		Assert.Equal("3", text("Regions"));
+		uint income = 0;
+		foreach (Region region in game.regions.list)
+			income += region.nationId == nation.id ? region.income : 0;
+		Assert.Equal(LocalizeManager.formatLocalDevise(income), text("RegionsIncome"));
+		click("WarReport");
+		Assert.Equal(str(LocalizedStrCode.Alert_NoWarReport_Title), text("AlertTitle"));
+		click("OK");
+		Assert.False(shown(SceneUtil.guiMessageBox));
+		click("Close");
+		Assert.False(shown(SceneUtil.guiNationInfos));
+
+		// a foreign region unspied: its ranks but hidden figures (after the help alert); an own one in full
+		select(scene, "Greywater");
+		click("Infos");
+		click("OK");
+		Assert.Equal("Greywater", text("RegionName"));
+		Assert.Equal("C", text("EconomicRank"));
+		Assert.Equal(PreferencesManager.stringHiddenRegionInformation, text("PV"));
+		Assert.Equal(PreferencesManager.stringHiddenRegionInformation, text("Army"));
+		click("Close");
+		select(scene, "Kingsport");
+		click("Infos");
+		Assert.Equal("5", text("PV"));
+		Assert.Equal(LocalizeManager.formatLocalNumber(800), text("Army"));
+		click("Close");
+
+		// 23 English armies from Ashdale against French Port Solenne, and the turn played to its end
+		new BuildOrder(england.id, 2u, UnitType.Army, 20).execute(england.id);
+		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 23, 0), england.id);
+		click("EndTurn");
+		click("OK");
+		playUntil(() => shown(SceneUtil.guiWarReport));
+
+		// England's next turn opens the war report; its rows as its window fills them
+		Assert.Same(england, game.players.current);
+		int turn = game.scenario.current.turnCount - 1;
+		BattleStats battle = StatisticsManager.Instance.statsForAttackedRegion(turn, england.id, 5u);
+		WarReportEntryAttack attack = row<WarReportEntryAttack>("Attack");
+		attack.attackedRegionName = Build.Label(attack, "Name");
+		attack.attackArmyInitial = Build.Label(attack, "Army");
+		attack.winLose = Build.Sprite(attack, "WinLose");
+		attack.attackedNationFlag = Build.Sprite(attack, "Flag");
+		attack.detailsButton = Build.Button(attack, "Details");
+		RegionId detailed = null;
+		attack.onDetailsCallback = id => detailed = id;
+		attack.updateReport(game.regions.regionWithName("Port_Solenne", true), battle);
+		Assert.Equal("Port Solenne", attack.attackedRegionName.text);
+		Assert.Equal("23 -> " + (23 - battle.totalAttackerUnitLost(UnitType.Army)), attack.attackArmyInitial.text);
+		Assert.Equal("Acquired", attack.winLose.spriteName);
+		attack.onDetails();
+		Assert.Equal(5u, detailed.value);
+		// its details: the attacked region, each attacking group, and the move order's row
+		GameObject details = Build.Prefab("Details");
+		details.AddComponent<UIPanel>();
+		WarReportDetails panel = details.AddComponent<WarReportDetails>();
+		panel.destRegionName = Build.Label(panel, "Destination");
+		panel.update(detailed);
+		Assert.Equal("Port Solenne", panel.destRegionName.text);
+		WarReportEntryAttackDetails group = row<WarReportEntryAttackDetails>("Group");
+		group.originRegionName = Build.Label(group, "Origin");
+		group.armyInitial = Build.Label(group, "Army");
+		group.updateReport(battle.unitOffenseGroupForRound(battle.combatRounds[0])[0]);
+		Assert.Equal("Ashdale", group.originRegionName.text);
+		Assert.StartsWith("23 -> ", group.armyInitial.text);
+		MoveOrderResult moved = null;
+		for (int i = 0; i < StatisticsManager.Instance.orderResultCount(turn, england.id); i++)
+			moved = StatisticsManager.Instance.orderResultAtIndex(turn, england.id, i) as MoveOrderResult ?? moved;
+		WarReportEntryMoveOrder move = row<WarReportEntryMoveOrder>("Move");
+		move.destRegionName = Build.Label(move, "Destination");
+		move.attackMoveSprite = Build.Sprite(move, "Kind");
+		move.updateReport(moved);
+		Assert.Equal("Port Solenne", move.destRegionName.text);
+		Assert.Equal("WarReport_AttackOrder", move.attackMoveSprite.spriteName);
+
+		// the war table: England's row, at war with France since this year (and the computers' choices)
+		click("NationFrUnselected");
+		Assert.True(shown(SceneUtil.guiWarTable));
+		WarTableEntry entry = row<WarTableEntry>("WarTableEntry");
+		entry.nationLabel = Build.Label(entry, "Nation");
+		entry.nationVsFlag = new UISprite[3];
+		entry.nationVsDeclarationOfWarYearLabels = new UILabel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			entry.nationVsFlag[i] = Build.Sprite(entry, "Vs" + i);
+			entry.nationVsDeclarationOfWarYearLabels[i] = Build.Label(entry, "Year" + i);
+		}
+		entry.setNation(nation);
+		Assert.Equal("England", entry.nationLabel.text);
+		int france = Array.FindIndex(entry.nationVsFlag, f => f.spriteName == ResourceManager.flagNameForNation(((NationId)2u).toNation()) + "_Normal");
+		Assert.Equal("1850", entry.nationVsDeclarationOfWarYearLabels[france].text);
+		Assert.False(entry.nationVsFlag[2].gameObject.activeSelf);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void commandsTypedInTheDebugConsoleShowAndChangeTheGameAndItsPanelStartsFromTheSelectedRegion()
+	{
+		GameScene scene = newGame();
+		select(scene, "Kingsport");
+		Input.PressKey(KeyCode.BackQuote);
+		TestGame.frames(2);
+		Assert.True(scene.debugConsole.isVisible);
+		Assert.Equal("Kingsport", find("InputRegionName").GetComponent<UIInput>().defaultText);
+		Assert.Equal(LocalizeManager.formatLocalNumber(8), find("InputArmy").GetComponent<UIInput>().defaultText);
+		Assert.Equal(LocalizeManager.formatLocalDevise(3000u), find("InputTreasury").GetComponent<UIInput>().defaultText);
+		Assert.Equal(game.nations.nationAtIndex(0).alias, find("NationalityList").GetComponent<UIPopupList>().value);
+
+		Assert.Contains("listRegionsUnits\n", type("help"));
+		Assert.Contains("\nKingsport - Army : 8 - Navy : 4", type("listRegionsUnits"));
+		Assert.Contains("\nGermany - Score : 0 - Major : YES - ID : 1", type("listNations"));
+		Assert.Contains("\nPlayer1 - Nation ID : 1 - Type : Computer - ID : 1 - Dead : NO", type("listPlayers"));
+		Assert.Contains("Region Kingsport has Victory Points : 5", type("region Kingsport"));
+		Assert.Contains("Treasury for Nation ID 0 is 5000", type("treasury 0 5000"));
+		Assert.Equal(5000ul, game.nations.nationAtIndex(0).treasury);
+		Assert.Contains("Player 1 AI era is Imperialism", type("aiEra 1 Imperialism"));
+		Assert.Equal(ScenarioEraType.Imperialism, game.players.playerAtIndex(1).computerIA.eraType);
+		Assert.Contains("Move from Northmarch to Kingsport Army : 1", type("move 0 Northmarch Kingsport 1"));
+		Assert.Equal(9u, game.regions.regionWithName("Kingsport", true).unitLifePointsForType(UnitType.Army));
+		Assert.Contains("Score history for Player ID 0", type("statScoreHistory 0"));
+		type("alias k region Kingsport");
+		Assert.Contains("Region Kingsport has Victory Points : 5", type("!k"));
+		// the commands that succeeded (the region and statistics ones answer as warnings)
+		Assert.Contains("Command history :\n\nhelp\nlistNations\nlistPlayers\ntreasury 0 5000\naiEra 1 Imperialism\nmove 0 Northmarch Kingsport 1\nalias k region Kingsport", type("cmdHistory"));
+		string output = scene.debugConsole.outputCommand.text;
+		Assert.Contains("Log output saved", type("saveLog"));
+		Assert.Equal(output, File.ReadAllText(Path.Combine(PreferencesManager.pathToGameLogDir, DebugCommandDefs.pSaveLogFileName)));
+		Assert.Contains("Game saved in " + Path.Combine(PreferencesManager.pathToUserSaveDir, "Narrows 1850 Spring"), type("savegame"));
+		type("endGame");
+		TestGame.frames(30);
+		Assert.True(shown(SceneUtil.rankScreen));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void theLogCommandsShowTheirObjectsAndPeaceEndsAWar()
+	{
+		// (the region commands' and statistics' lists, answered as warnings, are in the test above)
+		newGame();
+		Input.PressKey(KeyCode.BackQuote);
+		TestGame.frames(2);
+		Assert.Contains("Northmarch", type("logRegions"));
+		Assert.Contains("\nPlayer 1 :", type("logPlayers"));
+
+		Assert.Contains("is Enemy since 1850", type("relationNations 0 1 War"));
+		Assert.Contains("is Neutral since 1850", type("relationNations 0 1 Peace"));
+		Assert.Equal(NationRelationType.Neutral, game.nations.nationRelation(0u, 1u).type);
+	}
+
+	[Fact]
+	public void tooltipsShowTheirTextThenTheAdvancedOneAndMessageBoxesAnswerOkOrCancel()
+	{
+		select(newGame(), "Kingsport");
+		Player england = game.players.current;
+
+		// a command's tooltip, and its description too when the mouse stays; gone when it leaves
+		hover("Move", true);
+		string title = str(LocalizedStrCode.GameScene_TT_Command_MoveForces);
+		Assert.Equal(title, UITooltip.shownText);
+		TestGame.frames((int)(PreferencesManager.tooltipAdvancedDisplayDelay * 30) + 2);
+		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc), UITooltip.shownText);
+		hover("Move", false);
+		Assert.Null(UITooltip.shownText);
+		hover("Infos", true);
+		hover("Infos", false);
+		TestGame.frames(60);
+		Assert.Null(UITooltip.shownText);
+
+		// armies still to recruit: the end of the turn asks first; Cancel keeps the turn, OK ends it
+		click("EndTurn");
+		Assert.Equal(str(LocalizedStrCode.Alert_EndTurnWithOrdersLeft_Title), text("AlertTitle"));
+		Assert.Equal(str(LocalizedStrCode.Alert_EndTurnWithOrdersLeft_Msg), text("AlertMessage"));
+		Assert.Equal(MsBoxType.WARNING, AlertManager.Instance.msType);
+		click("Cancel");
+		Assert.False(shown(SceneUtil.guiMessageBox));
+		Assert.Same(england, game.players.current);
+		click("EndTurn");
+		click("OK");
+		Assert.False(shown(SceneUtil.guiMessageBox));
+		Assert.NotSame(england, game.players.current);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void aWindowsCloseAndHelpTooltipsGoWhenTheMouseLeavesAndItsCommandIconTellsNameThenDescription()
+	{
+		GameScene scene = newGame();
+		click("NationEnSelected");
+		hover("Close", true);
+		Assert.Equal(str(LocalizedStrCode.GUIInfoBox_ClicToClose), UITooltip.shownText);
+		hover("Close", false);
+		Assert.Null(UITooltip.shownText);
+		click("Close");
+		select(scene, "Kingsport");
+		click("Infos");
+		click("OK");
+		hover("Help", true);
+		Assert.Equal(str(LocalizedStrCode.GeneralStrings_Help_TT_ClickToShow), UITooltip.shownText);
+		hover("Help", false);
+		Assert.Null(UITooltip.shownText);
+		click("Close");
+
+		// the build window's command icon: the command's name, then its description
+		select(scene, "Kingsport");
+		scene.onBuildCommand();
+		TestGame.frames(30);
+		click("OK");
+		hover("CommandIcon", true);
+		string title = str(LocalizedStrCode.GameScene_TT_Command_BuildForces);
+		Assert.Equal(title, UITooltip.shownText);
+		TestGame.frames((int)(PreferencesManager.tooltipAdvancedDisplayDelay * 30) + 2);
+		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc), UITooltip.shownText);
+	}
+
+	[Fact]
+	public void aQuestionOffersCancelEvenWithoutACancelAnswer()
+	{
+		// the quit button's question comes with a yes only
+		start();
+		click("Quit");
+		Assert.Equal(str(LocalizedStrCode.Alert_ConfirmQuitGame_Title), text("AlertTitle"));
+		click("Cancel");
+		Assert.False(Application.isQuitting);
+		Assert.False(shown(SceneUtil.guiMessageBox));
+		click("Quit");
+		click("OK");
+		Assert.True(Application.isQuitting);
+	}
+
+	[Fact]
+	public void theSpyRatingRowTheRootFittingAndTheDiagnosticComponentsDoTheirWork()
+	{
+		GameScene scene = newGame();
+		Player england = game.players.current;
+
+		// a spied region's infos: a row of three marks a spied value, the best ones coloured
+		new SpyOrder(england.id, 3u, game.scenario.year).execute(england.id);
+		select(scene, "Greywater");
+		click("Infos");
+		click("OK");
+		SpyData spied = england.spyDataForRegionId(3u);
+		Assert.Equal(LocalizeManager.formatLocalNumber(Army.unitCountForLifePoints(spied.armyCount)), text("Army"));
+		TallenorRate rate = find("ArmySpyRate").GetComponent<TallenorRate>();
+		Assert.True(rate.gameObject.activeSelf);
+		Assert.False(rate.GetComponent<UISprite>().enabled);
+		List<UISprite> marks = new List<UISprite>(rate.GetComponentsInChildren<UISprite>());
+		marks.Remove(rate.GetComponent<UISprite>());
+		Assert.Equal(new[] { "Rate_1On3", "Rate_2On3", "Rate_3On3" }, marks.ConvertAll(m => m.name).ToArray());
+		// the marks of the rate first, in its tier's colour, then the dimmed ones
+		int rated = marks.FindLastIndex(m => m.color.a == 1f) + 1;
+		Assert.True(rated >= 1);
+		Assert.All(marks.GetRange(rated, 3 - rated), m => Assert.Equal(0.5f, m.color.a));
+
+		// a wide screen lowers the interface's height to keep its proportions, once
+		Screen.width = 1920;
+		Screen.height = 1080;
+		GameObject root = Build.Root("S_Wide");
+		UIRoot uiRoot = root.AddComponent<UIRoot>();
+		UIRootAdjustment fitting = root.AddComponent<UIRootAdjustment>();
+		Build.Done(root);
+		TestGame.frames(1);
+		Assert.Equal(1152, uiRoot.manualHeight);
+		Assert.False(fitting.enabled);
+
+		// the diagnostics: the reporter unpacks nothing on a desktop, the mouse test follows a drag
+		GameObject diagnostics = Build.Root("S_Diagnostics");
+		diagnostics.AddComponent<TestReporter>();
+		Camera camera = diagnostics.AddComponent<Camera>();
+		diagnostics.AddComponent<TestMouseUpDown>().camera3D = camera;
+		Build.Done(diagnostics);
+		Input.mousePosition = new Vector3(960f, 540f, 0f);
+		TestGame.frames(2);
+		Vector3 to = camera.ScreenToWorldPoint(Input.mousePosition);
+		UICamera.Notify(diagnostics, "OnDrag", new Vector2(5f, 5f));
+		Assert.Equal(to.x, diagnostics.transform.localPosition.x, 3);
+		Assert.Equal(to.z, diagnostics.transform.localPosition.z, 3);
+		Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "assets")));
+		Assert.Empty(Engine.exceptions);
+	}
+}
