@@ -67,7 +67,6 @@ public class GameController : MonoSingleton<GameController>
 			saveUserProfile();
 		}
 
-		scenario = new ScenarioController();
 		// Made after the language is set: it loads the loading tips of that language.
 		sceneLoader = new SceneLoaderController();
 	}
@@ -92,6 +91,8 @@ public class GameController : MonoSingleton<GameController>
 	/// </summary>
 	public void showMainMenu()
 	{
+		// No game outside a game: the options' abandon entry tells by a missing player list.
+		scenario = null;
 		pausedGame = false;
 		justLoadedGame = false;
 		allowUserInteraction = true;
