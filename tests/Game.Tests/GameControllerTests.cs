@@ -9,25 +9,10 @@ using Xunit;
 
 /// <summary>
 /// The engine's part for these tests, as the host does it (the scenes the game asks for and the
-/// assets it loads), and the preferences restored after each test.
+/// assets it loads).
 /// </summary>
-public abstract class GameSessionTest : IDisposable
+public abstract class GameSessionTest
 {
-	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
-
-	protected GameSessionTest()
-	{
-		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (!field.IsLiteral && !field.IsInitOnly)
-				savedPreferences[field] = field.GetValue(null);
-	}
-
-	public void Dispose()
-	{
-		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
-			pair.Key.SetValue(null, pair.Value);
-	}
-
 	protected static string shippedScenario
 	{
 		get { return SystemUtil.combinePath(PreferencesManager.pathToGameMapsDir, "Narrows"); }

@@ -22,9 +22,6 @@ public class HostTests
 	[Fact]
 	public void readmeSessionPlaysATurnThenSavesAndLoads()
 	{
-		Dictionary<FieldInfo, object> preferences = typeof(PreferencesManager)
-			.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly)
-			.ToDictionary(f => f, f => f.GetValue(null));
 		string userDir = TestGame.reset();
 		string script = readmeSession();
 		TextReader stdin = Console.In;
@@ -41,8 +38,6 @@ public class HostTests
 		{
 			Console.SetIn(stdin);
 			Console.SetOut(stdout);
-			foreach (KeyValuePair<FieldInfo, object> field in preferences)
-				field.Key.SetValue(null, field.Value);
 			TestGame.reset();
 		}
 		string log = output.ToString();

@@ -8,23 +8,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class JobsScreensAndConsoleTests : IDisposable
+public class JobsScreensAndConsoleTests
 {
-	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
-
-	public JobsScreensAndConsoleTests()
-	{
-		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (!field.IsLiteral && !field.IsInitOnly)
-				savedPreferences[field] = field.GetValue(null);
-	}
-
-	public void Dispose()
-	{
-		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
-			pair.Key.SetValue(null, pair.Value);
-	}
-
 	static GameController game { get { return GameController.Instance; } }
 
 	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }

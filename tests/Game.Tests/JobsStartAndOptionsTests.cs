@@ -8,23 +8,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class JobsStartAndOptionsTests : IDisposable
+public class JobsStartAndOptionsTests
 {
-	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
-
-	public JobsStartAndOptionsTests()
-	{
-		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (!field.IsLiteral && !field.IsInitOnly)
-				savedPreferences[field] = field.GetValue(null);
-	}
-
-	public void Dispose()
-	{
-		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
-			pair.Key.SetValue(null, pair.Value);
-	}
-
 	// The engine opens the first scene with the host's loaders, then the game runs a second.
 	static GameController start(Func<string, Type, UnityEngine.Object> assets = null)
 	{

@@ -8,19 +8,8 @@ using Xunit;
 
 public class MapTests : IDisposable
 {
-	readonly Dictionary<FieldInfo, object> savedPreferences = new Dictionary<FieldInfo, object>();
-
-	public MapTests()
-	{
-		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (!field.IsLiteral && !field.IsInitOnly)
-				savedPreferences[field] = field.GetValue(null);
-	}
-
 	public void Dispose()
 	{
-		foreach (KeyValuePair<FieldInfo, object> pair in savedPreferences)
-			pair.Key.SetValue(null, pair.Value);
 		UICamera.lastEventPosition = Vector2.zero;
 	}
 

@@ -15,13 +15,9 @@ using Xunit;
 /// centre, fortified, port; 8 armies, 4 fleets) and Ashdale 2 (3 armies); Germany (1) holds Hafenmark
 /// 6, Kronwald 7 (fortified, 8 armies) and Steinfeld 8 (3 armies); France (2) Valmont 4, Port Solenne
 /// 5 (3 armies, 4 fleets) and Amar 10; the minor Free Cities Greywater 3, Saltcliff 9 and Kell 11.
-/// Scenario files overwrite PreferencesManager fields, which Dispose puts back.
 /// </summary>
-public abstract class SmallGame : IDisposable
+public abstract class SmallGame
 {
-	readonly Dictionary<FieldInfo, object> preferences = typeof(PreferencesManager)
-		.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly)
-		.ToDictionary(f => f, f => f.GetValue(null));
 	protected readonly ScenarioController game;
 	protected readonly Player england, germany;
 
@@ -42,12 +38,6 @@ public abstract class SmallGame : IDisposable
 				player.setIA(new TallenorIA());
 		game.players.current = england = game.players.playerAtIndex(0);
 		germany = game.players.playerAtIndex(1);
-	}
-
-	public void Dispose()
-	{
-		foreach (KeyValuePair<FieldInfo, object> field in preferences)
-			field.Key.SetValue(null, field.Value);
 	}
 
 	protected static Region region(uint id) { return ((RegionId)id).toRegion(); }

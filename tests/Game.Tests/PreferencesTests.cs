@@ -6,23 +6,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class PreferencesTests : IDisposable
+public class PreferencesTests
 {
-	readonly Dictionary<FieldInfo, object> saved = new Dictionary<FieldInfo, object>();
-
-	public PreferencesTests()
-	{
-		foreach (FieldInfo field in typeof(PreferencesManager).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (!field.IsLiteral && !field.IsInitOnly)
-				saved[field] = field.GetValue(null);
-	}
-
-	public void Dispose()
-	{
-		foreach (KeyValuePair<FieldInfo, object> pair in saved)
-			pair.Key.SetValue(null, pair.Value);
-	}
-
 	static Dictionary<string, object> throughFile(Dictionary<string, object> root, string path)
 	{
 		ParserUtil.save(root, path, true);

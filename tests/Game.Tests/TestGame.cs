@@ -1,12 +1,20 @@
 // Shared test set-up: a fresh engine state, the shipped data and a user folder of the test's own.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 public static class TestGame
 {
+	// The settings as the program starts with them: scenario files and tests change them, reset puts them back.
+	static readonly Dictionary<FieldInfo, object> sPreferences = typeof(PreferencesManager)
+		.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.ToDictionary(f => f, f => f.GetValue(null));
+
 	public static string repoRoot
 	{
 		get
@@ -18,10 +26,12 @@ public static class TestGame
 		}
 	}
 
-	/// <summary>Resets the engine, points Application at the repo's Assets and a new empty user folder, returned.</summary>
+	/// <summary>Resets the engine and the settings, points Application at the repo's Assets and a new empty user folder, returned.</summary>
 	public static string reset()
 	{
 		Engine.Reset();
+		foreach (KeyValuePair<FieldInfo, object> pair in sPreferences)
+			pair.Key.SetValue(null, pair.Value);
 		Application.dataPath = Path.Combine(repoRoot, "Assets");
 		Application.streamingAssetsPath = Path.Combine(repoRoot, "Assets", "StreamingAssets");
 		string userDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
