@@ -73,32 +73,7 @@ public class AnimationManager : MonoSingleton<AnimationManager>
 	/// </summary>
 	protected List<MoveOrder> executedMoveOrders()
 	{
-		List<MoveOrder> result = new List<MoveOrder>();
-		PlayerList players = MonoSingleton<GameController>.Instance.players;
-		OrderList orders = MonoSingleton<GameController>.Instance.orders;
-		if (players == null || orders == null)
-		{
-			return result;
-		}
-
-		for (int i = 0; i < players.count; ++i)
-		{
-			Player player = players.playerAtIndex(i);
-			Order[] playerOrders = player == null ? null : orders.ordersForPlayer(player.id);
-			if (playerOrders == null)
-			{
-				continue;
-			}
-			foreach (Order order in playerOrders)
-			{
-				MoveOrder moveOrder = order as MoveOrder;
-				if (moveOrder != null && moveOrder.done && !moveOrder.canceled)
-				{
-					result.Add(moveOrder);
-				}
-			}
-		}
 		// OrderBy keeps the players' order within a round
-		return result.OrderBy(order => order.round).ToList();
+		return DraftUtils.moveOrders().Where(order => order.done && !order.canceled).OrderBy(order => order.round).ToList();
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Sums over the pending move orders of the running game, for the map's move views, the AI and
 /// the achievements.
@@ -39,11 +41,28 @@ public static class DraftUtils
 	/// </summary>
 	public static uint lifePointsForRegionOrders(UnitType unitType, RegionId regionId)
 	{
-		PlayerList players = GameController.Instance.players;
-		OrderList orders = GameController.Instance.orders;
-		if (players == null || orders == null || regionId == null)
+		if (regionId == null)
 			return 0;
 		uint total = 0;
+		foreach (MoveOrder moveOrder in moveOrders())
+		{
+			if (moveOrder.canBeExecuted()
+				&& (moveOrder.regionOriginId == regionId || moveOrder.regionDestinationId == regionId))
+				total = SystemUtil.addConstraint(total, lifePoints(moveOrder, unitType));
+		}
+		return total;
+	}
+
+	/// <summary>
+	/// The move orders of every player, player after player.
+	/// </summary>
+	public static List<MoveOrder> moveOrders()
+	{
+		List<MoveOrder> result = new List<MoveOrder>();
+		PlayerList players = GameController.Instance.players;
+		OrderList orders = GameController.Instance.orders;
+		if (players == null || orders == null)
+			return result;
 		for (int i = 0; i < players.count; i++)
 		{
 			Player player = players.playerAtIndex(i);
@@ -53,12 +72,11 @@ public static class DraftUtils
 			foreach (Order order in playerOrders)
 			{
 				MoveOrder moveOrder = order as MoveOrder;
-				if (moveOrder != null && moveOrder.canBeExecuted()
-					&& (moveOrder.regionOriginId == regionId || moveOrder.regionDestinationId == regionId))
-					total = SystemUtil.addConstraint(total, lifePoints(moveOrder, unitType));
+				if (moveOrder != null)
+					result.Add(moveOrder);
 			}
 		}
-		return total;
+		return result;
 	}
 
 	private static uint lifePoints(MoveOrder order, UnitType unitType)
