@@ -22,9 +22,9 @@ static partial class Scenes
 		{ SceneUtil.options, Options },
 		{ SceneUtil.rules, RulesScene },
 		{ SceneUtil.credits, () => Page(SceneUtil.credits) },
-		{ SceneUtil.achievements, () => Page(SceneUtil.achievements) },
-		{ SceneUtil.scores, () => Page(SceneUtil.scores) },
-		{ SceneUtil.statistics, () => Page(SceneUtil.statistics) },
+		{ SceneUtil.achievements, AchievementsScene },
+		{ SceneUtil.scores, ScoresScene },
+		{ SceneUtil.statistics, StatisticsScene },
 		{ SceneUtil.game, Game },
 		{ SceneUtil.rankScreen, Rank },
 		{ SceneUtil.winGame, () => EndPage(SceneUtil.winGame) },
@@ -39,8 +39,8 @@ static partial class Scenes
 		{ SceneUtil.guiSubversion, () => Window(SceneUtil.guiSubversion) },
 		{ SceneUtil.guiMessageBox, MessageBox },
 		{ SceneUtil.guiRegionInfos, RegionInfos },
-		{ SceneUtil.guiWarTable, () => Window(SceneUtil.guiWarTable) },
-		{ SceneUtil.guiWarReport, () => Window(SceneUtil.guiWarReport) },
+		{ SceneUtil.guiWarTable, WarTable },
+		{ SceneUtil.guiWarReport, WarReport },
 		{ SceneUtil.guiLanguageBox, LanguageBox },
 		{ SceneUtil.guiCancelMoveForces, CancelMoveForces },
 	};
@@ -254,24 +254,6 @@ static partial class Scenes
 			Build.Button(entity, "Delete " + save.Name, entity.onDelete);
 		}
 		grid.repositionNow = true;
-		CloseButton(root);
-		return Done(root);
-	}
-
-	// The save window: the name typed in its field (ended with Return) or the Save button saves the game.
-	static GameObject SaveGame()
-	{
-		GameObject root = Root(SceneUtil.saveGame);
-		Text(root, "Title", LocalizedStrCode.Options_Save);
-		UIInput input = Build.Add<UIInput>(root, "SaveName");
-		input.label = Build.Label(input, "Label");
-		EventDelegate.Callback save = () =>
-		{
-			controller.save(input.value);
-			controller.closeCurrentScene();
-		};
-		EventDelegate.Set(input.onSubmit, save);
-		Build.Button(root, "Save", save);
 		CloseButton(root);
 		return Done(root);
 	}
