@@ -47,9 +47,8 @@ public class Statistics : MonoBehaviour {
         LocalizeManager localize = MonoSingleton<LocalizeManager>.Instance;
         StringBuilder text = new StringBuilder(player.nationId.valid() ? player.nationId.toNation().nameM : player.name);
 
-        text.Append("\n");
         for (int i = 0; i < orderTypes.Length; i++) {
-            text.AppendFormat("{0} {1}  ", localize.strFor(orderNames[i]), stats.nbOrdersForType(player.id, orderTypes[i]));
+            text.AppendFormat(i == 0 ? "\n{0} {1}" : "  {0} {1}", localize.strFor(orderNames[i]), stats.nbOrdersForType(player.id, orderTypes[i]));
         }
         text.AppendFormat("\n{0} {1}", localize.strFor(LocalizedStrCode.GUIWarReport_Title), stats.nbBattle(player.id));
 
