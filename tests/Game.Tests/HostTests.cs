@@ -49,8 +49,8 @@ public class HostTests
 		{
 			"< move 0 Northmarch Kingsport 1", "Command OK : Move from Northmarch to Kingsport Army : 1",
 			"< click OK", "[InfoBox/InfoBoxMessage] Germany",
-			"< click OK", "[InfoBox/InfoBoxTitle] GUIInfoBox_StartBattle",
-			"[InfoBox/InfoBoxTitle] GUIInfoBox_StartTurn", "[InfoBox/InfoBoxMessage] England",
+			"< click OK", "[InfoBox/InfoBoxTitle] The battles begin",
+			"[InfoBox/InfoBoxTitle] New turn", "[InfoBox/InfoBoxMessage] England",
 			"< click InfoBox", "[Map/Northmarch/Anchor_Unit_7/UnitCount] 200", "[Map/Kingsport/Anchor_Unit_9/UnitCount] 900",
 			"< narrows1", "Game saved in " + saved,
 			"< click Load narrows1", "Loading " + saved, "LOAD Orders File", "PLAYER (1) TYPE Human",

@@ -238,7 +238,7 @@ public class JobsStartAndOptionsTests
 	public void labelsShowTheStringsAndFontOfTheLanguageChosenAndNumbersAndMoneyAreFormatted()
 	{
 		TestGame.reset();
-		// Only English strings are shipped: a second language of the test's own.
+		// Strings of the test's own, in two languages.
 		string streaming = streamingCopy();
 		File.WriteAllText(Path.Combine(streaming, "Config", PreferencesManager.localizationGameDataFileName),
 			"{\"English\": {\"game\": {\"MainMenu_NewGame\": \"New game\", \"Options_Title\": \"Options\"}, \"tipsandtricks\": {\"tip1\": \"Hold the ports.\"}},\n" +
