@@ -583,8 +583,13 @@ public class ScenarioController
 		}
 	}
 
+	/// <summary>
+	/// The interface language has changed: the scenario's names and descriptions are read again in
+	/// that language, as load reads them.
+	/// </summary>
 	public void onChangeLocalization(SystemLanguage locale)
 	{
+		loadLocaleFile(SystemUtil.combinePath(scenarioBaseDirPath, PreferencesManager.localizationScenarioDataFileName), locale);
 	}
 
 	protected void okError()
@@ -775,7 +780,16 @@ public class ScenarioController
 			MonoSingleton<TallenorFlashInfoManager>.Instance.load(scenarioBaseDirPath);
 			Debugger.Log("LOAD RandomEvents File \t\t[ OK ]");
 		}
-			
+
+		return loadLocaleFile(localFile, MonoSingleton<LocalizeManager>.Instance.currentLocale);
+	}
+
+	/// <summary>
+	/// The names and descriptions of the scenario, its nations and regions in that language, from
+	/// the scenario's localization file.
+	/// </summary>
+	protected bool loadLocaleFile(string localFile, SystemLanguage locale)
+	{
 		Dictionary<string, object>	dict	= null;
 		
 		// A missing locale file still counts as a successful load; text is simply left
@@ -792,10 +806,10 @@ public class ScenarioController
 		}
 		
 		Debugger.Log("LOAD Locale File \t\t\t[ OK ]");
-		// Only the current locale's section is applied; other languages are ignored.
-		if (dict != null && dict.ContainsKey(MonoSingleton<LocalizeManager>.Instance.currentLocale.ToString()))
+		// Only that locale's section is applied; other languages are ignored.
+		if (dict != null && dict.ContainsKey(locale.ToString()))
 		{
-			dict = dict[MonoSingleton<LocalizeManager>.Instance.currentLocale.ToString()] as Dictionary<string, object>;
+			dict = dict[locale.ToString()] as Dictionary<string, object>;
 			if (dict == null)
 				return true;
 			current.stringsFromDictionary(dict);
