@@ -50,7 +50,7 @@ public class Statistics : MonoBehaviour {
         for (int i = 0; i < orderTypes.Length; i++) {
             text.AppendFormat(i == 0 ? "\n{0} {1}" : "  {0} {1}", localize.strFor(orderNames[i]), stats.nbOrdersForType(player.id, orderTypes[i]));
         }
-        text.AppendFormat("\n{0} {1}", localize.strFor(LocalizedStrCode.GUIWarReport_Title), stats.nbBattle(player.id));
+        text.AppendFormat("\n{0} {1}", localize.strFor(LocalizedStrCode.Rules_Tab_Combats), stats.nbBattle(player.id));
 
         // The score and the treasury after each turn played, the first turn first; a turn whose
         // statistics are not loaded is left out.

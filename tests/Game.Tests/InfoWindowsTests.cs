@@ -209,7 +209,7 @@ public class InfoWindowsTests
 			Assert.Equal(players[i].nationId.toNation().nameM, lines[0]);
 			Assert.Contains(str(LocalizedStrCode.GameScene_TT_Command_MoveForces) + " " + StatisticsManager.Instance.nbOrdersForType(players[i].id, OrderType.Move), lines[1]);
 			Assert.Contains(str(LocalizedStrCode.GameScene_TT_Command_Spy) + " " + StatisticsManager.Instance.nbOrdersForType(players[i].id, OrderType.Spy), lines[1]);
-			Assert.Equal(str(LocalizedStrCode.GUIWarReport_Title) + " " + StatisticsManager.Instance.nbBattle(players[i].id), lines[2]);
+			Assert.Equal(str(LocalizedStrCode.Rules_Tab_Combats) + " " + StatisticsManager.Instance.nbBattle(players[i].id), lines[2]);
 			Assert.Equal(str(LocalizedStrCode.GameScene_TT_VP) + " " + LocalizeManager.formatLocalNumber(stat.pvScore), lines[3]);
 			Assert.Equal(str(LocalizedStrCode.GeneralStrings_Treasury) + " " + LocalizeManager.formatLocalDevise(stat.treasuryEarned), lines[4]);
 		}
