@@ -28,6 +28,7 @@ static partial class Scenes
 		tooltips.subversionCommand = Tooltip(scene.commands.subversion);
 		tooltips.infosCommand = Tooltip(scene.commands.infos);
 		tooltips.options = Tooltip(Build.Button(root, "Options", scene.onOptionsCommand));
+		TooltipObject(root);
 		return Done(root);
 	}
 

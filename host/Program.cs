@@ -12,6 +12,8 @@ using UnityEngine;
 ///   click X Y       clicks at that screen point (the map's region there, or a unit counter)
 ///   click NAME      clicks the object of that name (of the scene in front when several have it)
 ///   slide NAME V    drags the slider of that name to V (0 to 1)
+///   hover NAME      puts the pointer over the object of that name (its tooltip shows after the
+///                   delay), `hover` alone takes it off
 ///   wait S          lets S seconds of game time pass
 ///   anything else   is typed into the focused text field (the debug console's when it is open)
 ///                   and ended with Return
@@ -109,6 +111,18 @@ static class Program
 			else
 			{
 				slider.value = x;
+			}
+		}
+		else if (verb == "hover")
+		{
+			GameObject go = words.Length > 1 ? Find(rest) : null;
+			if (go == null && words.Length > 1)
+			{
+				Console.WriteLine("? nothing at " + rest);
+			}
+			else
+			{
+				UICamera.hoveredObject = go;
 			}
 		}
 		else if (verb == "wait" && words.Length == 2 && Number(words[1], out x))
@@ -235,7 +249,12 @@ static class Program
 		{
 			string text = label.enabled ? NGUIText.StripSymbols(label.text) : string.Empty;
 			string before;
-			if (string.IsNullOrEmpty(text) || (sShown.TryGetValue(label, out before) && before == text))
+			if (string.IsNullOrEmpty(text))
+			{
+				sShown.Remove(label);	// hidden: the same text shown again is printed again
+				continue;
+			}
+			if (sShown.TryGetValue(label, out before) && before == text)
 			{
 				continue;
 			}

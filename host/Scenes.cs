@@ -94,6 +94,14 @@ static partial class Scenes
 
 	static UILabel Text(GameObject parent, string name, LocalizedStrCode code) { return Text(parent.transform, name, code); }
 
+	// NGUI's tooltip of a scene whose widgets have tooltips (the windows over the game use the
+	// game's): its label shows their text.
+	static void TooltipObject(GameObject root)
+	{
+		TallenorGameTooltip tooltip = Build.Add<TallenorGameTooltip>(root, "Tooltip");
+		tooltip.text = Build.Label(tooltip, "Label");
+	}
+
 	// A button that closes the scene in front.
 	static void CloseButton(GameObject root)
 	{
@@ -207,6 +215,7 @@ static partial class Scenes
 		tooltips.startGameBtn = launch.gameObject.AddComponent<NewGameLaunchTooltip>();
 		Build.Button(root, "Help", newGame.onShowHelpAlert).gameObject.AddComponent<HelpButtonGUITooltip>();
 		Build.Button(root, "Close", newGame.onClose).gameObject.AddComponent<CloseGUITooltip>();
+		TooltipObject(root);
 		return Done(root);
 	}
 
@@ -307,6 +316,7 @@ static partial class Scenes
 		strings.musicLabel = Build.Label(music, "Label");
 
 		Build.Button(root, "Close", options.onClose).gameObject.AddComponent<CloseGUITooltip>();
+		TooltipObject(root);
 		return Done(root);
 	}
 
@@ -332,6 +342,7 @@ static partial class Scenes
 		root.AddComponent<RulesStrings>().title = Build.Label(root, "Title");
 		Build.Clickable<ShowRulesButton>(root, "ShowRules").gameObject.AddComponent<RulesGUIButtonTooltip>();
 		Build.Button(root, "Close", rules.onClose);
+		TooltipObject(root);
 		return Done(root);
 	}
 

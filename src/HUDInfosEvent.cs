@@ -39,7 +39,7 @@ public class HUDInfosEvent : MonoBehaviour{
 	
 	public void OnTooltip(bool show){
 		// Assumes setInfosEvent ran with a non-null info.
-		UITooltip.Show (infos.title);
+		UITooltip.Show (show ? infos.title : null);
 	}
 	
 

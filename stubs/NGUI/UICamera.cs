@@ -1,4 +1,4 @@
-// Stand-in for NGUI's event side: UICamera (event cameras, selection, clicks), UIEventListener and UITooltip.
+// Stand-in for NGUI's event side: UICamera (event cameras, selection, hover, clicks), UIEventListener and UITooltip.
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
@@ -11,6 +11,9 @@ public class UICamera : MonoBehaviour
 	public float tooltipDelay = 1f;
 
 	static GameObject mSelected;
+	static GameObject mHover;
+	static int mHoverFrame;
+	static bool mTooltipShown;
 
 	// The camera of the first event camera.
 	public static Camera mainCamera
@@ -33,6 +36,36 @@ public class UICamera : MonoBehaviour
 			mSelected = value;
 			if (old != null) Notify(old, "OnSelect", false);
 			if (value != null) Notify(value, "OnSelect", true);
+		}
+	}
+
+	// The object under the pointer; changing it hides the tooltip shown (OnTooltip(false) to the old
+	// one), sends OnHover(false) to the old one and OnHover(true) to the new one, which gets
+	// OnTooltip(true) once the pointer has stayed tooltipDelay seconds.
+	public static GameObject hoveredObject
+	{
+		get { return mHover; }
+		set
+		{
+			if (mHover == value) return;
+			GameObject old = mHover;
+			mHover = value;
+			if (mTooltipShown) Notify(old, "OnTooltip", false);
+			if (mTooltipShown) UITooltip.Show(null);	// also when the old one is gone or hidden
+			if (old != null) Notify(old, "OnHover", false);
+			mTooltipShown = false;
+			mHoverFrame = Engine.frame;
+			if (value != null) Notify(value, "OnHover", true);
+		}
+	}
+
+	// The delay runs in real time (frames), so a paused game (timeScale 0) still shows tooltips.
+	protected virtual void Update()
+	{
+		if (mHover != null && !mTooltipShown && (Engine.frame - mHoverFrame) * Engine.frameTime >= tooltipDelay)
+		{
+			mTooltipShown = true;
+			Notify(mHover, "OnTooltip", true);
 		}
 	}
 
@@ -60,6 +93,7 @@ public class UICamera : MonoBehaviour
 		if (go == null || !go.activeInHierarchy) return false;
 		Collider col = go.GetComponent<Collider>();
 		if (col != null && !col.enabled) return false;
+		if (mTooltipShown) Notify(mHover, "OnTooltip", false);	// a press hides the tooltip
 		selectedObject = go;
 		Notify(go, "OnClick", null);
 		return true;
@@ -91,7 +125,11 @@ public class UITooltip : MonoBehaviour
 
 	public UILabel text;
 
-	protected virtual void Awake() { mInstance = this; }
+	// The tooltip of the scene in front: the one enabled last (a scene shown again takes it back);
+	// a hidden scene's shows nothing.
+	protected virtual void OnEnable() { mInstance = this; }
+
+	protected virtual void OnDisable() { if (text != null) text.text = null; }
 
 	protected virtual void OnDestroy() { if (mInstance == this) mInstance = null; }
 

@@ -1,0 +1,83 @@
+// Issue 16 in a running game as the host program joins it: the tooltip that the pointer brings
+// up, the score of the regions held at a turn's end, and the joins of a game's first turn, of a
+// loaded game and of the new game's scenario list.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TooltipsAndJoinsTests
+{
+	static GameController game { get { return GameController.Instance; } }
+
+	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
+
+	static int frames(float seconds) { return (int)Math.Ceiling(seconds / Engine.frameTime) + 1; }
+
+	// The program's start and the main menu's New Game screen.
+	static void newGameScreen()
+	{
+		TestGame.reset();
+		Application.sceneLoader = Scenes.Load;
+		Resources.loader = Prefabs.Load;
+		Application.LoadLevel(SceneUtil.scenes[0]);
+		TestGame.frames(30);
+		click("NewGame");
+	}
+
+	// A new game as a person starts it: Launch, Continue, and the click that closes the turn box.
+	static void newGame()
+	{
+		newGameScreen();
+		click("Launch");
+		click("Continue");
+		click("InfoBox");
+	}
+
+	// The active object of that name built last, as the host finds it.
+	static GameObject find(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().LastOrDefault(t => t.name == name)?.gameObject;
+	}
+
+	static void click(string name)
+	{
+		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
+		TestGame.frames(30);
+	}
+
+	[Fact]
+	public void hoveringACommandShowsItsTooltipAfterTheDelayThenTheAdvancedTextAndLeavingHidesIt()
+	{
+		newGame();
+		// a click on a region of the player's nation (the middle of its zone) shows its commands
+		Map map = UnityEngine.Object.FindObjectOfType<Map>();
+		Region region = game.regions.list.First(r => !(r is SeaRegion) && r.nationId == game.players.current.nationId);
+		Vector3 middle = region.position + region.zone.Aggregate(Vector3.zero, (sum, p) => sum + p) / region.zone.Length;
+		UICamera.lastEventPosition = new Vector2(middle.x, middle.y);
+		Assert.Same(region, map.getRegionViewTouched(UICamera.lastEventPosition).region);
+		Assert.True(UICamera.Click(map.gameObject));
+		TestGame.frames(2);
+
+		UILabel tooltip = UnityEngine.Object.FindObjectOfType<TallenorGameTooltip>().text;
+		UICamera.hoveredObject = find("Move");
+		TestGame.frames(1);
+		Assert.True(string.IsNullOrEmpty(tooltip.text));
+		TestGame.frames(frames(PreferencesManager.tooltipSimpleDisplayDelay));
+		string title = str(LocalizedStrCode.GameScene_TT_Command_MoveForces);
+		Assert.Equal(title, tooltip.text);
+		TestGame.frames(frames(PreferencesManager.tooltipAdvancedDisplayDelay));
+		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc), tooltip.text);
+		UICamera.hoveredObject = null;
+		TestGame.frames(1);
+		Assert.True(string.IsNullOrEmpty(tooltip.text));
+
+		// a flash info of the HUD shows its title, and hides it when the pointer leaves
+		HUDInfosEvent info = UnityEngine.Object.FindObjectOfType<HUDInfosEvent>();
+		info.OnTooltip(true);
+		Assert.Equal(info.infos.title, tooltip.text);
+		info.OnTooltip(false);
+		Assert.True(string.IsNullOrEmpty(tooltip.text));
+	}
+}
