@@ -501,11 +501,13 @@ public class GameController : MonoSingleton<GameController>
 	}
 
 	/// <summary>
-	/// All players have played: the season advances, incomes, orders and battles are resolved.
+	/// All players have played: the season advances, incomes, orders and battles are resolved, then
+	/// each player scores its regions' values.
 	/// </summary>
 	public void turnEndedEvent()
 	{
 		scenario.turnEndedEvent();
+		scenario.computeVictoryPoints();
 	}
 
 	/// <summary>

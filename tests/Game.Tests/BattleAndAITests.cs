@@ -25,7 +25,9 @@ public class BattleAndAITests : SmallGame
 		Assert.True(battle.attackerWonLastBattle());
 		Assert.Equal(23u - battle.totalAttackerUnitLost(UnitType.Army), armies(5));
 		Assert.Equal(0u, armies(2));
-		Assert.Equal(PreferencesManager.pvAmountWinBattle + (int)region(5).pvValue, england.score);
+		// the battle's points, then the turn's end adds the values of the regions held
+		int held = game.regions.list.Where(r => !(r is SeaRegion) && r.nationId == england.nationId).Sum(r => (int)r.pvValue);
+		Assert.Equal(PreferencesManager.pvAmountWinBattle + (int)region(5).pvValue + held, england.score);
 	}
 
 	[Fact]

@@ -80,4 +80,19 @@ public class TooltipsAndJoinsTests
 		info.OnTooltip(false);
 		Assert.True(string.IsNullOrEmpty(tooltip.text));
 	}
+
+	[Fact]
+	public void theEndOfATurnAddsTheValuesOfTheRegionsHeldToEachPlayersScore()
+	{
+		newGame();
+		Player[] players = Enumerable.Range(0, game.players.count).Select(i => game.players.playerAtIndex(i)).Where(p => p.nationId.valid() && !p.nationId.toNation().isMinor).ToArray();
+		int[] before = players.Select(p => p.score).ToArray();
+		game.turnEndedEvent();
+		for (int i = 0; i < players.Length; i++)
+		{
+			int held = game.regions.list.Where(r => !(r is SeaRegion) && r.nationId == players[i].nationId).Sum(r => (int)r.pvValue);
+			Assert.Equal(before[i] + held, players[i].score);
+		}
+		Assert.Contains(players, p => p.score > 0);
+	}
 }
