@@ -14,8 +14,8 @@ public class HUDCurrentNation : MonoBehaviour {
 	public UISprite Un;
 
 	// Use this for initialization
-	void Start () {
-		// Starts on the Undefined flag until setNation picks a nation.
+	void Awake () {
+		// Starts on the Undefined flag until setNation picks a nation (Awake, before GameScene.Start sets it).
 		this.setSelected(NationFlagType.Undefined);
 	}
 

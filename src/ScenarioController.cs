@@ -771,9 +771,6 @@ public class ScenarioController
 				return (false);
 			players = pList;
 			Debugger.Log("LOAD Players File \t\t[ OK ]");
-
-			MonoSingleton<TallenorFlashInfoManager>.Instance.load(scenarioBaseDirPath);
-			Debugger.Log("LOAD RandomEvents File \t\t[ OK ]");
 		}
 			
 		Dictionary<string, object>	dict	= null;
@@ -788,7 +785,6 @@ public class ScenarioController
 		catch
 		{
 		    Debugger.LogWarning("Can't load file : " + localFile);
-		    return (true);
 		}
 		
 		Debugger.Log("LOAD Locale File \t\t\t[ OK ]");
@@ -796,11 +792,19 @@ public class ScenarioController
 		if (dict != null && dict.ContainsKey(MonoSingleton<LocalizeManager>.Instance.currentLocale.ToString()))
 		{
 			dict = dict[MonoSingleton<LocalizeManager>.Instance.currentLocale.ToString()] as Dictionary<string, object>;
-			if (dict == null)
-				return true;
-			current.stringsFromDictionary(dict);
-			nations.stringsFromDictionary(dict);
-			regions.stringsFromDictionary(dict);
+			if (dict != null)
+			{
+				current.stringsFromDictionary(dict);
+				nations.stringsFromDictionary(dict);
+				regions.stringsFromDictionary(dict);
+			}
+		}
+
+		// The flash infos last, so a nation's intro takes the nation's name read above.
+		if (!newScenario)
+		{
+			MonoSingleton<TallenorFlashInfoManager>.Instance.load(scenarioBaseDirPath);
+			Debugger.Log("LOAD RandomEvents File \t\t[ OK ]");
 		}
 		return (true);
 	}

@@ -95,4 +95,21 @@ public class TooltipsAndJoinsTests
 		}
 		Assert.Contains(players, p => p.score > 0);
 	}
+
+	[Fact]
+	public void theFirstTurnShowsTheCurrentFlagAndALoadedGamesIntroIsTitledWithItsNation()
+	{
+		newGame();
+		Nation nation = game.players.current.nationId.toNation();
+		HUDCurrentNation flag = UnityEngine.Object.FindObjectOfType<HUDCurrentNation>();
+		Assert.True(find("Current" + nation.flagType.ToString().Substring("Flag_".Length)).GetComponent<UISprite>().enabled);
+		Assert.False(flag.Un.enabled);
+
+		// the autosave of the turn's start, loaded: the intro of the player's nation is named after it
+		PlayerId id = game.players.current.id;
+		game.loadGame(Path.Combine(PreferencesManager.pathToUserSaveDir, "AutoSave"));
+		TallenorFlashInfo intro = TallenorFlashInfoManager.Instance.infosEventsForPlayer(id).OfType<TallenorFlashInfoNationScenarioIntro>().Single();
+		Assert.Equal(game.nations.nationWithId(nation.id).nameM, intro.title);
+		Assert.NotEqual(new Nation(nation.id).nameM, intro.title);
+	}
 }
