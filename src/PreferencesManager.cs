@@ -254,7 +254,7 @@ public static class PreferencesManager
 	public const string prefabsInfoEventPath = "Prefabs/HUDInfosEvent";
 	public const string prefabsAudioSourcePath = "Prefabs/AudioSource";
 	public const string prefabsAnimationArmyWeaponBulletPath = "Prefabs/Animations/ArmyWeaponBullet";
-	// The rules pages are shipped in the rules folder: root/page/rule/subrule/?lang=xx
+	// The rules pages are shipped in the rules folder: root/page/rule/subrule/index.html?lang=xx
 	public static string rulesRootURL { get { return new System.Uri(pathToGameRulesDir).AbsoluteUri; } }
 	public const string rulesPageName = "rules";
 	public const string rulesLanguageSuffix = "lang=";

@@ -19,13 +19,13 @@ public class Rules : MonoBehaviour {
     #region Rules page
     public static void OpenWebRule(string ruleName, string subRuleName)
     {
-		// The URL is built as root/page[/rule][/subrule]/?suffix+lang. An empty rule or subrule
+		// The URL is built as root/page[/rule][/subrule]/index.html?suffix+lang. An empty rule or subrule
 		// leaves out its segment; a null one is not equal to empty and is added as a bare slash.
 		string url = PreferencesManager.rulesRootURL + "/"
                    + PreferencesManager.rulesPageName
                    + (ruleName != string.Empty ? "/" + ruleName : string.Empty)
 		           + (subRuleName != string.Empty ? "/" + subRuleName : string.Empty)
-		           + "/?"	
+		           + "/index.html?"	
 		           + PreferencesManager.rulesLanguageSuffix
 		           + systemLanguageToShortLanguageCode(MonoSingleton<GameController>.Instance.userProfile.language);
 		           

@@ -173,7 +173,7 @@ public class JobsStartAndOptionsTests
 
 		click(SceneUtil.options + "/Rules");
 		click(SceneUtil.rules + "/ShowRules");
-		Assert.Equal(PreferencesManager.rulesRootURL + "/rules/?lang=en", Application.openedURLs.Single());
+		Assert.Equal(PreferencesManager.rulesRootURL + "/rules/index.html?lang=en", Application.openedURLs.Single());
 		click(SceneUtil.rules + "/Close");
 		Assert.True(shown(SceneUtil.options));
 
