@@ -219,7 +219,8 @@ static partial class Scenes
 		return Done(root);
 	}
 
-	// A scenario of the list: its name, a toggle of the group that selects it.
+	// A scenario of the list: its name, a toggle of the group that shows it selected, and a click
+	// that selects it (select sets the toggle, so the toggle's change only recolours the label).
 	static ScreenplayEntity ScreenplayEntityPrefab()
 	{
 		GameObject go = Build.Prefab("ScreenplayEntity");
@@ -230,18 +231,14 @@ static partial class Scenes
 		UIToggle toggle = go.GetComponent<UIToggle>();
 		toggle.group = 3;
 		EventDelegate.Set(toggle.onChange, OnScreenplayToggle);
+		EventDelegate.Set(go.AddComponent<UIButton>().onClick, () => UIButton.current.GetComponent<ScreenplayEntity>().select());
 		return entity;
 	}
 
 	// The delegate set on the prefab's toggle, for every copy: the entry whose toggle changed.
 	static void OnScreenplayToggle()
 	{
-		ScreenplayEntity entity = UIToggle.current.GetComponent<ScreenplayEntity>();
-		entity.changeLabelColor();
-		if (UIToggle.current.value)
-		{
-			entity.select();
-		}
+		UIToggle.current.GetComponent<ScreenplayEntity>().changeLabelColor();
 	}
 
 	// The saved games of the user's save folder, a row each: "Load NAME" and "Delete NAME" buttons.

@@ -112,4 +112,30 @@ public class TooltipsAndJoinsTests
 		Assert.Equal(game.nations.nationWithId(nation.id).nameM, intro.title);
 		Assert.NotEqual(new Nation(nation.id).nameM, intro.title);
 	}
+
+	[Fact]
+	public void aScenarioThatFailsToLoadIsLoadedAndAlertedOnce()
+	{
+		newGameScreen();
+		NewGameScreenplayList list = UnityEngine.Object.FindObjectOfType<NewGameScreenplayList>();
+		ScreenplayEntity missing = (ScreenplayEntity)UnityEngine.Object.Instantiate(list.screenPlayEntityPrefab);
+		missing.transform.parent = list.transform;
+		missing.setScenario(new ScenarioModel("Missing"));
+		TestGame.frames(2);
+
+		TextWriter stdout = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			list.selectByName("Missing");
+		}
+		finally
+		{
+			Console.SetOut(stdout);
+		}
+		Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("Loading (Quick)"));
+		TestGame.frames(30);
+		Assert.Equal(str(LocalizedStrCode.Alert_ScenarioFailedToLoad_Title), find("AlertTitle").GetComponent<UILabel>().text);
+	}
 }
