@@ -776,12 +776,17 @@ public class ScenarioController
 				return (false);
 			players = pList;
 			Debugger.Log("LOAD Players File \t\t[ OK ]");
+		}
 
+		loadLocaleFile(localFile, MonoSingleton<LocalizeManager>.Instance.currentLocale);
+
+		// The flash infos last, so a nation's intro takes the nation's name read above.
+		if (!newScenario)
+		{
 			MonoSingleton<TallenorFlashInfoManager>.Instance.load(scenarioBaseDirPath);
 			Debugger.Log("LOAD RandomEvents File \t\t[ OK ]");
 		}
-
-		return loadLocaleFile(localFile, MonoSingleton<LocalizeManager>.Instance.currentLocale);
+		return (true);
 	}
 
 	/// <summary>
