@@ -94,6 +94,14 @@ static partial class Scenes
 
 	static UILabel Text(GameObject parent, string name, LocalizedStrCode code) { return Text(parent.transform, name, code); }
 
+	// NGUI's tooltip of a scene whose widgets have tooltips (the windows over the game use the
+	// game's): its label shows their text.
+	static void TooltipObject(GameObject root)
+	{
+		TallenorGameTooltip tooltip = Build.Add<TallenorGameTooltip>(root, "Tooltip");
+		tooltip.text = Build.Label(tooltip, "Label");
+	}
+
 	// A button that closes the scene in front.
 	static void CloseButton(GameObject root)
 	{
@@ -207,10 +215,12 @@ static partial class Scenes
 		tooltips.startGameBtn = launch.gameObject.AddComponent<NewGameLaunchTooltip>();
 		Build.Button(root, "Help", newGame.onShowHelpAlert).gameObject.AddComponent<HelpButtonGUITooltip>();
 		Build.Button(root, "Close", newGame.onClose).gameObject.AddComponent<CloseGUITooltip>();
+		TooltipObject(root);
 		return Done(root);
 	}
 
-	// A scenario of the list: its name, a toggle of the group that selects it.
+	// A scenario of the list: its name, a toggle of the group that shows it selected, and a click
+	// that selects it (select sets the toggle, so the toggle's change only recolours the label).
 	static ScreenplayEntity ScreenplayEntityPrefab()
 	{
 		GameObject go = Build.Prefab("ScreenplayEntity");
@@ -221,18 +231,14 @@ static partial class Scenes
 		UIToggle toggle = go.GetComponent<UIToggle>();
 		toggle.group = 3;
 		EventDelegate.Set(toggle.onChange, OnScreenplayToggle);
+		EventDelegate.Set(go.AddComponent<UIButton>().onClick, () => UIButton.current.GetComponent<ScreenplayEntity>().select());
 		return entity;
 	}
 
 	// The delegate set on the prefab's toggle, for every copy: the entry whose toggle changed.
 	static void OnScreenplayToggle()
 	{
-		ScreenplayEntity entity = UIToggle.current.GetComponent<ScreenplayEntity>();
-		entity.changeLabelColor();
-		if (UIToggle.current.value)
-		{
-			entity.select();
-		}
+		UIToggle.current.GetComponent<ScreenplayEntity>().changeLabelColor();
 	}
 
 	// The saved games of the user's save folder, a row each: "Load NAME" and "Delete NAME" buttons.
@@ -289,6 +295,7 @@ static partial class Scenes
 		strings.musicLabel = Build.Label(music, "Label");
 
 		Build.Button(root, "Close", options.onClose).gameObject.AddComponent<CloseGUITooltip>();
+		TooltipObject(root);
 		return Done(root);
 	}
 
@@ -314,6 +321,7 @@ static partial class Scenes
 		root.AddComponent<RulesStrings>().title = Build.Label(root, "Title");
 		Build.Clickable<ShowRulesButton>(root, "ShowRules").gameObject.AddComponent<RulesGUIButtonTooltip>();
 		Build.Button(root, "Close", rules.onClose);
+		TooltipObject(root);
 		return Done(root);
 	}
 
