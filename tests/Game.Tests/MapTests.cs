@@ -102,9 +102,8 @@ public class MapTests : IDisposable
 	}
 
 	/// <summary>
-	/// The second click opens the move window, whose script is not in the sources: the test does its
-	/// part (the order, and the connection carrying it with its view, through RegionList), then closes
-	/// it as a person would.
+	/// The second click opens the move window (after its help alert), whose Validate gives the order
+	/// and draws its arrow from the origin.
 	/// </summary>
 	[Fact]
 	public void aMoveCommandThenAClickOnANeighbourOpensTheMoveWindowAndTheOrderDrawsItsArrow()
@@ -120,21 +119,19 @@ public class MapTests : IDisposable
 		Assert.False(game.allowUserInteraction);
 
 		clickOn(scene, ashdale);
-		Assert.Equal(SceneUtil.guiMoveForces, Application.loadRequests[Application.loadRequests.Count - 1]);
+		Assert.Contains(SceneUtil.guiMoveForces, Application.loadRequests);
 		Assert.False(scene.map.highlighted);
 		Assert.False(ashdale.highlighted);
 		Assert.True(game.allowUserInteraction);
 
-		// the move window's part
-		Player player = game.players.current;
-		MoveOrder order = new MoveOrder(player.id, kingsport.id, ashdale.id, 3, 0);
-		game.orders.addOrderForPlayer(order, player.id);
-		RegionConnection connection = new RegionConnection(kingsport.nextFreeConnectionId(), ashdale.id, RegionConnectionType.MoveConnection);
-		connection.properties.orderId = order.id;
-		game.regions.addConnectionUnidirectional(kingsport.id, connection, true);
-		click("Close");
+		// 3 of Kingsport's 8 army life points
+		click("OK");
+		UnityEngine.Object.FindObjectOfType<GUIMoveForces>().armySlider.value = 3f / 8f;
+		click("Validate");
 
-		Assert.Same(order, game.orders.ordersForPlayer(player.id)[0]);
+		Player player = game.players.current;
+		MoveOrder order = Assert.IsType<MoveOrder>(Assert.Single(game.orders.ordersForPlayer(player.id)));
+		Assert.Equal(3u, order.movedArmyUnitLifePoints);
 		Assert.Equal(5u, kingsport.unitIdForType(UnitType.Army).toUnit().lifePoints);
 		Assert.Same(kingsport, game.regions.currentSelected);
 		GroundMoveView move = Assert.Single(viewOf(kingsport).GetComponentsInChildren<GroundMoveView>());
