@@ -1,0 +1,65 @@
+// Tests of the interface strings and of the language change, through the host's scenes as the
+// program joins them and the shipped localization files.
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class LocalizationTests
+{
+	static void click(string path)
+	{
+		Assert.True(UICamera.Click(GameObject.Find(path)), path + " can't be clicked");
+		TestGame.frames(30);
+	}
+
+	[Fact]
+	public void theLanguageBoxChangesTheInterfaceStringsAndTheScenariosNames()
+	{
+		TestGame.reset();
+		Application.sceneLoader = Scenes.Load;
+		Resources.loader = Prefabs.Load;
+		Application.LoadLevel(SceneUtil.scenes[0]);
+		TestGame.frames(30);
+		click(SceneUtil.mainMenu + "/NewGame");
+		click(SceneUtil.newGame + "/Launch");
+		click(SceneUtil.loading + "/Continue");
+		click(SceneUtil.game + "/InfoBox");
+		click(SceneUtil.game + "/Options");
+
+		foreach (var (language, rules, england) in new[] { ("English", "RULES", "England"), ("French", "RÈGLES", "Angleterre"), ("English", "RULES", "England") })
+		{
+			click(SceneUtil.options + "/Language");
+			click(SceneUtil.guiLanguageBox + "/" + language);
+			Assert.Equal(rules, GameObject.Find(SceneUtil.options + "/Rules/Label").GetComponent<UILabel>().text);
+			Assert.Equal(england, ((NationId)0u).toNation().nameM);
+		}
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void everyStringCodeHasATextInEnglishAndFrenchWithTheSamePlaceholders()
+	{
+		LocalizedStrCode[] codes = Enum.GetValues<LocalizedStrCode>().Where(c => c != LocalizedStrCode.None).ToArray();
+		string[][] texts = new string[2][];
+		SystemLanguage[] languages = { SystemLanguage.English, SystemLanguage.French };
+		for (int l = 0; l < languages.Length; l++)
+		{
+			// A manager of its own for each language, since a second language keeps the first's texts it lacks.
+			TestGame.reset();
+			Application.systemLanguage = languages[l];
+			texts[l] = codes.Select(c => LocalizeManager.Instance.strFor(c)).ToArray();
+			Assert.Equal(languages[l], LocalizeManager.Instance.currentLocale);
+		}
+		for (int i = 0; i < codes.Length; i++)
+		{
+			foreach (string text in texts.Select(t => t[i]))
+			{
+				Assert.False(string.IsNullOrWhiteSpace(text) || text == codes[i].ToString(), codes[i] + " has no text");
+			}
+			Assert.True(Regex.Matches(texts[0][i], @"\{\d+\}").Select(m => m.Value).OrderBy(p => p)
+				.SequenceEqual(Regex.Matches(texts[1][i], @"\{\d+\}").Select(m => m.Value).OrderBy(p => p)), codes[i] + "'s placeholders differ");
+		}
+	}
+}
