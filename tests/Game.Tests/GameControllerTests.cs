@@ -121,7 +121,7 @@ public class GameControllerTests : GameSessionTest
 	{
 		string user = TestGame.reset();
 		// Every major nation played: a nation switched off comes back from a save with other units.
-		GameController game = newGame(3);
+		GameController game = newGame(6);
 		// The first computer player has played its orders; the second one is playing.
 		playUntil(() => game.players.current.id.value == 1);
 		PlayerId first = game.players.playerAtIndex(0).id;

@@ -150,9 +150,11 @@ public class JobsScreensAndConsoleTests
 		Assert.Equal(LocalizeManager.formatLocalNumber(800), text("Army"));
 		click("Close");
 
-		// 23 English armies from Ashdale against French Port Solenne, and the turn played to its end
-		new BuildOrder(england.id, 2u, UnitType.Army, 20).execute(england.id);
-		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 23, 0), england.id);
+		// 53 English armies from Ashdale against French Port Solenne (a supply centre where France builds
+		// in spring), and the turn played to its end
+		nation.treasury += 2000;
+		new BuildOrder(england.id, 2u, UnitType.Army, 50).execute(england.id);
+		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 53, 0), england.id);
 		click("EndTurn");
 		click("OK");
 		playUntil(() => shown(SceneUtil.guiWarReport));
@@ -171,7 +173,7 @@ public class JobsScreensAndConsoleTests
 		attack.onDetailsCallback = id => detailed = id;
 		attack.updateReport(game.regions.regionWithName("Port_Solenne", true), battle);
 		Assert.Equal("Port Solenne", attack.attackedRegionName.text);
-		Assert.Equal("23 -> " + (23 - battle.totalAttackerUnitLost(UnitType.Army)), attack.attackArmyInitial.text);
+		Assert.Equal("53 -> " + (53 - battle.totalAttackerUnitLost(UnitType.Army)), attack.attackArmyInitial.text);
 		Assert.Equal("Acquired", attack.winLose.spriteName);
 		attack.onDetails();
 		Assert.Equal(5u, detailed.value);
@@ -187,7 +189,7 @@ public class JobsScreensAndConsoleTests
 		group.armyInitial = Build.Label(group, "Army");
 		group.updateReport(battle.unitOffenseGroupForRound(battle.combatRounds[0])[0]);
 		Assert.Equal("Ashdale", group.originRegionName.text);
-		Assert.StartsWith("23 -> ", group.armyInitial.text);
+		Assert.StartsWith("53 -> ", group.armyInitial.text);
 		MoveOrderResult moved = null;
 		for (int i = 0; i < StatisticsManager.Instance.orderResultCount(turn, england.id); i++)
 			moved = StatisticsManager.Instance.orderResultAtIndex(turn, england.id, i) as MoveOrderResult ?? moved;

@@ -87,8 +87,9 @@ public class MapTests : IDisposable
 		Assert.False(scene.commands.hidden);
 		Assert.True(scene.commands.commandMoveEnabled());
 		Assert.True(scene.commands.commandInfosEnabled());
-		// the first turn allows no advanced command
-		Assert.False(scene.commands.build.gameObject.activeSelf);
+		// the scenario allows the advanced commands from the first turn: a build in this supply
+		// centre, no fortification since it is fortified already
+		Assert.True(scene.commands.build.gameObject.activeSelf);
 		Assert.False(scene.commands.fortify.gameObject.activeSelf);
 		Assert.Equal(kingsport.name, scene.gameHUD.regionInfos.regionName.text);
 

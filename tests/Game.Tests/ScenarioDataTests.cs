@@ -27,11 +27,11 @@ public class ScenarioDataTests : GameSessionTest
 		GameController game = start();
 		ScenarioController scenario = loadShipped(game);
 		NationId[] owners = scenario.regions.list.Select(r => r.nationId).Where(id => id.valid()).Distinct().ToArray();
-		Assert.Equal(3, owners.Count(id => !id.toNation().isMinor));
+		Assert.Equal(6, owners.Count(id => !id.toNation().isMinor));
 		Assert.Equal(1, owners.Count(id => id.toNation().isMinor));
-		Assert.Equal(2, scenario.regions.list.Count(r => r.type == RegionType.Sea));
-		Assert.True(scenario.regions.list.Count(r => r.type != RegionType.Sea) >= 12);
-		Assert.Equal(2, scenario.regions.list.Where(r => r.type != RegionType.Sea).Select(r => r.theater).Distinct().Count());
+		Assert.Equal(4, scenario.regions.list.Count(r => r.type == RegionType.Sea));
+		Assert.True(scenario.regions.list.Count(r => r.type != RegionType.Sea) >= 18);
+		Assert.Equal(5, scenario.regions.list.Where(r => r.type != RegionType.Sea).Select(r => r.theater).Distinct().Count());
 		string first = Path.Combine(user, "first");
 		scenario.scenarioBaseDirPath = first;
 		scenario.save(true);
