@@ -25,7 +25,7 @@ public class JobsScreensAndConsoleTests
 	}
 
 	/// <summary>
-	/// A new game as a person starts it: New Game, Launch (the shipped scenario; England human, two
+	/// A new game as a person starts it: New Game, Launch (the shipped scenario; England human, five
 	/// computers), Continue, and the click that closes England's turn box.
 	/// </summary>
 	static GameScene newGame()
@@ -205,9 +205,10 @@ public class JobsScreensAndConsoleTests
 		Assert.True(shown(SceneUtil.guiWarTable));
 		WarTableEntry entry = row<WarTableEntry>("WarTableEntry");
 		entry.nationLabel = Build.Label(entry, "Nation");
-		entry.nationVsFlag = new UISprite[3];
-		entry.nationVsDeclarationOfWarYearLabels = new UILabel[3];
-		for (int i = 0; i < 3; i++)
+		// a slot for each of the five other major nations
+		entry.nationVsFlag = new UISprite[5];
+		entry.nationVsDeclarationOfWarYearLabels = new UILabel[5];
+		for (int i = 0; i < 5; i++)
 		{
 			entry.nationVsFlag[i] = Build.Sprite(entry, "Vs" + i);
 			entry.nationVsDeclarationOfWarYearLabels[i] = Build.Label(entry, "Year" + i);
@@ -216,7 +217,8 @@ public class JobsScreensAndConsoleTests
 		Assert.Equal("England", entry.nationLabel.text);
 		int france = Array.FindIndex(entry.nationVsFlag, f => f.spriteName == ResourceManager.flagNameForNation(((NationId)2u).toNation()) + "_Normal");
 		Assert.Equal("1850", entry.nationVsDeclarationOfWarYearLabels[france].text);
-		Assert.False(entry.nationVsFlag[2].gameObject.activeSelf);
+		int majorEnemies = Array.FindAll(nation.nationsInRelationWith(NationRelationType.Enemy), id => id.toNation().isMajor).Length;
+		Assert.Equal(majorEnemies, Array.FindAll(entry.nationVsFlag, f => f.gameObject.activeSelf).Length);
 		Assert.Empty(Engine.exceptions);
 	}
 

@@ -10,11 +10,13 @@ using Xunit;
 
 /// <summary>
 /// Narrows started as a new game the way the game does it: player types from the profile (0 human,
-/// 1 and 2 computers), ScenarioController.load, computer AIs, player 0 current. England (player and
+/// 1 to 5 computers), ScenarioController.load, computer AIs, player 0 current. England (player and
 /// nation 0, 3000 in treasury, armies at 100 a life point) holds Northmarch 0, Kingsport 1 (supply
 /// centre, fortified, port; 8 armies, 4 fleets) and Ashdale 2 (3 armies); Germany (1) holds Hafenmark
-/// 6, Kronwald 7 (fortified, 8 armies) and Steinfeld 8 (3 armies); France (2) Valmont 4, Port Solenne
-/// 5 (3 armies, 4 fleets) and Amar 10; the minor Free Cities Greywater 3, Saltcliff 9 and Kell 11.
+/// 6 (supply centre, port), Kronwald 7 (fortified, 8 armies) and Steinfeld 8 (3 armies); France (2)
+/// Valmont 4, Port Solenne 5 (supply centre; 3 armies, 4 fleets) and Amar 10; the United States (3),
+/// Japan (4) and Russia (5) hold two regions each, 14 to 19; the minor Free Cities (6) Greywater 3,
+/// Saltcliff 9, Kell 11 and one region beside each of the last three nations, 22 to 24.
 /// </summary>
 public abstract class SmallGame
 {
