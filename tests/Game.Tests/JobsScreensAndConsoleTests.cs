@@ -25,7 +25,7 @@ public class JobsScreensAndConsoleTests
 	}
 
 	/// <summary>
-	/// A new game as a person starts it: New Game, Launch (the shipped scenario; England human, two
+	/// A new game as a person starts it: New Game, Launch (the shipped scenario; England human, five
 	/// computers), Continue, and the click that closes England's turn box.
 	/// </summary>
 	static GameScene newGame()
@@ -150,9 +150,11 @@ public class JobsScreensAndConsoleTests
 		Assert.Equal(LocalizeManager.formatLocalNumber(800), text("Army"));
 		click("Close");
 
-		// 23 English armies from Ashdale against French Port Solenne, and the turn played to its end
-		new BuildOrder(england.id, 2u, UnitType.Army, 20).execute(england.id);
-		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 23, 0), england.id);
+		// 53 English armies from Ashdale against French Port Solenne (a supply centre where France builds
+		// in spring), and the turn played to its end
+		nation.treasury += 2000;
+		new BuildOrder(england.id, 2u, UnitType.Army, 50).execute(england.id);
+		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 53, 0), england.id);
 		click("EndTurn");
 		click("OK");
 		playUntil(() => shown(SceneUtil.guiWarReport));
@@ -171,7 +173,7 @@ public class JobsScreensAndConsoleTests
 		attack.onDetailsCallback = id => detailed = id;
 		attack.updateReport(game.regions.regionWithName("Port_Solenne", true), battle);
 		Assert.Equal("Port Solenne", attack.attackedRegionName.text);
-		Assert.Equal("23 -> " + (23 - battle.totalAttackerUnitLost(UnitType.Army)), attack.attackArmyInitial.text);
+		Assert.Equal("53 -> " + (53 - battle.totalAttackerUnitLost(UnitType.Army)), attack.attackArmyInitial.text);
 		Assert.Equal("Acquired", attack.winLose.spriteName);
 		attack.onDetails();
 		Assert.Equal(5u, detailed.value);
@@ -187,7 +189,7 @@ public class JobsScreensAndConsoleTests
 		group.armyInitial = Build.Label(group, "Army");
 		group.updateReport(battle.unitOffenseGroupForRound(battle.combatRounds[0])[0]);
 		Assert.Equal("Ashdale", group.originRegionName.text);
-		Assert.StartsWith("23 -> ", group.armyInitial.text);
+		Assert.StartsWith("53 -> ", group.armyInitial.text);
 		MoveOrderResult moved = null;
 		for (int i = 0; i < StatisticsManager.Instance.orderResultCount(turn, england.id); i++)
 			moved = StatisticsManager.Instance.orderResultAtIndex(turn, england.id, i) as MoveOrderResult ?? moved;
@@ -203,9 +205,10 @@ public class JobsScreensAndConsoleTests
 		Assert.True(shown(SceneUtil.guiWarTable));
 		WarTableEntry entry = row<WarTableEntry>("WarTableEntry");
 		entry.nationLabel = Build.Label(entry, "Nation");
-		entry.nationVsFlag = new UISprite[3];
-		entry.nationVsDeclarationOfWarYearLabels = new UILabel[3];
-		for (int i = 0; i < 3; i++)
+		// a slot for each of the five other major nations
+		entry.nationVsFlag = new UISprite[5];
+		entry.nationVsDeclarationOfWarYearLabels = new UILabel[5];
+		for (int i = 0; i < 5; i++)
 		{
 			entry.nationVsFlag[i] = Build.Sprite(entry, "Vs" + i);
 			entry.nationVsDeclarationOfWarYearLabels[i] = Build.Label(entry, "Year" + i);
@@ -214,7 +217,8 @@ public class JobsScreensAndConsoleTests
 		Assert.Equal("England", entry.nationLabel.text);
 		int france = Array.FindIndex(entry.nationVsFlag, f => f.spriteName == ResourceManager.flagNameForNation(((NationId)2u).toNation()) + "_Normal");
 		Assert.Equal("1850", entry.nationVsDeclarationOfWarYearLabels[france].text);
-		Assert.False(entry.nationVsFlag[2].gameObject.activeSelf);
+		int majorEnemies = Array.FindAll(nation.nationsInRelationWith(NationRelationType.Enemy), id => id.toNation().isMajor).Length;
+		Assert.Equal(majorEnemies, Array.FindAll(entry.nationVsFlag, f => f.gameObject.activeSelf).Length);
 		Assert.Empty(Engine.exceptions);
 	}
 
