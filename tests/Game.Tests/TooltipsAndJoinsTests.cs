@@ -73,7 +73,9 @@ public class TooltipsAndJoinsTests
 		TestGame.frames(1);
 		Assert.True(string.IsNullOrEmpty(tooltip.text));
 
-		// a flash info of the HUD shows its title, and hides it when the pointer leaves
+		// a flash info of the HUD (a random event of the definitions) shows its title, and hides it when the pointer leaves
+		UnityEngine.Object.FindObjectOfType<HUD>().addInfosEvent(TallenorFlashInfoManager.listEvents()[0]);
+		TestGame.frames(1);
 		HUDInfosEvent info = UnityEngine.Object.FindObjectOfType<HUDInfosEvent>();
 		info.OnTooltip(true);
 		Assert.Equal(info.infos.title, tooltip.text);
