@@ -47,7 +47,8 @@ public class HostTests
 		string saved = Path.Combine(userDir, "Saves", "narrows1");
 		string[] expected =
 		{
-			"< move 0 Northmarch Kingsport 1", "Command OK : Move from Northmarch to Kingsport Army : 1",
+			"< click 2308 2417", "Level Loaded : S_GUI_MoveForces", "[DestinationName] Kingsport",
+			"< click Validate", "[Map/Northmarch/Anchor_Unit_7/UnitCount] 200", "MoveOrderUnitView(Clone)/GroundUnitCounterAnchor(Clone)/UnitCount] 1",
 			"< click OK", "[InfoBox/InfoBoxMessage] Germany",
 			"< click OK", "[InfoBox/InfoBoxTitle] The battles begin",
 			"[InfoBox/InfoBoxTitle] New turn", "[InfoBox/InfoBoxMessage] England",
