@@ -20,8 +20,8 @@ public class OrderWindowsTests : IDisposable
 	static Nation nation { get { return human.nationId.toNation(); } }
 
 	/// <summary>
-	/// A new game as a person starts it (New Game, Launch, Continue, the turn box closed), with the
-	/// advanced commands of the later springs allowed.
+	/// A new game as a person starts it (New Game, Launch, Continue, the turn box closed); Narrows
+	/// allows every command from the first turn.
 	/// </summary>
 	static GameScene newGame()
 	{
@@ -35,7 +35,6 @@ public class OrderWindowsTests : IDisposable
 		click("Continue");
 		click("InfoBox");
 		Assert.Equal(PlayerType.Human, human.playerType);
-		game.scenario.current.allowAdvCommand = true;
 		return UnityEngine.Object.FindObjectOfType<GameScene>();
 	}
 
