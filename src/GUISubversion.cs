@@ -140,8 +140,10 @@ public class GUISubversion : MonoBehaviour {
         PlayerId playerId           = (PlayerId)TallenorId.noID;
 
         if (MonoSingleton<GameController>.Instance.players == null || MonoSingleton<GameController>.Instance.players.current == null ||
-            MonoSingleton<GameController>.Instance.scenario == null || regionDestination == null) {
+            MonoSingleton<GameController>.Instance.scenario == null || regionDestination == null ||
+            regionDestination.nationId == MonoSingleton<GameController>.Instance.players.current.nationId) {
 
+            // A region already won is subverted no more.
             return;
         }
 
