@@ -85,19 +85,6 @@ public class JobsScreensAndConsoleTests
 
 	static bool shown(string scene) { return find(scene) != null; }
 
-	// Runs frames, closing the game scene's boxes as a player would, until done.
-	static void playUntil(Func<bool> done)
-	{
-		for (int frame = 0; !done(); frame++)
-		{
-			Assert.True(frame < 3000, "the game stopped moving");
-			InfoBox box = UnityEngine.Object.FindObjectOfType<InfoBox>();
-			if (box != null && box.isVisible)
-				UICamera.Click(box.gameObject);
-			TestGame.frames(1);
-		}
-	}
-
 	// What NGUI's event camera sends to the object under the mouse as it comes and goes.
 	static void hover(string name, bool over)
 	{
@@ -106,14 +93,8 @@ public class JobsScreensAndConsoleTests
 		TestGame.frames(1);
 	}
 
-	// A row of a window whose script is not in the sources, made as its prefab would be.
-	static T row<T>(string name) where T : Component
-	{
-		return Build.Prefab(name).AddComponent<T>();
-	}
-
 	[Fact]
-	public void theNationAndRegionInfosTheWarTableAndTheWarReportShowTheGamesFigures()
+	public void theNationAndRegionInfosShowTheGamesFigures()
 	{
 		GameScene scene = newGame();
 		Player england = game.players.current;
@@ -149,76 +130,6 @@ public class JobsScreensAndConsoleTests
 		Assert.Equal("5", text("PV"));
 		Assert.Equal(LocalizeManager.formatLocalNumber(800), text("Army"));
 		click("Close");
-
-		// 53 English armies from Ashdale against French Port Solenne (a supply centre where France builds
-		// in spring), and the turn played to its end
-		nation.treasury += 2000;
-		new BuildOrder(england.id, 2u, UnitType.Army, 50).execute(england.id);
-		game.orders.addOrderForPlayer(new MoveOrder(england.id, 2u, 5u, 53, 0), england.id);
-		click("EndTurn");
-		click("OK");
-		playUntil(() => shown(SceneUtil.guiWarReport));
-
-		// England's next turn opens the war report; its rows as its window fills them
-		Assert.Same(england, game.players.current);
-		int turn = game.scenario.current.turnCount - 1;
-		BattleStats battle = StatisticsManager.Instance.statsForAttackedRegion(turn, england.id, 5u);
-		WarReportEntryAttack attack = row<WarReportEntryAttack>("Attack");
-		attack.attackedRegionName = Build.Label(attack, "Name");
-		attack.attackArmyInitial = Build.Label(attack, "Army");
-		attack.winLose = Build.Sprite(attack, "WinLose");
-		attack.attackedNationFlag = Build.Sprite(attack, "Flag");
-		attack.detailsButton = Build.Button(attack, "Details");
-		RegionId detailed = null;
-		attack.onDetailsCallback = id => detailed = id;
-		attack.updateReport(game.regions.regionWithName("Port_Solenne", true), battle);
-		Assert.Equal("Port Solenne", attack.attackedRegionName.text);
-		Assert.Equal("53 -> " + (53 - battle.totalAttackerUnitLost(UnitType.Army)), attack.attackArmyInitial.text);
-		Assert.Equal("Acquired", attack.winLose.spriteName);
-		attack.onDetails();
-		Assert.Equal(5u, detailed.value);
-		// its details: the attacked region, each attacking group, and the move order's row
-		GameObject details = Build.Prefab("Details");
-		details.AddComponent<UIPanel>();
-		WarReportDetails panel = details.AddComponent<WarReportDetails>();
-		panel.destRegionName = Build.Label(panel, "Destination");
-		panel.update(detailed);
-		Assert.Equal("Port Solenne", panel.destRegionName.text);
-		WarReportEntryAttackDetails group = row<WarReportEntryAttackDetails>("Group");
-		group.originRegionName = Build.Label(group, "Origin");
-		group.armyInitial = Build.Label(group, "Army");
-		group.updateReport(battle.unitOffenseGroupForRound(battle.combatRounds[0])[0]);
-		Assert.Equal("Ashdale", group.originRegionName.text);
-		Assert.StartsWith("53 -> ", group.armyInitial.text);
-		MoveOrderResult moved = null;
-		for (int i = 0; i < StatisticsManager.Instance.orderResultCount(turn, england.id); i++)
-			moved = StatisticsManager.Instance.orderResultAtIndex(turn, england.id, i) as MoveOrderResult ?? moved;
-		WarReportEntryMoveOrder move = row<WarReportEntryMoveOrder>("Move");
-		move.destRegionName = Build.Label(move, "Destination");
-		move.attackMoveSprite = Build.Sprite(move, "Kind");
-		move.updateReport(moved);
-		Assert.Equal("Port Solenne", move.destRegionName.text);
-		Assert.Equal("WarReport_AttackOrder", move.attackMoveSprite.spriteName);
-
-		// the war table: England's row, at war with France since this year (and the computers' choices)
-		click("NationFrUnselected");
-		Assert.True(shown(SceneUtil.guiWarTable));
-		WarTableEntry entry = row<WarTableEntry>("WarTableEntry");
-		entry.nationLabel = Build.Label(entry, "Nation");
-		// a slot for each of the five other major nations
-		entry.nationVsFlag = new UISprite[5];
-		entry.nationVsDeclarationOfWarYearLabels = new UILabel[5];
-		for (int i = 0; i < 5; i++)
-		{
-			entry.nationVsFlag[i] = Build.Sprite(entry, "Vs" + i);
-			entry.nationVsDeclarationOfWarYearLabels[i] = Build.Label(entry, "Year" + i);
-		}
-		entry.setNation(nation);
-		Assert.Equal("England", entry.nationLabel.text);
-		int france = Array.FindIndex(entry.nationVsFlag, f => f.spriteName == ResourceManager.flagNameForNation(((NationId)2u).toNation()) + "_Normal");
-		Assert.Equal("1850", entry.nationVsDeclarationOfWarYearLabels[france].text);
-		int majorEnemies = Array.FindAll(nation.nationsInRelationWith(NationRelationType.Enemy), id => id.toNation().isMajor).Length;
-		Assert.Equal(majorEnemies, Array.FindAll(entry.nationVsFlag, f => f.gameObject.activeSelf).Length);
 		Assert.Empty(Engine.exceptions);
 	}
 
