@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class InfoWindowsTests
 {
@@ -14,41 +15,11 @@ public class InfoWindowsTests
 
 	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
 
-	static void start()
-	{
-		TestGame.reset();
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
-	}
-
-	// New Game, Launch, Continue and the click that closes the first human's turn box.
+	// A new game, and its first human player.
 	static Player newGame()
 	{
-		start();
-		click("NewGame");
-		click("Launch");
-		click("Continue");
-		click("InfoBox");
-		Assert.Equal(PlayerType.Human, game.players.current.playerType);
+		TestGame.newGame();
 		return game.players.current;
-	}
-
-	// The active object of that name built last (the scene in front's), as the host finds it.
-	static GameObject find(string name)
-	{
-		GameObject found = null;
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name)
-				found = t.gameObject;
-		return found;
-	}
-
-	static void click(string name)
-	{
-		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
-		TestGame.frames(30);
 	}
 
 	static bool shown(string scene) { return find(scene) != null; }

@@ -7,53 +7,13 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class JobsScreensAndConsoleTests
 {
 	static GameController game { get { return GameController.Instance; } }
 
 	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
-
-	// The program's start: the host's scenes and prefabs, the first scene, then the main menu.
-	static void start()
-	{
-		TestGame.reset();
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
-	}
-
-	/// <summary>
-	/// A new game as a person starts it: New Game, Launch (the shipped scenario; England human, five
-	/// computers), Continue, and the click that closes England's turn box.
-	/// </summary>
-	static GameScene newGame()
-	{
-		start();
-		click("NewGame");
-		click("Launch");
-		click("Continue");
-		click("InfoBox");
-		Assert.Equal(PlayerType.Human, game.players.current.playerType);
-		return UnityEngine.Object.FindObjectOfType<GameScene>();
-	}
-
-	// The active object of that name built last (the scene in front's), as the host finds it.
-	static GameObject find(string name)
-	{
-		GameObject found = null;
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name)
-				found = t.gameObject;
-		return found;
-	}
-
-	static void click(string name)
-	{
-		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
-		TestGame.frames(30);
-	}
 
 	static string text(string label)
 	{

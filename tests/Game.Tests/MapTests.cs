@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class MapTests : IDisposable
 {
@@ -14,39 +15,6 @@ public class MapTests : IDisposable
 	}
 
 	static GameController game { get { return GameController.Instance; } }
-
-	/// <summary>
-	/// A new game as a person starts it in the program: the main menu's New Game, the new game screen's
-	/// Launch (the shipped scenario; a human, then two computers), the loading screen's Continue, and
-	/// the click that closes the human's turn box. The human (nation 0) plays.
-	/// </summary>
-	static GameScene newGame()
-	{
-		TestGame.reset();
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
-		click("NewGame");
-		click("Launch");
-		click("Continue");
-		GameScene scene = UnityEngine.Object.FindObjectOfType<GameScene>();
-		Assert.True(scene.infoBox.isVisible);
-		click("InfoBox");
-		Assert.Equal(PlayerType.Human, game.players.current.playerType);
-		return scene;
-	}
-
-	// The active object of that name built last (the scene in front's) gets the click.
-	static void click(string name)
-	{
-		GameObject found = null;
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name)
-				found = t.gameObject;
-		Assert.True(UICamera.Click(found), name + " can't be clicked");
-		TestGame.frames(30);
-	}
 
 	// A click on the map at that screen point (the map's camera shows the point (x, y) of the map there).
 	static bool clickAt(GameScene scene, float x, float y)

@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class OrderWindowsTests : IDisposable
 {
@@ -18,41 +19,6 @@ public class OrderWindowsTests : IDisposable
 	static Player human { get { return game.players.current; } }
 
 	static Nation nation { get { return human.nationId.toNation(); } }
-
-	/// <summary>
-	/// A new game as a person starts it (New Game, Launch, Continue, the turn box closed); Narrows
-	/// allows every command from the first turn.
-	/// </summary>
-	static GameScene newGame()
-	{
-		TestGame.reset();
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
-		click("NewGame");
-		click("Launch");
-		click("Continue");
-		click("InfoBox");
-		Assert.Equal(PlayerType.Human, human.playerType);
-		return UnityEngine.Object.FindObjectOfType<GameScene>();
-	}
-
-	static GameObject find(string name)
-	{
-		GameObject found = null;
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name)
-				found = t.gameObject;
-		return found;
-	}
-
-	// The active object of that name built last (the scene in front's) gets the click.
-	static void click(string name)
-	{
-		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
-		TestGame.frames(30);
-	}
 
 	static void slide(string name, float value)
 	{

@@ -4,19 +4,10 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class ScenarioSixNationsTests : GameSessionTest
 {
-	static void click(string name)
-	{
-		GameObject found = null;
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name)
-				found = t.gameObject;
-		Assert.True(UICamera.Click(found), name + " can't be clicked");
-		TestGame.frames(30);
-	}
-
 	[Fact]
 	public void aNewGameOnNarrowsHasSixLiveNationsAndNoNationEliminatedAtItsStart()
 	{

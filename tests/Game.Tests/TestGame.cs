@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -45,5 +46,49 @@ public static class TestGame
 	{
 		for (int i = 0; i < count; i++)
 			Engine.RunFrame();
+	}
+
+	/// <summary>The program's start: the host's scenes and prefabs, the first scene, then the main menu.</summary>
+	public static void start()
+	{
+		reset();
+		Application.sceneLoader = Scenes.Load;
+		Resources.loader = Prefabs.Load;
+		Application.LoadLevel(SceneUtil.scenes[0]);
+		frames(30);
+	}
+
+	/// <summary>
+	/// A new game as a person starts it: New Game, Launch (the shipped scenario with the profile's
+	/// players, a human first), Continue, and the click that closes the human's turn box.
+	/// </summary>
+	public static GameScene newGame()
+	{
+		start();
+		click("NewGame");
+		click("Launch");
+		click("Continue");
+		GameScene scene = UnityEngine.Object.FindObjectOfType<GameScene>();
+		Assert.True(scene.infoBox.isVisible);
+		click("InfoBox");
+		Assert.Equal(PlayerType.Human, GameController.Instance.players.current.playerType);
+		return scene;
+	}
+
+	/// <summary>The active object of that name built last (the scene in front's), as the host finds it.</summary>
+	public static GameObject find(string name)
+	{
+		GameObject found = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.name == name)
+				found = t.gameObject;
+		return found;
+	}
+
+	/// <summary>A click on that object, then a second of frames.</summary>
+	public static void click(string name)
+	{
+		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
+		frames(30);
 	}
 }

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class TooltipsAndJoinsTests
 {
@@ -18,33 +19,8 @@ public class TooltipsAndJoinsTests
 	// The program's start and the main menu's New Game screen.
 	static void newGameScreen()
 	{
-		TestGame.reset();
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
+		start();
 		click("NewGame");
-	}
-
-	// A new game as a person starts it: Launch, Continue, and the click that closes the turn box.
-	static void newGame()
-	{
-		newGameScreen();
-		click("Launch");
-		click("Continue");
-		click("InfoBox");
-	}
-
-	// The active object of that name built last, as the host finds it.
-	static GameObject find(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>().LastOrDefault(t => t.name == name)?.gameObject;
-	}
-
-	static void click(string name)
-	{
-		Assert.True(UICamera.Click(find(name)), name + " can't be clicked");
-		TestGame.frames(30);
 	}
 
 	[Fact]
