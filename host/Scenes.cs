@@ -7,7 +7,8 @@ using UnityEngine;
 /// The game's scenes (SceneUtil's names), built as their scene files would: a root object named
 /// after the scene with the scene's scripts, their widgets and named buttons, and a SceneCommon
 /// that tells the game controller the scene has loaded. This file holds the menus; GameScenes.cs
-/// the game scene and the windows over it.
+/// the game scene and the windows over it, OrderWindows.cs the order windows, InfoWindows.cs the
+/// war table, war report, save window and the options' pages.
 /// </summary>
 static partial class Scenes
 {
