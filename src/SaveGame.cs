@@ -28,14 +28,14 @@ public class SaveGame : MonoBehaviour {
         string name = saveName == null ? string.Empty : saveName.value.Trim();
 
         if (name.Length == 0) {
-            AlertManager.Instance.alertSaveNameNeeded(okAlert);
+            AlertManager.Instance.alertSaveNameNeeded(null);
             return;
         }
 
         DirectoryInfo[] saves = SystemUtil.getAllDirNameFromPath(PreferencesManager.pathToUserSaveDir);
         if (saves != null && System.Array.Exists(saves, save => save.Name == name)) {
             // OK overwrites it; Cancel keeps the window open for another name.
-            AlertManager.Instance.alertOverwriteSavedGame(save, okAlert);
+            AlertManager.Instance.alertOverwriteSavedGame(save, null);
             return;
         }
 
@@ -49,9 +49,5 @@ public class SaveGame : MonoBehaviour {
 
     public void onClose() {
         MonoSingleton<GameController>.Instance.closeCurrentScene();
-    }
-
-    protected void okAlert() {
-        // nothing to do: the window stays
     }
 }
