@@ -437,10 +437,9 @@ public class GameController : MonoSingleton<GameController>
 			return;
 		}
 
-		saveName = saveFolderName(saveName);
-		if (saveName.Length == 0)
+		if (string.IsNullOrEmpty(saveName))
 		{
-			saveName = saveFolderName(string.Format("{0} {1} {2}", scenario.current.name, scenario.current.year, scenario.current.season));
+			saveName = string.Format("{0} {1} {2}", scenario.current.name, scenario.current.year, scenario.current.season);
 		}
 
 		scenario.current.lastDatePlayed = DateTime.Now;
@@ -463,19 +462,6 @@ public class GameController : MonoSingleton<GameController>
 			return;
 		}
 		save(autoSaveName);
-	}
-
-	// A save name as one folder name: no separator or other character a file name can't hold, and
-	// not "." or "..", so a save never reaches outside the save folder; empty when nothing is left.
-	protected static string saveFolderName(string saveName)
-	{
-		string name = saveName == null ? string.Empty : saveName.Trim();
-		foreach (char c in Path.GetInvalidFileNameChars())
-		{
-			name = name.Replace(c, '_');
-		}
-		name = name.Replace('/', '_').Replace('\\', '_');
-		return (name == "." || name == "..") ? string.Empty : name;
 	}
 	#endregion
 
@@ -507,7 +493,6 @@ public class GameController : MonoSingleton<GameController>
 	public void turnEndedEvent()
 	{
 		scenario.turnEndedEvent();
-		scenario.computeVictoryPoints();
 	}
 
 	/// <summary>

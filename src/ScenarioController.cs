@@ -536,7 +536,8 @@ public class ScenarioController
 	/// <summary>
 	/// Order matters: the season advances, then income is added on a new-turn season, then
 	/// per-region flags are cleared before moves so regions changed by battles keep their new
-	/// flags. Player events and statistics follow.
+	/// flags. Once the orders and battles have run, the players score their regions; player events
+	/// and statistics follow, so the statistics hold the scores of the turn.
 	/// </summary>
 	public void	turnEndedEvent()
 	{	
@@ -567,6 +568,7 @@ public class ScenarioController
 		}
 		
 		executeMovementOrders();
+		computeVictoryPoints();
 
 		// Players Events
 		players.turnEndedEvent();

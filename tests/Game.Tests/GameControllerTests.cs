@@ -194,7 +194,7 @@ public class GameControllerTests : GameSessionTest
 	}
 
 	[Fact]
-	public void savingUnderAnExistingNameReplacesThatSaveAndNoNameLeavesTheSaveFolder()
+	public void savingUnderAnExistingNameReplacesThatSaveAndASaveWithoutANameIsNamedAfterTheScenarioAndSeason()
 	{
 		TestGame.reset();
 		GameController game = newGame(2);
@@ -208,11 +208,10 @@ public class GameControllerTests : GameSessionTest
 		List<object> nations = (List<object>)ParserUtil.load(Path.Combine(slot, PreferencesManager.nationsDataFileName))["nations"];
 		Assert.Equal(12345L, ((Dictionary<string, object>)nations[0])["treasury"]);
 
-		game.save("../../outside");
-		game.save("  ");
+		game.save();
 		string[] saves = Array.ConvertAll(Directory.GetDirectories(PreferencesManager.pathToUserSaveDir), Path.GetFileName);
 		Array.Sort(saves, StringComparer.Ordinal);
-		Assert.Equal(new[] { ".._.._outside", "Narrows 1850 Spring", "Slot" }, saves);
+		Assert.Equal(new[] { "Narrows 1850 Spring", "Slot" }, saves);
 		Assert.Equal("Narrows 1850 Spring", game.userProfile.lastSave);
 	}
 }

@@ -176,12 +176,13 @@ public class InfoWindowsTests
 		for (int i = 0; i < players.Length; i++)
 		{
 			StatisticsPlayer stat = StatisticsManager.Instance.statForPlayerId(0, players[i].id);
+			// the history holds the score that the HUD shows, the turn's regions counted
 			string[] lines = entries[i].text.Split('\n');
 			Assert.Equal(players[i].nationId.toNation().nameM, lines[0]);
 			Assert.Contains(str(LocalizedStrCode.GameScene_TT_Command_MoveForces) + " " + StatisticsManager.Instance.nbOrdersForType(players[i].id, OrderType.Move), lines[1]);
 			Assert.Contains(str(LocalizedStrCode.GameScene_TT_Command_Spy) + " " + StatisticsManager.Instance.nbOrdersForType(players[i].id, OrderType.Spy), lines[1]);
 			Assert.Equal(str(LocalizedStrCode.Rules_Tab_Combats) + " " + StatisticsManager.Instance.nbBattle(players[i].id), lines[2]);
-			Assert.Equal(str(LocalizedStrCode.GameScene_TT_VP) + " " + LocalizeManager.formatLocalNumber(stat.pvScore), lines[3]);
+			Assert.Equal(str(LocalizedStrCode.GameScene_TT_VP) + " " + LocalizeManager.formatLocalNumber(players[i].score), lines[3]);
 			Assert.Equal(str(LocalizedStrCode.GeneralStrings_Treasury) + " " + LocalizeManager.formatLocalDevise(stat.treasuryEarned), lines[4]);
 		}
 		Assert.Empty(Engine.exceptions);
