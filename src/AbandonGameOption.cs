@@ -46,12 +46,13 @@ public class AbandonGameOption : MonoBehaviour {
 	
 	/// <summary>
 	/// Re-checks the human count at confirm time: with several humans, a human current player is
-	/// turned into a computer player; otherwise the whole game ends.
+	/// turned into a computer player with its AI; otherwise the whole game ends.
 	/// </summary>
 	protected void onOkAbandonGame() {
 		if (GameController.Instance.players.nbHumanPlayers > 1) {
 			if (GameController.Instance.players.current.playerType == PlayerType.Human) {
 				GameController.Instance.players.current.playerType = PlayerType.Computer;
+				GameController.Instance.players.current.setIA(new TallenorIA());
 				// Disable button if positive, the real player is removed
 				if (pButton != null) { pButton.enabled = false; }
 				if (pLabel != null) { pLabel.color = Color.gray; }

@@ -94,7 +94,11 @@ public class NewGame : MonoBehaviour {
         // nothing to do
     }
 
+    /// <summary>
+    /// Closed without a launch, the screen leaves no game behind.
+    /// </summary>
     public void onClose() {
+        MonoSingleton<GameController>.Instance.scenario = null;
         MonoSingleton<GameController>.Instance.closeCurrentScene();
     }
 

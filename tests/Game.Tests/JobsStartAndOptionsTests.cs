@@ -122,6 +122,14 @@ public class JobsStartAndOptionsTests
 		Assert.True(shown(SceneUtil.mainMenu));
 		Assert.False(shown(SceneUtil.options));
 
+		// the new game screen closed without a launch leaves no game to abandon
+		click(SceneUtil.mainMenu + "/NewGame");
+		click(SceneUtil.newGame + "/Close");
+		click(SceneUtil.mainMenu + "/Options");
+		click(SceneUtil.options + "/Abandon");
+		Assert.False(shown(SceneUtil.guiMessageBox));
+		click(SceneUtil.options + "/Close");
+
 		click(SceneUtil.mainMenu + "/NewGame");
 		click(SceneUtil.newGame + "/Launch");
 		Dictionary<string, object> tips = (Dictionary<string, object>)((Dictionary<string, object>)ParserUtil.load(Path.Combine(PreferencesManager.pathToGameDefaultConfigDir, PreferencesManager.localizationGameDataFileName))["English"])["tipsandtricks"];
@@ -141,6 +149,30 @@ public class JobsStartAndOptionsTests
 		click(end + "/MainMenu");
 		Assert.True(shown(SceneUtil.mainMenu));
 		Assert.False(shown(SceneUtil.game) || shown(SceneUtil.rankScreen) || shown(end));
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void aSeatAbandonedBesideAnotherHumanIsPlayedByTheComputerFromThen()
+	{
+		TestGame.reset();
+		GameController game = start();
+		click(SceneUtil.mainMenu + "/NewGame");
+		TestGame.click("Player2Type");
+		click(SceneUtil.newGame + "/Launch");
+		click(SceneUtil.loading + "/Continue");
+		click(SceneUtil.game + "/InfoBox");
+		Player england = game.players.current;
+
+		click(SceneUtil.game + "/Options");
+		click(SceneUtil.options + "/Abandon");
+		click(SceneUtil.guiMessageBox + "/OK");
+		click(SceneUtil.options + "/Close");
+
+		// the computer has given the seat's orders, and the other human plays
+		Assert.Equal(PlayerType.Computer, england.playerType);
+		Assert.NotEmpty(game.orders.ordersForPlayer(england.id));
+		Assert.Equal(PlayerType.Human, game.players.current.playerType);
 		Assert.Empty(Engine.exceptions);
 	}
 
