@@ -194,7 +194,7 @@ public static class PreferencesManager
 	public static float moveArrowSpacing = 30f; // gap left at each end of a move arrow
 	public static float moveArrowHeight = 0.15f; // unit counter offset, times the arrow length
 	public static float arrowDepth = -5f;
-	public static float groundMoveArrowMaxLength = 400f;
+	public static float groundMoveArrowMaxLength = 2500f; // the longest link between neighbours on Narrows is some 2,430 after the spacing
 	#endregion
 
 	#region Colours

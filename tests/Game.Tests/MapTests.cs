@@ -108,11 +108,11 @@ public class MapTests : IDisposable
 		Assert.Equal(new[] { order.id }, move.ordersId);
 		MoveArrow arrow = move.moveOrderArrowView.moveArrow;
 		Assert.NotNull(arrow);
-		// from the origin's fortification towards the destination's
-		Vector3 from = viewOf(kingsport).fortified.transform.position;
-		Vector3 to = viewOf(ashdale).fortified.transform.position;
-		Assert.True(Vector3.Distance(arrow.start, from) < Vector3.Distance(arrow.start, to));
-		Assert.True(Vector3.Distance(arrow.end, to) < Vector3.Distance(arrow.end, from));
+		// from the origin's fortification to the destination's, each end short of it by the spacing
+		Vector3 from = (Vector2)viewOf(kingsport).fortified.transform.position;
+		Vector3 to = (Vector2)viewOf(ashdale).fortified.transform.position;
+		Assert.Equal(PreferencesManager.moveArrowSpacing, Vector3.Distance((Vector2)arrow.start, from), 1);
+		Assert.Equal(PreferencesManager.moveArrowSpacing, Vector3.Distance((Vector2)arrow.end, to), 1);
 	}
 
 	[Fact]
