@@ -28,12 +28,13 @@ public class LocalizationTests
 		click(SceneUtil.game + "/InfoBox");
 		click(SceneUtil.game + "/Options");
 
-		foreach (var (language, rules, england) in new[] { ("English", "RULES", "England"), ("French", "RÈGLES", "Angleterre"), ("English", "RULES", "England") })
+		foreach (var (language, rules, england, kingsport) in new[] { ("English", "RULES", "England", "Kingsport"), ("French", "RÈGLES", "Angleterre", "Port-Royal"), ("English", "RULES", "England", "Kingsport") })
 		{
 			click(SceneUtil.options + "/Language");
 			click(SceneUtil.guiLanguageBox + "/" + language);
 			Assert.Equal(rules, GameObject.Find(SceneUtil.options + "/Rules/Label").GetComponent<UILabel>().text);
 			Assert.Equal(england, ((NationId)0u).toNation().nameM);
+			Assert.Equal(kingsport, GameController.Instance.regions.regionAtIndex(1).name);
 		}
 		Assert.Empty(Engine.exceptions);
 	}
