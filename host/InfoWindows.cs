@@ -6,7 +6,9 @@ using UnityEngine;
 /// </summary>
 static partial class Scenes
 {
-	// A row a major nation: its flag, name, score, the lead mark and a flag a major enemy.
+	// The war table: its titles and a grid that gets one row for each major nation, which shows the
+	// nation's flag, name and score, a mark on the leader, and the flag and the year of the declaration
+	// of war of each major nation it is at war with.
 	static GameObject WarTable()
 	{
 		GameObject root = Root(SceneUtil.guiWarTable);
@@ -146,7 +148,8 @@ static partial class Scenes
 		return Done(root);
 	}
 
-	// A RankWidget row a player.
+	// The scores page: its titles and a grid that gets one RankWidget row for each player still in
+	// the game.
 	static GameObject ScoresScene()
 	{
 		GameObject root = Root(SceneUtil.scores);
