@@ -120,9 +120,6 @@ public class UITooltip : MonoBehaviour
 {
 	protected static UITooltip mInstance;
 
-	// The text shown now, null when hidden.
-	public static string shownText { get; private set; }
-
 	public UILabel text;
 
 	// The tooltip of the scene in front: the one enabled last (a scene shown again takes it back);
@@ -136,7 +133,6 @@ public class UITooltip : MonoBehaviour
 	// Shows the text in the tooltip; null or empty hides it.
 	public static void Show(string tooltipText)
 	{
-		shownText = string.IsNullOrEmpty(tooltipText) ? null : tooltipText;
-		if (mInstance != null && mInstance.text != null) mInstance.text.text = shownText;
+		if (mInstance != null && mInstance.text != null) mInstance.text.text = tooltipText;
 	}
 }

@@ -3,13 +3,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
-/// The engine's part for these tests, as the host does it (the scenes the game asks for and the
-/// assets it loads).
+/// The shipped scenario, a later session of the game and the comparison of two saves, for the tests
+/// of the game controller and of the shipped data.
 /// </summary>
 public abstract class GameSessionTest
 {
@@ -18,64 +18,12 @@ public abstract class GameSessionTest
 		get { return SystemUtil.combinePath(PreferencesManager.pathToGameMapsDir, "Narrows"); }
 	}
 
-	/// <summary>The engine opens the first scene (the host's scenes and prefabs): the game controller starts on its root.</summary>
-	protected static GameController start()
-	{
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.start);
-		// the first scene, then the main menu that the controller's Start asks for
-		TestGame.frames(3);
-		return GameController.Instance;
-	}
-
 	/// <summary>A later session of the game on the same user folder.</summary>
 	protected static GameController restart(string userDir)
 	{
 		TestGame.reset();
 		Application.persistentDataPath = userDir;
-		return start();
-	}
-
-	/// <summary>
-	/// The new game screen with the shipped scenario selected and the first players computers, the
-	/// others off, launched from its button; the no-human alert is answered yes, then the loading
-	/// screen goes on.
-	/// </summary>
-	protected static GameController newGame(int computers)
-	{
-		GameController game = start();
-		game.showNewGame();
-		TestGame.frames(2);
-		game.scenario.scenarioBaseDirPath = shippedScenario;
-		Assert.True(game.scenario.loadBaseScenarioFiles());
-		for (int i = 0; i < game.players.count; i++)
-			game.players.playerAtIndex(i).playerType = i < computers ? PlayerType.Computer : PlayerType.Disabled;
-		UnityEngine.Object.FindObjectOfType<NewGame>().onLaunchNewGame();
-		TestGame.frames(2);
-		game.answerAlert(true);
-		continueLoading();
-		return game;
-	}
-
-	/// <summary>The loading screen shows, and its button goes on to the scene being loaded.</summary>
-	protected static void continueLoading()
-	{
-		TestGame.frames(2);
-		UnityEngine.Object.FindObjectOfType<LoadingContinueButton>().SendMessage("OnClick");
-	}
-
-	/// <summary>Runs frames, closing the game scene's info box as a player would, until done.</summary>
-	protected static void playUntil(Func<bool> done)
-	{
-		for (int frame = 0; !done(); frame++)
-		{
-			Assert.True(frame < 2000, "the game stopped moving");
-			InfoBox box = UnityEngine.Object.FindObjectOfType<InfoBox>();
-			if (box != null && box.isVisible)
-				box.show(false);
-			TestGame.frames(1);
-		}
+		return TestGame.open();
 	}
 
 	/// <summary>Both save folders hold the same files with the same data (the save's times apart).</summary>
@@ -102,8 +50,8 @@ public class GameControllerTests : GameSessionTest
 	[Fact]
 	public void aNewGameWithTwoComputerPlayersPlaysWholeTurnsUntilTheYearChanges()
 	{
-		TestGame.reset();
-		GameController game = newGame(2);
+		newGame(2);
+		GameController game = GameController.Instance;
 		Assert.Equal(new[] { SceneUtil.start, SceneUtil.mainMenu, SceneUtil.newGame, SceneUtil.guiMessageBox, SceneUtil.loading, SceneUtil.game }, Application.loadRequests.ToArray());
 		Assert.NotNull(game.players.playerAtIndex(0).computerIA);
 		Assert.NotNull(game.players.playerAtIndex(1).computerIA);
@@ -119,9 +67,10 @@ public class GameControllerTests : GameSessionTest
 	[Fact]
 	public void aGameSavedThenLoadedInALaterSessionIsTheSameGame()
 	{
-		string user = TestGame.reset();
 		// Every major nation played: a nation switched off comes back from a save with other units.
-		GameController game = newGame(6);
+		newGame(6);
+		GameController game = GameController.Instance;
+		string user = Application.persistentDataPath;
 		// The first computer player has played its orders; the second one is playing.
 		playUntil(() => game.players.current.id.value == 1);
 		PlayerId first = game.players.playerAtIndex(0).id;
@@ -144,7 +93,8 @@ public class GameControllerTests : GameSessionTest
 		game.save("Again");
 		assertSameSave(saved, Path.Combine(PreferencesManager.pathToUserSaveDir, "Again"));
 		// and it plays on from there
-		continueLoading();
+		TestGame.frames(2);
+		click("Continue");
 		playUntil(() => game.scenario.turnCount == 1);
 		Assert.Empty(Engine.exceptions);
 	}
@@ -152,8 +102,8 @@ public class GameControllerTests : GameSessionTest
 	[Fact]
 	public void theProfilesLanguageAndVolumesSurviveASaveAndALoadAndReachTheSoundManager()
 	{
-		string user = TestGame.reset();
 		GameController game = start();
+		string user = Application.persistentDataPath;
 		// The language button, then the options' sliders, then the options' close button.
 		game.onChangeLocalization(SystemLanguage.French);
 		game.userProfile.soundVolume = 35;
@@ -176,8 +126,8 @@ public class GameControllerTests : GameSessionTest
 	[Fact]
 	public void aNationLeftWithoutRegionsAtTheEndOfATurnIsEliminatedAndTheLastOneStandingWins()
 	{
-		TestGame.reset();
-		GameController game = newGame(2);
+		newGame(2);
+		GameController game = GameController.Instance;
 		Player loser = game.players.playerAtIndex(1);
 		// Both have played: the battles wait for the box to close. The first takes every region.
 		playUntil(() => game.players.current == loser && UnityEngine.Object.FindObjectOfType<GameScene>().infoBox.isVisible);
@@ -196,8 +146,8 @@ public class GameControllerTests : GameSessionTest
 	[Fact]
 	public void savingUnderAnExistingNameReplacesThatSaveAndASaveWithoutANameIsNamedAfterTheScenarioAndSeason()
 	{
-		TestGame.reset();
-		GameController game = newGame(2);
+		newGame(2);
+		GameController game = GameController.Instance;
 		string slot = Path.Combine(PreferencesManager.pathToUserSaveDir, "Slot");
 		game.save("Slot");
 		File.WriteAllText(Path.Combine(slot, "stray.json"), "{}");

@@ -13,16 +13,12 @@ public class InfoWindowsTests
 {
 	static GameController game { get { return GameController.Instance; } }
 
-	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
-
 	// A new game, and its first human player.
 	static Player newGame()
 	{
 		TestGame.newGame();
 		return game.players.current;
 	}
-
-	static bool shown(string scene) { return find(scene) != null; }
 
 	// The rows of a window: the components T under the object of that name, in their order.
 	static T[] rows<T>(string parent) where T : Component
@@ -33,19 +29,6 @@ public class InfoWindowsTests
 	static string label(Component row, string name)
 	{
 		return row.GetComponentsInChildren<UILabel>().First(l => l.name == name).text;
-	}
-
-	// Runs frames, closing the game scene's boxes as a player would, until done.
-	static void playUntil(Func<bool> done)
-	{
-		for (int frame = 0; !done(); frame++)
-		{
-			Assert.True(frame < 3000, "the game stopped moving");
-			InfoBox box = UnityEngine.Object.FindObjectOfType<InfoBox>();
-			if (box != null && box.isVisible)
-				UICamera.Click(box.gameObject);
-			TestGame.frames(1);
-		}
 	}
 
 	// The save window's field: the name typed and ended with Return.

@@ -1,10 +1,8 @@
 // Jobs 8, 14, 17 and 18 in a running game as the host program joins it: the information screens,
 // the debug console, tooltips and message boxes, the rating row and the screen-fitting and
 // diagnostic components; each followed by the faults found in the rules it rests on.
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -13,24 +11,12 @@ public class JobsScreensAndConsoleTests
 {
 	static GameController game { get { return GameController.Instance; } }
 
-	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
-
 	static string text(string label)
 	{
 		return find(label).GetComponent<UILabel>().text;
 	}
 
-	// A click on the region on the map (its camera shows the map's point (x, y) at the screen's).
-	static void select(GameScene scene, string regionName)
-	{
-		Region region = game.regions.regionWithName(regionName, true);
-		UICamera.lastEventPosition = new Vector2(region.position.x + 100f, region.position.y + 50f);
-		Input.mousePosition = new Vector3(region.position.x + 100f, region.position.y + 50f, 0f);
-		Input.SetMouseButton(0);
-		Assert.True(UICamera.Click(scene.map.gameObject));
-		TestGame.frames(2);
-		Assert.Same(region, game.regions.currentSelected);
-	}
+	static Region region(string name) { return game.regions.regionWithName(name, true); }
 
 	// The line typed into the open console's field and ended with Return; the output it shows.
 	static string type(string line)
@@ -43,8 +29,6 @@ public class JobsScreensAndConsoleTests
 		return NGUIText.StripSymbols(console.outputCommand.text);
 	}
 
-	static bool shown(string scene) { return find(scene) != null; }
-
 	// What NGUI's event camera sends to the object under the mouse as it comes and goes.
 	static void hover(string name, bool over)
 	{
@@ -56,7 +40,7 @@ public class JobsScreensAndConsoleTests
 	[Fact]
 	public void theNationAndRegionInfosShowTheGamesFigures()
 	{
-		GameScene scene = newGame();
+		newGame();
 		Player england = game.players.current;
 		Nation nation = england.nationId.toNation();
 
@@ -77,7 +61,7 @@ public class JobsScreensAndConsoleTests
 		Assert.False(shown(SceneUtil.guiNationInfos));
 
 		// a foreign region unspied: its ranks but hidden figures (after the help alert); an own one in full
-		select(scene, "Greywater");
+		clickOn(region("Greywater"));
 		click("Infos");
 		click("OK");
 		Assert.Equal("Greywater", text("RegionName"));
@@ -85,7 +69,7 @@ public class JobsScreensAndConsoleTests
 		Assert.Equal(PreferencesManager.stringHiddenRegionInformation, text("PV"));
 		Assert.Equal(PreferencesManager.stringHiddenRegionInformation, text("Army"));
 		click("Close");
-		select(scene, "Kingsport");
+		clickOn(region("Kingsport"));
 		click("Infos");
 		Assert.Equal("5", text("PV"));
 		Assert.Equal(LocalizeManager.formatLocalNumber(800), text("Army"));
@@ -97,7 +81,7 @@ public class JobsScreensAndConsoleTests
 	public void commandsTypedInTheDebugConsoleShowAndChangeTheGameAndItsPanelStartsFromTheSelectedRegion()
 	{
 		GameScene scene = newGame();
-		select(scene, "Kingsport");
+		clickOn(region("Kingsport"));
 		Input.PressKey(KeyCode.BackQuote);
 		TestGame.frames(2);
 		Assert.True(scene.debugConsole.isVisible);
@@ -148,25 +132,11 @@ public class JobsScreensAndConsoleTests
 	}
 
 	[Fact]
-	public void tooltipsShowTheirTextThenTheAdvancedOneAndMessageBoxesAnswerOkOrCancel()
+	public void theEndOfATurnWithMovesLeftAsksFirstCancelKeepsTheTurnAndOkEndsIt()
 	{
-		select(newGame(), "Kingsport");
+		newGame();
 		Player england = game.players.current;
 
-		// a command's tooltip, and its description too when the mouse stays; gone when it leaves
-		hover("Move", true);
-		string title = str(LocalizedStrCode.GameScene_TT_Command_MoveForces);
-		Assert.Equal(title, UITooltip.shownText);
-		TestGame.frames((int)(PreferencesManager.tooltipAdvancedDisplayDelay * 30) + 2);
-		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc), UITooltip.shownText);
-		hover("Move", false);
-		Assert.Null(UITooltip.shownText);
-		hover("Infos", true);
-		hover("Infos", false);
-		TestGame.frames(60);
-		Assert.Null(UITooltip.shownText);
-
-		// armies still to recruit: the end of the turn asks first; Cancel keeps the turn, OK ends it
 		click("EndTurn");
 		Assert.Equal(str(LocalizedStrCode.Alert_EndTurnWithOrdersLeft_Title), text("AlertTitle"));
 		Assert.Equal(str(LocalizedStrCode.Alert_EndTurnWithOrdersLeft_Msg), text("AlertMessage"));
@@ -187,29 +157,29 @@ public class JobsScreensAndConsoleTests
 		GameScene scene = newGame();
 		click("NationEnSelected");
 		hover("Close", true);
-		Assert.Equal(str(LocalizedStrCode.GUIInfoBox_ClicToClose), UITooltip.shownText);
+		Assert.Equal(str(LocalizedStrCode.GUIInfoBox_ClicToClose), tooltip);
 		hover("Close", false);
-		Assert.Null(UITooltip.shownText);
+		Assert.Empty(tooltip);
 		click("Close");
-		select(scene, "Kingsport");
+		clickOn(region("Kingsport"));
 		click("Infos");
 		click("OK");
 		hover("Help", true);
-		Assert.Equal(str(LocalizedStrCode.GeneralStrings_Help_TT_ClickToShow), UITooltip.shownText);
+		Assert.Equal(str(LocalizedStrCode.GeneralStrings_Help_TT_ClickToShow), tooltip);
 		hover("Help", false);
-		Assert.Null(UITooltip.shownText);
+		Assert.Empty(tooltip);
 		click("Close");
 
 		// the build window's command icon: the command's name, then its description
-		select(scene, "Kingsport");
+		clickOn(region("Kingsport"));
 		scene.onBuildCommand();
 		TestGame.frames(30);
 		click("OK");
 		hover("CommandIcon", true);
 		string title = str(LocalizedStrCode.GameScene_TT_Command_BuildForces);
-		Assert.Equal(title, UITooltip.shownText);
+		Assert.Equal(title, tooltip);
 		TestGame.frames((int)(PreferencesManager.tooltipAdvancedDisplayDelay * 30) + 2);
-		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc), UITooltip.shownText);
+		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_BuildForces_Desc), tooltip);
 	}
 
 	[Fact]
@@ -230,12 +200,12 @@ public class JobsScreensAndConsoleTests
 	[Fact]
 	public void theSpyRatingRowTheRootFittingAndTheDiagnosticComponentsDoTheirWork()
 	{
-		GameScene scene = newGame();
+		newGame();
 		Player england = game.players.current;
 
 		// a spied region's infos: a row of three marks a spied value, the best ones coloured
 		new SpyOrder(england.id, 3u, game.scenario.year).execute(england.id);
-		select(scene, "Greywater");
+		clickOn(region("Greywater"));
 		click("Infos");
 		click("OK");
 		SpyData spied = england.spyDataForRegionId(3u);

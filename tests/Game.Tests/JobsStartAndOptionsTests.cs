@@ -1,25 +1,14 @@
 // Tests of the start, scene navigation, options, sound and localization jobs, played through the
 // host's scenes and prefabs as the program joins them, clicking and pressing keys as a person would.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class JobsStartAndOptionsTests
 {
-	// The engine opens the first scene with the host's loaders, then the game runs a second.
-	static GameController start(Func<string, Type, UnityEngine.Object> assets = null)
-	{
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = assets ?? Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
-		return GameController.Instance;
-	}
-
 	// A click on the object at that path ("scene root/child"), then a second of frames.
 	static void click(string path)
 	{
@@ -31,18 +20,6 @@ public class JobsStartAndOptionsTests
 	{
 		Input.PressKey(key);
 		TestGame.frames(30);
-	}
-
-	static void slide(string path, float value)
-	{
-		GameObject.Find(path).GetComponent<UIProgressBar>().value = value;
-		TestGame.frames(1);
-	}
-
-	// Whether the scene is loaded and shown.
-	static bool shown(string scene)
-	{
-		return GameObject.Find(scene) != null;
 	}
 
 	static T get<T>(string path) where T : Component
@@ -93,7 +70,7 @@ public class JobsStartAndOptionsTests
 		// The language of the system has no strings: the profile's one is taken.
 		Application.systemLanguage = SystemLanguage.German;
 
-		GameController game = start();
+		GameController game = TestGame.open();
 
 		Assert.True(File.Exists(Path.Combine(user, "Config", "userConfig.json")));
 		Assert.Equal(60, game.userProfile.musicVolume);
@@ -107,8 +84,7 @@ public class JobsStartAndOptionsTests
 	[Fact]
 	public void scenesArePushedAndPoppedGUIsCloseTheLoadingScreenShowsATipAndAnAbandonedGameGoesBackToTheMainMenu()
 	{
-		TestGame.reset();
-		start();
+		TestGame.start();
 
 		click(SceneUtil.mainMenu + "/Options");
 		Assert.True(shown(SceneUtil.options));
@@ -155,8 +131,7 @@ public class JobsStartAndOptionsTests
 	[Fact]
 	public void aSeatAbandonedBesideAnotherHumanIsPlayedByTheComputerFromThen()
 	{
-		TestGame.reset();
-		GameController game = start();
+		GameController game = TestGame.start();
 		click(SceneUtil.mainMenu + "/NewGame");
 		TestGame.click("Player2Type");
 		click(SceneUtil.newGame + "/Launch");
@@ -179,12 +154,11 @@ public class JobsStartAndOptionsTests
 	[Fact]
 	public void theOptionsSetTheVolumesAndTogglesOfTheProfileOpenTheRulesPageAndChangeTheLanguage()
 	{
-		TestGame.reset();
-		start();
+		TestGame.start();
 		click(SceneUtil.mainMenu + "/Options");
 
-		slide(SceneUtil.options + "/SoundVolume", 0.25f);
-		slide(SceneUtil.options + "/MusicVolume", 0.5f);
+		slide("SoundVolume", 0.25f);
+		slide("MusicVolume", 0.5f);
 		click(SceneUtil.options + "/AutoSave");
 		click(SceneUtil.options + "/Tutorial");
 		click(SceneUtil.options + "/Close");
@@ -231,7 +205,7 @@ public class JobsStartAndOptionsTests
 		Application.streamingAssetsPath = streaming;
 		try
 		{
-			start();
+			TestGame.open();
 			AudioSource[] sources = SoundManager.Instance.GetComponents<AudioSource>();
 			AudioSource music = sources[0], sfx = sources[1], jingle = sources[2];
 			Assert.True(music.isPlaying);
@@ -245,12 +219,12 @@ public class JobsStartAndOptionsTests
 			click(SceneUtil.mainMenu + "/Options");
 			Assert.Equal(PreferencesManager.GUI_DefaultClic, sfx.clip.name);
 			// no sound at all: the buttons' effects are silent
-			slide(SceneUtil.options + "/SoundVolume", 0f);
+			slide("SoundVolume", 0f);
 			AudioClip before = sfx.clip;
 			click(SceneUtil.options + "/Rules");
 			Assert.Same(before, sfx.clip);
 			click(SceneUtil.rules + "/Close");
-			slide(SceneUtil.options + "/SoundVolume", 1f);
+			slide("SoundVolume", 1f);
 			click(SceneUtil.options + "/Close");
 
 			launchGame();
@@ -279,7 +253,7 @@ public class JobsStartAndOptionsTests
 		Application.streamingAssetsPath = streaming;
 		try
 		{
-			GameController game = start();
+			GameController game = TestGame.open();
 			UILabel newGame = get<UILabel>(SceneUtil.mainMenu + "/NewGame/Label");
 			Assert.Equal("New game", newGame.text);
 			Assert.Equal("Font_English", newGame.bitmapFont.name);
@@ -312,7 +286,7 @@ public class JobsStartAndOptionsTests
 		string user = TestGame.reset();
 		Directory.CreateDirectory(Path.Combine(user, "Config"));
 		File.WriteAllText(Path.Combine(user, "Config", "userConfig.json"), "{\"userProfile\": {\"soundVolume\": 53, \"musicVolume\": 59}}");
-		GameController game = start();
+		GameController game = TestGame.open();
 
 		click(SceneUtil.mainMenu + "/Options");
 		click(SceneUtil.options + "/Close");
@@ -324,8 +298,7 @@ public class JobsStartAndOptionsTests
 	[Fact]
 	public void closingTheGUIsWhileOneIsStillLoadingLetsItLoadAndCloseLater()
 	{
-		TestGame.reset();
-		GameController game = start();
+		GameController game = TestGame.start();
 
 		// as a turn ending in the frame where a window was asked for
 		game.showGUILanguageBox();
@@ -343,7 +316,7 @@ public class JobsStartAndOptionsTests
 	{
 		TestGame.reset();
 		// Fonts of their own for Russian only, as the languages of Latin letters need none.
-		start((path, type) => path.StartsWith("Fonts/Font_") && path != "Fonts/Font_Main" && path != "Fonts/Font_Russian" ? null : Prefabs.Load(path, type));
+		TestGame.open((path, type) => path.StartsWith("Fonts/Font_") && path != "Fonts/Font_Main" && path != "Fonts/Font_Russian" ? null : Prefabs.Load(path, type));
 		UILabel label = get<UILabel>(SceneUtil.mainMenu + "/NewGame/Label");
 		Assert.Equal("Font_Main", label.bitmapFont.name);
 

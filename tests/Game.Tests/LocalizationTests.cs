@@ -8,30 +8,16 @@ using Xunit;
 
 public class LocalizationTests
 {
-	static void click(string path)
-	{
-		Assert.True(UICamera.Click(GameObject.Find(path)), path + " can't be clicked");
-		TestGame.frames(30);
-	}
-
 	[Fact]
 	public void theLanguageBoxChangesTheInterfaceStringsAndTheScenariosNames()
 	{
-		TestGame.reset();
-		Application.sceneLoader = Scenes.Load;
-		Resources.loader = Prefabs.Load;
-		Application.LoadLevel(SceneUtil.scenes[0]);
-		TestGame.frames(30);
-		click(SceneUtil.mainMenu + "/NewGame");
-		click(SceneUtil.newGame + "/Launch");
-		click(SceneUtil.loading + "/Continue");
-		click(SceneUtil.game + "/InfoBox");
-		click(SceneUtil.game + "/Options");
+		TestGame.newGame();
+		TestGame.click("Options");
 
 		foreach (var (language, rules, england, kingsport) in new[] { ("English", "RULES", "England", "Kingsport"), ("French", "RÈGLES", "Angleterre", "Port-Royal"), ("English", "RULES", "England", "Kingsport") })
 		{
-			click(SceneUtil.options + "/Language");
-			click(SceneUtil.guiLanguageBox + "/" + language);
+			TestGame.click("Language");
+			TestGame.click(language);
 			Assert.Equal(rules, GameObject.Find(SceneUtil.options + "/Rules/Label").GetComponent<UILabel>().text);
 			Assert.Equal(england, ((NationId)0u).toNation().nameM);
 			Assert.Equal(kingsport, GameController.Instance.regions.regionAtIndex(1).name);

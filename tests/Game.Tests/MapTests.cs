@@ -1,37 +1,12 @@
 // Tests of the game scene's map as the host program joins it: region clicks, the commands they allow,
-// the move targeting, the move's arrow, and the anchor views that follow their regions.
-using System;
-using System.Collections.Generic;
-using System.Reflection;
+// the move targeting, the move window and its arrow, and the anchor views that follow their regions.
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
-public class MapTests : IDisposable
+public class MapTests
 {
-	public void Dispose()
-	{
-		UICamera.lastEventPosition = Vector2.zero;
-	}
-
 	static GameController game { get { return GameController.Instance; } }
-
-	// A click on the map at that screen point (the map's camera shows the point (x, y) of the map there).
-	static bool clickAt(GameScene scene, float x, float y)
-	{
-		UICamera.lastEventPosition = new Vector2(x, y);
-		Input.mousePosition = new Vector3(x, y, 0f);
-		Input.SetMouseButton(0);
-		bool clicked = UICamera.Click(scene.map.gameObject);
-		TestGame.frames(2);
-		return clicked;
-	}
-
-	// A click a little off the region's centre (each zone fans out from its region's position).
-	static void clickOn(GameScene scene, Region region)
-	{
-		Assert.True(clickAt(scene, region.position.x + 100f, region.position.y + 50f));
-	}
 
 	static Region region(string name)
 	{
@@ -49,7 +24,7 @@ public class MapTests : IDisposable
 		GameScene scene = newGame();
 		Region kingsport = region("Kingsport");
 
-		clickOn(scene, kingsport);
+		clickOn(kingsport);
 		Assert.Same(kingsport, game.regions.currentSelected);
 		Assert.True(kingsport.selected);
 		Assert.False(scene.commands.hidden);
@@ -63,7 +38,7 @@ public class MapTests : IDisposable
 
 		// another nation's region: its infos, no move
 		Region hafenmark = region("Hafenmark");
-		clickOn(scene, hafenmark);
+		clickOn(hafenmark);
 		Assert.Same(hafenmark, game.regions.currentSelected);
 		Assert.False(kingsport.selected);
 		Assert.True(scene.commands.commandInfosEnabled());
@@ -71,38 +46,43 @@ public class MapTests : IDisposable
 	}
 
 	/// <summary>
-	/// The second click opens the move window (after its help alert), whose Validate gives the order
-	/// and draws its arrow from the origin.
+	/// The second click opens the move window (after its help alert), whose Validate queues the order
+	/// and draws its arrow from the origin to the destination.
 	/// </summary>
 	[Fact]
-	public void aMoveCommandThenAClickOnANeighbourOpensTheMoveWindowAndTheOrderDrawsItsArrow()
+	public void aMoveCommandThenAClickOnANeighbourOpensTheMoveWindowWhoseOrderDrawsItsArrow()
 	{
 		GameScene scene = newGame();
 		Region kingsport = region("Kingsport");
 		Region ashdale = region("Ashdale");
-		clickOn(scene, kingsport);
+		clickOn(kingsport);
 
 		click("Move");
 		Assert.True(scene.map.highlighted);
 		Assert.True(ashdale.highlighted);
 		Assert.False(game.allowUserInteraction);
 
-		clickOn(scene, ashdale);
-		Assert.Contains(SceneUtil.guiMoveForces, Application.loadRequests);
+		clickOn(ashdale);
 		Assert.False(scene.map.highlighted);
 		Assert.False(ashdale.highlighted);
 		Assert.True(game.allowUserInteraction);
 
-		// 3 of Kingsport's 8 army life points
+		// the window names both regions; 3 of Kingsport's 8 army life points
 		click("OK");
-		UnityEngine.Object.FindObjectOfType<GUIMoveForces>().armySlider.value = 3f / 8f;
+		Assert.Equal(kingsport.name, find("OriginName").GetComponent<UILabel>().text);
+		Assert.Equal(ashdale.name, find("DestinationName").GetComponent<UILabel>().text);
+		slide("ArmySlider", 3f / 8f);
 		click("Validate");
+		Assert.Null(find(SceneUtil.guiMoveForces));
 
 		Player player = game.players.current;
 		MoveOrder order = Assert.IsType<MoveOrder>(Assert.Single(game.orders.ordersForPlayer(player.id)));
 		Assert.Equal(3u, order.movedArmyUnitLifePoints);
+		Assert.Equal(ashdale.id, order.regionDestinationId);
 		Assert.Equal(5u, kingsport.unitIdForType(UnitType.Army).toUnit().lifePoints);
 		Assert.Same(kingsport, game.regions.currentSelected);
+		// the origin's connection carries the order, as a loaded save has it, and its view draws the arrow
+		Assert.Equal(ashdale.id, kingsport.connectionForOrderId(order.id).idRegion);
 		GroundMoveView move = Assert.Single(viewOf(kingsport).GetComponentsInChildren<GroundMoveView>());
 		Assert.True(move.gameObject.activeInHierarchy);
 		Assert.Equal(new[] { order.id }, move.ordersId);
@@ -113,6 +93,7 @@ public class MapTests : IDisposable
 		Vector3 to = (Vector2)viewOf(ashdale).fortified.transform.position;
 		Assert.Equal(PreferencesManager.moveArrowSpacing, Vector3.Distance((Vector2)arrow.start, from), 1);
 		Assert.Equal(PreferencesManager.moveArrowSpacing, Vector3.Distance((Vector2)arrow.end, to), 1);
+		Assert.Empty(Engine.exceptions);
 	}
 
 	[Fact]
@@ -144,8 +125,8 @@ public class MapTests : IDisposable
 
 		foreach (Vector2 point in new[] { new Vector2(100f, 100f), new Vector2(strait.position.x, strait.position.y) })
 		{
-			clickOn(scene, kingsport);
-			Assert.True(clickAt(scene, point.x, point.y));
+			clickOn(kingsport);
+			Assert.True(clickAt(point.x, point.y));
 			Assert.Null(game.regions.currentSelected);
 			Assert.False(kingsport.selected);
 			Assert.True(scene.commands.hidden);
@@ -162,7 +143,7 @@ public class MapTests : IDisposable
 		UICamera.Notify(scene.map.gameObject, "OnDoubleClick", null);
 
 		// the screen's centre now shows the region
-		Assert.True(clickAt(scene, Screen.width / 2f, Screen.height / 2f));
+		Assert.True(clickAt(Screen.width / 2f, Screen.height / 2f));
 		Assert.Same(hafenmark, game.regions.currentSelected);
 	}
 
@@ -171,14 +152,14 @@ public class MapTests : IDisposable
 	{
 		GameScene scene = newGame();
 		Region kingsport = region("Kingsport");
-		clickOn(scene, kingsport);
+		clickOn(kingsport);
 		click("Move");
 		int loads = Application.loadRequests.Count;
 
 		// the origin itself, a region out of reach, a point outside every region
 		foreach (Region target in new[] { kingsport, region("Kronwald") })
-			clickOn(scene, target);
-		Assert.True(clickAt(scene, 100f, 100f));
+			clickOn(target);
+		Assert.True(clickAt(100f, 100f));
 		Assert.Equal(loads, Application.loadRequests.Count);
 		Assert.True(scene.map.highlighted);
 		Assert.Same(kingsport, game.regions.currentSelected);
@@ -191,7 +172,7 @@ public class MapTests : IDisposable
 		Assert.True(scene.commands.commandMoveEnabled());
 
 		// no command waits: a click selects again
-		clickOn(scene, region("Ashdale"));
+		clickOn(region("Ashdale"));
 		Assert.Same(region("Ashdale"), game.regions.currentSelected);
 		Assert.Equal(loads, Application.loadRequests.Count);
 	}

@@ -1,6 +1,5 @@
-// Tests of the shipped scenario: it loads, saves and loads back the same, a computer player plays
-// on it, and its turns end by the season and income rules.
-using System;
+// Tests of the shipped scenario: its six major nations and free cities, it loads, saves and loads
+// back the same, a computer player plays on it, and its turns end by the season and income rules.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -23,12 +22,23 @@ public class ScenarioDataTests : GameSessionTest
 	[Fact]
 	public void theShippedScenarioLoadsSavesAndLoadsBackTheSameAndAComputerPlaysATurnOnIt()
 	{
-		string user = TestGame.reset();
-		GameController game = start();
+		GameController game = TestGame.start();
+		string user = Application.persistentDataPath;
 		ScenarioController scenario = loadShipped(game);
 		NationId[] owners = scenario.regions.list.Select(r => r.nationId).Where(id => id.valid()).Distinct().ToArray();
 		Assert.Equal(6, owners.Count(id => !id.toNation().isMinor));
 		Assert.Equal(1, owners.Count(id => id.toNation().isMinor));
+		// the code's six major nations at ids 0 to 5, a player each, and the free cities at 6
+		NationFlagType[] flags = { NationFlagType.Flag_En, NationFlagType.Flag_De, NationFlagType.Flag_Fr, NationFlagType.Flag_Us, NationFlagType.Flag_Jp, NationFlagType.Flag_Ru };
+		Assert.Equal(flags.Length, scenario.players.count);
+		for (int i = 0; i < flags.Length; i++)
+		{
+			Nation nation = ((NationId)(uint)i).toNation();
+			Assert.Equal(flags[i], nation.flagType);
+			Assert.Same(nation, scenario.nations.nationsWithAlias(flags[i].ToString().Substring(5)));
+			Assert.Equal(nation.id, scenario.players.playerAtIndex(i).nationId);
+		}
+		Assert.Equal(6u, Assert.Single(scenario.nations.listMinor).id.value);
 		Assert.Equal(4, scenario.regions.list.Count(r => r.type == RegionType.Sea));
 		Assert.True(scenario.regions.list.Count(r => r.type != RegionType.Sea) >= 18);
 		Assert.Equal(5, scenario.regions.list.Where(r => r.type != RegionType.Sea).Select(r => r.theater).Distinct().Count());
@@ -57,8 +67,7 @@ public class ScenarioDataTests : GameSessionTest
 	[Fact]
 	public void eachEndOfTurnIsASeasonAndTheNationsEarnTheirRegionsIncomeWhenTheYearTurns()
 	{
-		TestGame.reset();
-		GameController game = start();
+		GameController game = TestGame.start();
 		ScenarioController scenario = loadShipped(game);
 		Nation major = scenario.nations.nationAtIndex(0);
 		Nation minor = scenario.nations.listMinor[0];

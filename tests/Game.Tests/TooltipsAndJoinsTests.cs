@@ -12,8 +12,6 @@ public class TooltipsAndJoinsTests
 {
 	static GameController game { get { return GameController.Instance; } }
 
-	static string str(LocalizedStrCode code) { return LocalizeManager.Instance.strFor(code); }
-
 	static int frames(float seconds) { return (int)Math.Ceiling(seconds / Engine.frameTime) + 1; }
 
 	// The program's start and the main menu's New Game screen.
@@ -27,36 +25,37 @@ public class TooltipsAndJoinsTests
 	public void hoveringACommandShowsItsTooltipAfterTheDelayThenTheAdvancedTextAndLeavingHidesIt()
 	{
 		newGame();
-		// a click on a region of the player's nation (the middle of its zone) shows its commands
-		Map map = UnityEngine.Object.FindObjectOfType<Map>();
-		Region region = game.regions.list.First(r => !(r is SeaRegion) && r.nationId == game.players.current.nationId);
-		Vector3 middle = region.position + region.zone.Aggregate(Vector3.zero, (sum, p) => sum + p) / region.zone.Length;
-		UICamera.lastEventPosition = new Vector2(middle.x, middle.y);
-		Assert.Same(region, map.getRegionViewTouched(UICamera.lastEventPosition).region);
-		Assert.True(UICamera.Click(map.gameObject));
-		TestGame.frames(2);
+		// a click on a region of the player's nation shows its commands
+		clickOn(game.regions.list.First(r => !(r is SeaRegion) && r.nationId == game.players.current.nationId));
 
-		UILabel tooltip = UnityEngine.Object.FindObjectOfType<TallenorGameTooltip>().text;
 		UICamera.hoveredObject = find("Move");
 		TestGame.frames(1);
-		Assert.True(string.IsNullOrEmpty(tooltip.text));
+		Assert.Empty(tooltip);
 		TestGame.frames(frames(PreferencesManager.tooltipSimpleDisplayDelay));
 		string title = str(LocalizedStrCode.GameScene_TT_Command_MoveForces);
-		Assert.Equal(title, tooltip.text);
+		Assert.Equal(title, tooltip);
 		TestGame.frames(frames(PreferencesManager.tooltipAdvancedDisplayDelay));
-		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc), tooltip.text);
+		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc), tooltip);
 		UICamera.hoveredObject = null;
 		TestGame.frames(1);
-		Assert.True(string.IsNullOrEmpty(tooltip.text));
+		Assert.Empty(tooltip);
+
+		// left before its advanced text is due, the command shows nothing more
+		UICamera.hoveredObject = find("Infos");
+		TestGame.frames(frames(PreferencesManager.tooltipSimpleDisplayDelay));
+		Assert.Equal(str(LocalizedStrCode.GameScene_TT_Command_Infos), tooltip);
+		UICamera.hoveredObject = null;
+		TestGame.frames(frames(PreferencesManager.tooltipAdvancedDisplayDelay));
+		Assert.Empty(tooltip);
 
 		// a flash info of the HUD (a random event of the definitions) shows its title, and hides it when the pointer leaves
 		UnityEngine.Object.FindObjectOfType<HUD>().addInfosEvent(TallenorFlashInfoManager.listEvents()[0]);
 		TestGame.frames(1);
 		HUDInfosEvent info = UnityEngine.Object.FindObjectOfType<HUDInfosEvent>();
 		info.OnTooltip(true);
-		Assert.Equal(info.infos.title, tooltip.text);
+		Assert.Equal(info.infos.title, tooltip);
 		info.OnTooltip(false);
-		Assert.True(string.IsNullOrEmpty(tooltip.text));
+		Assert.Empty(tooltip);
 	}
 
 	[Fact]
