@@ -263,12 +263,16 @@ public static class DebugCommandPlayers
             if (player.playerType != newPlayerType)
             {
                 if ((newPlayerType == PlayerType.Computer))
+                {
+                    // setIA only acts on a computer player, so the type is written first.
+                    player.playerType = newPlayerType;
                     player.setIA(new TallenorIA());
+                }
                 else if (player.playerType == PlayerType.Computer)
                     player.setIA(null);
             }
-            // The type is written after the controller swap so the check above still reads the old
-            // type.
+            // Leaving Computer, the type is written after the controller swap, while setIA still
+            // reads the old type.
             player.playerType = newPlayerType;
         }
 

@@ -97,6 +97,9 @@ public class JobsScreensAndConsoleTests
 		Assert.Contains("Region Kingsport has Victory Points : 5", type("region Kingsport"));
 		Assert.Contains("Treasury for Nation ID 0 is 5000", type("treasury 0 5000"));
 		Assert.Equal(5000ul, game.nations.nationAtIndex(0).treasury);
+		type("playerType 1 Human");
+		Assert.Contains("Player ID 1 Type is Computer", type("playerType 1 Computer"));
+		Assert.NotNull(game.players.playerAtIndex(1).computerIA);
 		Assert.Contains("Player 1 AI era is Imperialism", type("aiEra 1 Imperialism"));
 		Assert.Equal(ScenarioEraType.Imperialism, game.players.playerAtIndex(1).computerIA.eraType);
 		Assert.Contains("Move from Northmarch to Kingsport Army : 1", type("move 0 Northmarch Kingsport 1"));
@@ -105,7 +108,7 @@ public class JobsScreensAndConsoleTests
 		type("alias k region Kingsport");
 		Assert.Contains("Region Kingsport has Victory Points : 5", type("!k"));
 		// the commands that succeeded (the region and statistics ones answer as warnings)
-		Assert.Contains("Command history :\n\nhelp\nlistNations\nlistPlayers\ntreasury 0 5000\naiEra 1 Imperialism\nmove 0 Northmarch Kingsport 1\nalias k region Kingsport", type("cmdHistory"));
+		Assert.Contains("Command history :\n\nhelp\nlistNations\nlistPlayers\ntreasury 0 5000\nplayerType 1 Human\nplayerType 1 Computer\naiEra 1 Imperialism\nmove 0 Northmarch Kingsport 1\nalias k region Kingsport", type("cmdHistory"));
 		string output = scene.debugConsole.outputCommand.text;
 		Assert.Contains("Log output saved", type("saveLog"));
 		Assert.Equal(output, File.ReadAllText(Path.Combine(PreferencesManager.pathToGameLogDir, DebugCommandDefs.pSaveLogFileName)));
