@@ -54,8 +54,8 @@ public class CancelMoveEntry : MonoBehaviour {
 		
 		// A region without a valid nation passes null, so the flag name comes from the no-nation
 		// case, with "_Normal" appended.
-		if( attackNationFlag != null ) attackNationFlag.spriteName = ResourceManager.flagNameForNation( _regionOrigin.nationId.valid() ? _regionOrigin.nationId.toNation() : null ) + "_Normal";
-		if( defenseNationFlag != null ) defenseNationFlag.spriteName = ResourceManager.flagNameForNation( _regionDestination.nationId.valid() ? _regionDestination.nationId.toNation() : null ) + "_Normal";
+		if( attackNationFlag != null ) attackNationFlag.spriteName = ResourceManager.flagNameForNation( _regionOrigin != null && _regionOrigin.nationId.valid() ? _regionOrigin.nationId.toNation() : null ) + "_Normal";
+		if( defenseNationFlag != null ) defenseNationFlag.spriteName = ResourceManager.flagNameForNation( _regionDestination != null && _regionDestination.nationId.valid() ? _regionDestination.nationId.toNation() : null ) + "_Normal";
 		
 		// Each shown unit group takes the next free slot, so a navy alone sits in the first slot
 		// rather than the second.
