@@ -487,7 +487,7 @@ public static class DebugCommandPreferences
 		}
 		else if (parameters [1].Equals ("Peace"))
 		{
-			count = PreferencesManager.aiPresenceCountPredilectionTheaterWar;
+			count = PreferencesManager.aiPresenceCountPredilectionTheaterPeace;
 		}
 		else
 		{
@@ -513,7 +513,7 @@ public static class DebugCommandPreferences
 		}
 		else if (parameters [1].Equals ("Peace"))
 		{
-			PreferencesManager.aiPresenceCountPredilectionTheaterWar = count;
+			PreferencesManager.aiPresenceCountPredilectionTheaterPeace = count;
 		}
 		// The message echoes the selector exactly as typed.
 		return new DebugCommandDefs.CommandResult (@"Presence count in Spy list for 'Predilection theater' in " + parameters [1] + " : " + count.ToString (), LogType.Log);
