@@ -39,7 +39,7 @@ public class EndCap3dArrow : MonoBehaviour
 		this.start = start;
 		middle = this.start;
 		this.end= end;
-		Init();
+		Refresh();
 		
 	}
 	
