@@ -466,10 +466,9 @@ public static class LocalDictKeys
 		public const string randomEventMoralModifierMin = "moralModifierMin";
 		public const string randomEventMoralModifierMax = "moralModifierMax";
 		/// <summary>
-		/// This shares its key text with randomEventMoralModifierMax, so both constants read the
-		/// same entry.
+		/// Key of the unit type setting for random events.
 		/// </summary>
-		public const string randomEventUnitType = "moralModifierMax";
+		public const string randomEventUnitType = "unitType";
     #endregion
 
     #region Preferences keys
