@@ -114,7 +114,7 @@ public class GUINationInfos : MonoBehaviour {
             }
         }
 
-        if(regionsCountValue != null)
+        if(regionsCountValue != null || regionsIncomeValue != null)
         {
             if ( thisNation != null && GameController.Instance.regions != null )
             {
@@ -129,13 +129,15 @@ public class GUINationInfos : MonoBehaviour {
                     houseTotalIncome += thisRegions[i].valid() ? thisRegions[i].toRegion().income : 0;
                 }
 
-                // This block only runs when regionsCountValue is assigned. If it is unassigned,
-                // houseTotalIncome stays 0 and the income label shows 0.
-                regionsCountValue.text = LocalizeManager.formatLocalNumber(thisRegionsCount);
+                // This block runs when either the count or the income label is assigned, so the
+                // income total is summed even without a count label.
+                if (regionsCountValue != null)
+                    regionsCountValue.text = LocalizeManager.formatLocalNumber(thisRegionsCount);
             }
             else
             {
-                regionsCountValue.text = "-";
+                if (regionsCountValue != null)
+                    regionsCountValue.text = "-";
             }
         }
 
@@ -170,7 +172,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if ( thisNation != null )
             {
-                armyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.attackerLifePointsLost(turn_index, thisPlayerId, UnitType.Army));
+                armyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.defenderLifePointsLost(turn_index, thisPlayerId, UnitType.Army));
             }
             else
             {
@@ -194,7 +196,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if ( thisNation != null )
             {
-                navyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.attackerLifePointsLost(turn_index, thisPlayerId, UnitType.Navy));
+                navyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.defenderLifePointsLost(turn_index, thisPlayerId, UnitType.Navy));
             }
             else
             {
@@ -218,7 +220,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if ( thisNation != null )
             {
-                armyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.defenderLifePointsLost(turn_index, thisPlayerId, UnitType.Army));
+                armyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.attackerLifePointsLost(turn_index, thisPlayerId, UnitType.Army));
             }
             else
             {
@@ -242,7 +244,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if (thisNation != null)
             {
-                navyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.defenderLifePointsLost(turn_index, thisPlayerId, UnitType.Navy));
+                navyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.attackerLifePointsLost(turn_index, thisPlayerId, UnitType.Navy));
             }
             else
             {
