@@ -319,9 +319,11 @@ public class GUIRegionInfos : MonoBehaviour {
             regionLandTypeLabel.text = string.Format(LocalizeManager.Instance.strFor(LocalizedStrCode.GUIRegionInfos_TerrainCombatModifier_Value), terrainName, attackmodifier);
         }
 
-        // This reads scenario.current and players.current without null checks. The early returns
-        // above only cover the case where no region is selected.
-        bool ecoHelped = StatisticsManager.Instance.ecoHelped(GameController.Instance.scenario.current.turnCount, GameController.Instance.players.current.id, region.id);
+        // Eco-help is read only when a current scenario and a current player are set; otherwise
+        // the region counts as not helped.
+        bool ecoHelped = GameController.Instance.scenario != null && GameController.Instance.scenario.current != null &&
+            GameController.Instance.players != null && GameController.Instance.players.current != null &&
+            StatisticsManager.Instance.ecoHelped(GameController.Instance.scenario.current.turnCount, GameController.Instance.players.current.id, region.id);
 
         if(ecoHelped)
         {
