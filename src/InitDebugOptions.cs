@@ -65,9 +65,9 @@ public class InitDebugNationalityList : MonoBehaviour {
 				nationItemList.value = (newNation == null) ? nullNation : newNation.alias;
 				return;
 			}
-			// Reached with a null popup when the component is absent, so this relies on the popup
-			// existing whenever no region is selected.
-			nationItemList.enabled = false;
+			// Reached with a null popup when the component is absent, so the popup is only disabled
+			// when it exists.
+			if (nationItemList != null) nationItemList.enabled = false;
 		}
 		var button = GetComponent<UIButton>();
 		if (button != null) {
@@ -166,7 +166,7 @@ public class InitDebugSeasonList : MonoBehaviour {
 				seasonList.items = new List<String>(LocalTypes.enum2Dictionary<SeasonType>().Values);
 				seasonList.value = GameController.Instance.scenario.current.season.ToString();
 				return;
-			} else {seasonList.enabled = false;}
+			}
 		}
 		var button = GetComponent<UIButton>();
 		if (button != null) {
