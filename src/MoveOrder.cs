@@ -188,9 +188,8 @@ public class MoveOrder : Order
 		if (parser.ContainsKey("orderMoveResult"))
 		{
 			MoveOrderResult moveOrderResult = new MoveOrderResult();
-			// The whole order dictionary is passed rather than the nested result entry, so the
-			// result reads keys from the top level.
-			moveOrderResult.fromDictionary(parser);
+			// The nested result entry is passed, so the result reads its own keys.
+			moveOrderResult.fromDictionary(parser["orderMoveResult"] as Dictionary<string, System.Object>);
 			this.result = moveOrderResult;
 		}
 		return true;
