@@ -28,8 +28,8 @@ public class MoveOrderArrowView : MonoBehaviour {
 		{
 			foreach(MoveOrderArrowView view in tmp)
 			{
-				// Matches on origin against the connection's destination region.
-				if(view.origin == connection.idRegion)
+				// Matches on origin region and the connection's destination region.
+				if(view.origin == originRegion && view.connection != null && view.connection.idRegion == connection.idRegion)
 				{
 					rc = view;
 					break;
