@@ -29,9 +29,9 @@ public class NewGame : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // GetKey is true on every frame the key is held, so holding Return can call the launch
-        // more than once.
-        if (Input.GetKey(KeyCode.Return)) {
+        // GetKeyDown is true only on the frame the key is pressed, so holding Return calls the
+        // launch once.
+        if (Input.GetKeyDown(KeyCode.Return)) {
             onLaunchNewGame();
         }
 	}
