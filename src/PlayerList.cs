@@ -46,9 +46,9 @@ public class PlayerList
 
     /// <summary>
     /// Only human and computer players can be alive; eliminated players are already Disabled, so
-    /// this can differ from playersAlive.Length.
+    /// this matches playersAlive.Length.
     /// </summary>
-    public int nbPlayersAlive { get { return this.nbMajorPlayers - this.nbEliminatedPlayers; } }
+    public int nbPlayersAlive { get { return this.playersAlive.Length; } }
 
     public int nbHumanPlayers { get { int nbHP = 0; foreach (Player p in this.pPlayers) { if (p.playerType == PlayerType.Human) { ++nbHP; } } return nbHP; } }
 
