@@ -31,6 +31,7 @@ public class PlayerSelectionWidget : MonoBehaviour {
 		if(player.playerType == PlayerType.Human){
 			setPlayerAsHuman();
 		}else if(player.playerType == PlayerType.Computer){
+			nationAIUnitFactor = getCurrentNationAIUnitFactor();
 			setPlayerAsComputer();
 		}else{
 			setPlayerAsDisabled();
