@@ -43,7 +43,7 @@ public class Region {
 		unitTypeAllowed      = UnitType.None;
 		isProvisionCenter    = false;
 		// These are maximum counts per anchor type. Types not listed, such as EcoHelped, have no
-		// limit in addAnchor, but addAnchorType indexes this table directly and needs an entry.
+		// limit.
 		pRegionAnchorTypeCountAllowed = new Dictionary<RegionAnchorType, uint>();
 		pRegionAnchorTypeCountAllowed[RegionAnchorType.City]             = PreferencesManager.regionMaxCity;
 		pRegionAnchorTypeCountAllowed[RegionAnchorType.Port]             = PreferencesManager.regionMaxPort;
@@ -70,6 +70,9 @@ public class Region {
 		baseIncome           = region.baseIncome;
 		pvValue              = region.pvValue;;
 		landType             = region.landType;
+		type                 = region.type;
+		highlighted          = region.highlighted;
+		shadowed             = region.shadowed;
 		nationId             = region.nationId;;
 		graphic              = region.graphic;
 		nameRaw              = region.nameRaw;
@@ -122,14 +125,14 @@ public class Region {
 	public uint income { 
 		get {
 			// The summed Income bonuses may be negative. The two SystemUtil helpers are given the
-			// value cast to uint and applied to baseIncome, adding when the sum is non-negative
+			// magnitude cast to uint and applied to baseIncome, adding when the sum is non-negative
 			// and subtracting otherwise.
 			double bonusIncome = bonuses.addBonusValues(BonusType.Income, true);
 			if(bonusIncome >= 0) {
 				return SystemUtil.addConstraint(baseIncome, (uint)bonusIncome);
 			}
 			else {
-				return SystemUtil.subConstraint(baseIncome, (uint)bonusIncome);
+				return SystemUtil.subConstraint(baseIncome, (uint)(-bonusIncome));
 			}
 		}
 	} 
@@ -878,7 +881,7 @@ public class Region {
 	public RegionAnchor addAnchorType(RegionAnchorType anchorType) {
 		// At the limit, no anchor is added; a new, detached anchor of that type is returned
 		// instead.
-		if(pRegionAnchorTypeCountAllowed[anchorType] <= nbAnchorType(anchorType)) {
+		if(pRegionAnchorTypeCountAllowed.ContainsKey(anchorType) && pRegionAnchorTypeCountAllowed[anchorType] <= nbAnchorType(anchorType)) {
 			Debugger.LogWarning("[Region - addAnchor] Maximum (" + pRegionAnchorTypeCountAllowed[anchorType] + ") AnchorType " + anchorType.ToString() + " reached.");
 			return anchorForType(anchorType);
 		}
@@ -1445,7 +1448,7 @@ public class Region {
 						// nation's aiUnitFactor, and the flag is cleared so a later load keeps the
 						// stored value.
 						if(unit.generated == true) {
-							unit.setLifePoints(militaryDefenseValueForRank(militaryRank) * nation.aiUnitFactor);
+							unit.setLifePoints(militaryDefenseValueForRank(militaryRank) * (nation != null ? nation.aiUnitFactor : 1));
 							unit.generated = false;
 						}
 					}
