@@ -46,9 +46,8 @@ public class RegionAnchorCity : RegionAnchor {
     public override bool fromDictionary(Dictionary<string, object> parser) {
         base.fromDictionary(parser);
 
-        // A missing key keeps the current value. Loading into a fresh city therefore gives false,
-        // but loading into one already marked attacked leaves it set.
-        attacked = parser.getBooleanFromDict("attacked", attacked);
+        // A missing key means the city was not under attack, so the flag is set to false.
+        attacked = parser.getBooleanFromDict("attacked", false);
 
         return true;
     }
