@@ -45,8 +45,8 @@ public class RegionAnchorFortification : RegionAnchor {
     public override bool fromDictionary(Dictionary<string, object> parser) {
         base.fromDictionary(parser);
 
-        // The default is the current value. A stale true survives a load whose data has no key.
-        attacked = parser.getBooleanFromDict("attacked", attacked);
+        // A missing key means not attacked.
+        attacked = parser.getBooleanFromDict("attacked", false);
 
         return true;
     }
