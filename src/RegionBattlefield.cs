@@ -336,7 +336,7 @@ public class RegionBattlefield
 				if(lRs.size > 0) {
 					int lIndex = SystemUtil.randomRange(0, lRs.size -1);
 					Region lR2 = lRs[lIndex];
-					Unit lUnit2 = lR2.unitIdForType(UnitType.Army).toUnit();
+					Unit lUnit2 = lR2.unitIdForType(UnitType.Navy).toUnit();
 					if(lUnit2 == null) {
 						Debugger.LogError("[defenseRetreat] Retraite de la flotte de la défense dans une région alliée mais unit == null");
 						lUnit.setLifePoints(0);
@@ -1047,7 +1047,8 @@ public class RegionBattlefield
 			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].setAttackerMoralLost(lT, PreferencesManager.moralRemovedPerRoundLost);
 			this.pBattlefieldProps[atkPlayerId].currentUOG.demoralise(lT, PreferencesManager.moralRemovedPerRoundLost);
 			this.logToFile("Attaquant " + (winnerForNavalCombat ? "Flotte" : "Armee") + " Moral reduit de " + PreferencesManager.moralRemovedPerRoundLost + " - Moral Restant " + this.pBattlefieldProps[atkPlayerId].currentUOG.moral(lT) + " Total perdu " + this.pBattlefieldProps[atkPlayerId].currentUOG.moralLost(lT));
-			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = true;
+			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !winnerForNavalCombat;
+			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = winnerForNavalCombat;
 			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].moralVictory = true;
 		}
 	}
