@@ -196,9 +196,9 @@ public class RegionList
 		
 		for (int i = 0; i < count; i++) {
 			
-			// A region counts as lacking the anchor if either the enabled or the disabled check
-			// fails, so only regions that pass both checks are left out.
-			if (!pRegions[i].isAnchorType(type, true) || !pRegions[i].isAnchorType(type, false)) {
+			// A region counts as lacking the anchor only if both the enabled and the disabled
+			// checks fail, so regions that pass either check are left out.
+			if (!pRegions[i].isAnchorType(type, true) && !pRegions[i].isAnchorType(type, false)) {
 				regionIdList.Add (pRegions[i].id);
 			}
 		}
@@ -1081,9 +1081,9 @@ public class RegionList
 				int length = regionViews == null ? 0 : regionViews.Length;
 
 				for (int j = 0; j < length; j++) {
-					// Each pass reads the view array again, and unregisterView shrinks it, so
-					// index j moves past views that have shifted down.
-					unregisterView (viewForRegion(regionList[i])[j]);
+					// The array read before the loop is kept, since unregisterView stores a new,
+					// shorter array for the region.
+					unregisterView (regionViews[j]);
 				}
 
 				// Remove the region from the list of regions
@@ -1891,10 +1891,15 @@ public class RegionList
 			}
 
 			// Check
-			previous = shortestPathToPortRegionSameNation (allMovements[i], toPortId, previous);
+			int depth = previous.Count;
+			Dictionary<int, RegionId> found = shortestPathToPortRegionSameNation (allMovements[i], toPortId, previous);
 			
-			// If there's no valid path
-			if (previous == null) { continue; }
+			// If there's no valid path, the branch's steps are dropped
+			if (found == null) {
+				while (previous.Count > depth) { previous.Remove(previous.Count - 1); }
+				continue;
+			}
+			previous = found;
 
 			// If the last-1 is not the target, go back a step
 			if(previous[previous.Count - 1] != toPortId) {
@@ -1939,9 +1944,10 @@ public class RegionList
 			return null;
 		}
 
-		// m_Limit is a field that counts calls on this instance and is never reset in the shown
-		// code, so after 100 calls in total every later call returns its partial path straight
+		// m_Limit counts the calls of one outer search and is cleared when that search returns,
+		// so after 100 calls within a search every later call returns its partial path straight
 		// away.
+		bool outerCall = m_Limit == 0;
 		m_Limit ++;
 		if(previous == null) {
 			previous = new Dictionary<int, RegionId>();
@@ -1961,6 +1967,7 @@ public class RegionList
 		if(fromRegion.canMoveTo(toId, RegionType.Ground)) {
 			previous[previous.Count] = toId;
 			Debugger.Log(fromRegion.name + " canMoveTo(toId, RegionType.Ground)");
+			if(outerCall) { m_Limit = 0; }
 			return previous;
 		}
 
@@ -1983,11 +1990,14 @@ public class RegionList
 			}
 			
 
-			previous = shortestPathToRegionSameContinent (allMovements[i], toId, previous);
-			if(previous == null) {
-				Debugger.Log("previous == null");
+			int depth = previous.Count;
+			Dictionary<int, RegionId> found = shortestPathToRegionSameContinent (allMovements[i], toId, previous);
+			if(found == null) {
+				Debugger.Log("found == null");
+				while (previous.Count > depth) { previous.Remove(previous.Count - 1); }
 				continue;
-			}	
+			}
+			previous = found;
 
 
 			if(previous[previous.Count - 1] != toId) {
@@ -2010,6 +2020,7 @@ public class RegionList
 			}
 		}
 		
+		if(outerCall) { m_Limit = 0; }
 		return result;
 	}
 
@@ -2059,10 +2070,15 @@ public class RegionList
 			}
 
 			// Check
-			previous = closestPort (allMovements[i], previous);
+			int depth = previous.Count;
+			Dictionary<int, RegionId> found = closestPort (allMovements[i], previous);
 			
-			// If there's no valid path
-			if (previous == null) { continue; }
+			// If there's no valid path, the branch's steps are dropped
+			if (found == null) {
+				while (previous.Count > depth) { previous.Remove(previous.Count - 1); }
+				continue;
+			}
+			previous = found;
 
 			// If it's not a port on the end, go back a step
 			region = previous[previous.Count - 1].toRegion();
@@ -2107,6 +2123,7 @@ public class RegionList
 		previous[previous.Count] = fromId;
 
 
+		Dictionary<int, RegionId> best = null;
 		// Paths longer than four entries are cut off, which bounds the depth of the search.
 		if(previous.Count > 4) {
 			return null;
@@ -2140,13 +2157,12 @@ public class RegionList
 			}
 
 			// Check
+			int depth = previous.Count;
 			result = closestProvisionCenter (allMovements[i], previous);
 			
-			// If there's no valid path
+			// If there's no valid path, the branch's steps are dropped
 			if (result == null) { 
-				// After a failed branch previous becomes null, so later loop passes skip the
-				// visited check and pass null down, which starts a new path.
-				previous = result;
+				while (previous.Count > depth) { previous.Remove(previous.Count - 1); }
 				continue; 
 			}
 
@@ -2160,11 +2176,10 @@ public class RegionList
 			}
 			
 			// If it's a better path than the last one, save it
-			if(result.Count >= previous.Count) {
-				return null;
-			} else {
-				previous = result;
+			if(best == null || best.Count > result.Count) {
+				best = new Dictionary<int, RegionId>(result);
 			}
+			previous = result;
 			// We need to go back
 			for(int j = previous.Count - 1; j > 0; --j) {
 				
@@ -2179,7 +2194,7 @@ public class RegionList
 
        
 		// Send the shortest-path ...
-		return result;
+		return best;
 	}
 
 
@@ -2251,19 +2266,26 @@ public class RegionList
 
 
         size = nextMoves.size;
+        Dictionary<int, RegionId> found = null;
         for (int i = 0; i < size; i++)
         {
             // The first neighbour that produces a path wins, and setting i = size ends the loop. A
-            // failed call returns null, so the next neighbour starts a fresh path.
-            previous = closestProvisionCenter2(nextMoves[i], previous);
-            if (previous != null)
+            // failed call returns null and its steps are dropped, so the next neighbour continues
+            // from this region.
+            int depth = previous.Count;
+            found = closestProvisionCenter2(nextMoves[i], previous);
+            if (found != null)
             {
                 i = size;
+            }
+            else
+            {
+                while (previous.Count > depth) { previous.Remove(previous.Count - 1); }
             }
         }
 
         // Send the shortest-path ...
-        return previous;
+        return found;
     }
 
 
@@ -2314,10 +2336,15 @@ public class RegionList
 			}
 
 			// Check
-			previous = closestPort (allMovements[i], previous);
+			int depth = previous.Count;
+			Dictionary<int, RegionId> found = closestPort (allMovements[i], previous);
 			
-			// If there's no valid path
-			if (previous == null) { continue; }
+			// If there's no valid path, the branch's steps are dropped
+			if (found == null) {
+				while (previous.Count > depth) { previous.Remove(previous.Count - 1); }
+				continue;
+			}
+			previous = found;
 			
 			// If it's not a port on the end, go back a step
 			region = previous[previous.Count - 1].toRegion();
@@ -2370,7 +2397,7 @@ public class RegionList
 		Dictionary<int, RegionId> path = shortestPathToPortRegionSameNation (fromId, ports[ports.Count - 1], null);
 		
 		// path may be null here when no same-nation route to the port exists.
-		if(ports.Count > 1) {
+		if(ports.Count > 1 && path != null) {
 			
 			// Appends the port path in reverse, from the region before the port down to toId at
 			// index 0, so the result reads from fromId to toId. Example: ports {0:T, 1:A, 2:P}
