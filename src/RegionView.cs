@@ -481,7 +481,7 @@ public class RegionView: MonoBehaviour
         }
 
         RegionView[] views = MonoSingleton<GameController>.Instance.regions.viewForRegion(region.toRegion());
-        if (views == null)
+        if (views == null || views.Length == 0)
         {
             return null;
         }
