@@ -355,7 +355,7 @@ public class ScenarioController
 						// resolve to an origin region.
 						Debugger.Log( "Region Origin : " + orig.name);
 						dest = ord.regionDestinationId.toRegion();
-						Debugger.Log("Ordre NON termine ajout de la destination : " + dest.name);
+						Debugger.Log("Ordre NON termine ajout de la destination : " + (dest == null ? string.Empty : dest.name));
 
 
 					// CHANGE REGION ATTACK STATUS (-> BATTLE!!)
