@@ -58,15 +58,15 @@ public class ScenarioModel
     return (this.season == SeasonType.Spring);
   }
   /// <summary>
-  /// Turn number = (year - beginYear) * 4 + the model's current season index - the begin season
-  /// index. For example, beginYear 1800, year 1802, current season 1 and begin season 0 give 8 + 1
+  /// Turn number = (year - beginYear) * 4 + the given season index - the begin season
+  /// index. For example, beginYear 1800, year 1802, season 1 and begin season 0 give 8 + 1
   /// - 0 = 9.
   /// </summary>
   public Int32 yearSeason2Turn(int year, SeasonType season)
   {
     int seasonBegin = LocalTypes.enumType2Int<SeasonType>(this.seasonBegin);
 
-    return (year - this.beginYear) * 4 + LocalTypes.enumType2Int<SeasonType>(this.season) - seasonBegin;
+    return (year - this.beginYear) * 4 + LocalTypes.enumType2Int<SeasonType>(season) - seasonBegin;
   }
 
   /// <summary>
@@ -154,18 +154,21 @@ public class ScenarioModel
   /// <returns></returns>
   public ScenarioEraType eraForYear(int year)
   {
-    if (pEraYears == null ||
-      pEraYears.ContainsKey((uint)year) == false)
+    if (pEraYears == null)
     {
       return ScenarioEraType.None;
     }
 
     ScenarioEraType era = ScenarioEraType.None;
+    bool found = false;
+    UInt32 bestYear = 0;
     foreach (KeyValuePair<UInt32, ScenarioEraType> pair in pEraYears)
     {
-      if (pair.Key <= (uint)year)
+      if (pair.Key <= (uint)year && (!found || pair.Key >= bestYear))
       {
         era = pair.Value;
+        bestYear = pair.Key;
+        found = true;
       }
     }
     return era;
