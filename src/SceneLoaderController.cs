@@ -48,14 +48,14 @@ public class SceneLoaderController
 	
 
     /// <summary>
-    /// Throws on an empty array, which clearScenesLoaded leaves behind, so callers reach it only
-    /// after at least one addScene.
+    /// Returns null on an empty array, which clearScenesLoaded leaves behind until a later
+    /// addScene.
     /// </summary>
     private GameObject currentSceneObject 
 	{
         get 
 		{ 
-			if(scenesLoaded!=null)
+			if(scenesLoaded!=null && scenesLoaded.Length > 0)
 				return scenesLoaded[scenesLoaded.Length - 1];
 			else
 				return null;
@@ -235,7 +235,16 @@ public class SceneLoaderController
 			return;
 		}
 
-        Application.LoadLevel(model.currentScene);
+		string sceneToReload = model.currentScene;
+		
+		// clear all scene loaded before reloading
+		this.clearScenesLoaded();
+		
+		model.clearScenes();
+		
+        Application.LoadLevel(sceneToReload);
+		
+		model.pushScene(sceneToReload);
     }
 
     /// <summary>
@@ -314,6 +323,13 @@ public class SceneLoaderController
 		
 		this.pQueueScene = newPQueueScene.ToArray();
 		
+		// already loaded: move on to the next queued request
+		if (model.isLoaded(queueScene.pSceneToShow))
+		{
+			this.loadWaitingQueueScene();
+			return;
+		}
+		
 		// load it
 		this.pushScene(queueScene.pSceneToShow, queueScene.pAdditive, queueScene.pHidePreviousScene);			
 	}
@@ -363,8 +379,7 @@ public class SceneLoaderController
 	
 	private void clearScenesLoaded()
 	{
-		// Empty, not null: currentSceneObject would then index -1, so clear is always followed by
-		// a load that adds a scene.
+		// Empty, not null: currentSceneObject then returns null until a load adds a scene.
 		this.scenesLoaded = new List<GameObject>().ToArray();
 	}
 
