@@ -9,7 +9,7 @@ public class SceneLoaderModel
 	
 	/// <summary>
 	/// Scene names as a stack, last entry current. Null before the first push; empty after
-	/// clearScenes, where currentScene would index -1.
+	/// clearScenes.
 	/// </summary>
 	public string[] scenes = null;
 	
@@ -22,7 +22,7 @@ public class SceneLoaderModel
 	{
 		get
 		{
-			return (this.scenes==null) ? string.Empty : this.scenes[this.scenes.Length-1];
+			return (this.scenes==null || this.scenes.Length==0) ? string.Empty : this.scenes[this.scenes.Length-1];
 		}
 	}
 
