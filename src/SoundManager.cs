@@ -126,6 +126,9 @@ public class SoundManager : MonoSingleton<SoundManager>
 			Debugger.LogError("SoundManager >> loadAndPlayMusic : this.pSourceMusic == null");
 		}
 
+		// Drop the previous song so a failed load cannot replay it
+		this.clearMusics();
+		
 		// Coroutine to load the song to play
 		yield return base.StartCoroutine(this.loadMusic(this.clipsFileNames[this.pCurrentPlaylistPos]));
 		
@@ -143,9 +146,12 @@ public class SoundManager : MonoSingleton<SoundManager>
 		{
 			base.CancelInvoke("playNextSongInPlaylist");
 		}
-		// Advances after the clip length in seconds. Throws if clips is empty, so a playlist whose
-		// first load failed stops here.
-		base.Invoke("playNextSongInPlaylist", this.clips[0].length);
+		// Advances after the clip length in seconds. Skipped if clips is empty, so a playlist whose
+		// load failed stops here.
+		if(this.clips.Count > 0)
+		{
+			base.Invoke("playNextSongInPlaylist", this.clips[0].length);
+		}
     }
 	
 	public void playNextSongInPlaylist()
