@@ -163,7 +163,7 @@ public class TallenorFlashInfo
 	
     public virtual bool isActive(int turn)
     {
-        return turnEnd < turn && turnBegin > turn;
+        return turnEnd > turn && turnBegin <= turn;
     }
 
     public virtual bool isOld(int turn)
