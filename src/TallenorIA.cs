@@ -1384,6 +1384,7 @@ public partial class TallenorIA
 			}
 
 			finalPercent = 0;
+			bool percentSet = false;
 
 			foreach (var kvp in this.pWarDecisionTable)
 			{
@@ -1392,9 +1393,10 @@ public partial class TallenorIA
 				// above the score, and the first entry serves as the default. With keys 25, 50, 75
 				// and a score of 60, the value for 50 is used. This needs ascending keys in the
 				// profile.
-				if (tmpPercent >= kvp.Key || finalPercent == 0)
+				if (tmpPercent >= kvp.Key || !percentSet)
 				{
 					finalPercent = kvp.Value;
+					percentSet = true;
 				}
 			}
 
@@ -1567,11 +1569,11 @@ public partial class TallenorIA
 
 		this.logToFile(string.Format("\tWar declaration probability against {0} is {1} %", tmpNationWeakEnemy.alias, tmpPercent));
 
-		enemies = sController.nations.relationForType(tmpPlayerNation, NationRelationType.Enemy);
+		enemies = sController.nations.relationForType(tmpNationWeakEnemy, NationRelationType.Enemy);
 
 		if (enemies != null)
 		{
-			this.logToFile(string.Format("\tNation {0} is at war with : ", tmpPlayerNation.alias));
+			this.logToFile(string.Format("\tNation {0} is at war with : ", tmpNationWeakEnemy.alias));
 			int enemiesCount = enemies.Length;
 			Player tmpPlayer = null;
 
@@ -1689,13 +1691,6 @@ public partial class TallenorIA
 			}
 
 			unitId = tmpRegion.unitIdForType(UnitType.Army);
-
-			if (unitId.valid())
-			{
-				unitId.toUnit().addLifePoints(this.pWarAIBonus.garrisonBonus);
-			}
-
-			unitId = tmpRegion.unitIdForType(UnitType.Army);
 			unit = unitId.toUnit();
 			if (unit != null)
 			{
@@ -1754,7 +1749,11 @@ public partial class TallenorIA
 
 			eStat = MonoSingleton<StatisticsManager>.Instance.statForPlayerId(this.pMajorEnemies[i].turn, ePlayer.id);
 
-			this.logToFile("- ERROR : Nation statistics data empty for nation " + ePlayer.nationId.toNation().nameAdjF + " at turn" + this.pMajorEnemies[i].turn);
+			if (eStat == null)
+			{
+				this.logToFile("- ERROR : Nation statistics data empty for nation " + ePlayer.nationId.toNation().nameAdjF + " at turn" + this.pMajorEnemies[i].turn);
+				continue;
+			}
 
 			float eNationPVRatio = this.peaceDeclarationDeltaPVRatio(eStat.pvScore, ePlayer.score);
 
@@ -2038,7 +2037,7 @@ public partial class TallenorIA
                 continue;
 
             majorPlayerRegions = sController.regions.regionsForNation(majorNations[i].id);
-            pmRegionsCount = majorPlayerRegions.Length;
+            pmRegionsCount = (majorPlayerRegions == null ? 0 : majorPlayerRegions.Length);
             majorRegions += (uint)pmRegionsCount;
 
             for (int j = 0; j < pmRegionsCount; j++)
@@ -2310,7 +2309,7 @@ public partial class TallenorIA
             this.logToFile("\nConflist state WAR. Choosing targets in ennemies regions (priority on adjacents).");
 
             //- Choose in spied regions
-            if (tmpRegionsArray == null)
+            if (tmpRegionsArray == null || tmpRegionsArray.Length == 0)
             {
                 //- If no spied regions, check for enemy near our territories
                 RegionId[] enemyNeighbours = sController.regions.adjacentMajorRegionForNation(sController.players.current.nationId);
@@ -2336,7 +2335,7 @@ public partial class TallenorIA
 					finalList.Add(tmpRegion.id);
                 }
 
-                if (finalList == null)
+                if (finalList.Count == 0)
                 {
                     this.logToFile("\nNO enemy adjacent regions ...");
                     this.logToFile("\nChoosing enemy regions that can be attacked in 1 turn ...");
@@ -2377,6 +2376,8 @@ public partial class TallenorIA
 						}
 					}
 				}
+
+				attackableFinalList.AddRange(finalList);
             }
             else
             {
@@ -2508,8 +2509,8 @@ public partial class TallenorIA
                     
                     // Keeps the strongest own neighbor, but skips one already used for another
                     // adjacent target this turn.
-                    if (tmpReg == null || (tmpReg.unitLifePointsForType(UnitType.Army) < adjReg.unitLifePointsForType(UnitType.Army)
-                        && !supplyCenterForAdjacentTarget.Contains(tmpReg)))
+                    if ((tmpReg == null || tmpReg.unitLifePointsForType(UnitType.Army) < adjReg.unitLifePointsForType(UnitType.Army))
+                        && !supplyCenterForAdjacentTarget.Contains(adjReg))
                     {
                         tmpReg = adjReg;
                     }
@@ -2860,7 +2861,7 @@ public partial class TallenorIA
                 this.logToFile(string.Format("\n - {0, -20} needs {1, 6} - UNAPPROVISIONNED", reg.name, regionsNeeds[key]));
                 //- Look for adjacents region, and send units as needed (/2) to the UNapprovisionned region.
                 //- NOT in deserts & jungles (theaters that doesn't permit movements).
-                regionsNeeds = populateUnapprovisionedRegion(sController, reg, regionsNeeds);
+                newNeeds = populateUnapprovisionedRegion(sController, reg, newNeeds);
                 continue;
             }
 
@@ -3065,6 +3066,7 @@ public partial class TallenorIA
 						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, availableArmy, 0))
 						{
 							tmpVal -= availableArmy;
+							continue;
 						}
 						else
 						{
@@ -3654,7 +3656,7 @@ public partial class TallenorIA
 
             nearRegions = MonoSingleton<GameController>.Instance.regions.adjacentRegionsForNation(thisRegion.id, thisRegion.nationId);
 
-            tmpI = nearRegions.Length;
+            tmpI = (nearRegions == null ? 0 : nearRegions.Length);
 
             for (int i = 0; i < tmpI; i++)
 			{
