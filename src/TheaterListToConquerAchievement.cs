@@ -67,9 +67,9 @@ public class TheaterListToConquerAchievement : TallenorAchievement
         foreach (string theaterName in theaterNamesToConquer)
         {
 			NationId[] nids = sController.regions.nationsForTheater(theaterName);
-			// The check is short-circuited, so nids[0] is read only when there is at most one
+			// The check is short-circuited, so nids[0] is read only when there is exactly one
 			// entry.
-			if(nids.Length > 1 || nids[0] != sController.players.current.nationId)
+			if(nids.Length != 1 || nids[0] != sController.players.current.nationId)
 			{
 	            return false;
 			}
