@@ -42,9 +42,12 @@ public class UIRootAdjustment : MonoBehaviour {
 		if(pLastWidth != Screen.width || pLastHeight != Screen.height){
 			float currentRatio = (float) Screen.height / (float) Screen.width;
 			// A 1920x1080 screen gives 0.5625 < 0.75, so manualHeight = round(2048 * 0.5625) =
-			// 1152; taller screens are left unchanged.
+			// 1152; taller screens use targetHeight.
 			if(pTargetRatio > currentRatio){
 				pRoot.manualHeight = Mathf.RoundToInt(targetWidth * currentRatio );
+				pRoot.UpdateScale(true);
+			} else {
+				pRoot.manualHeight = targetHeight;
 				pRoot.UpdateScale(true);
 			}
 
