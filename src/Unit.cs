@@ -386,6 +386,8 @@ public class Unit {
     public virtual bool fromDictionary( Dictionary<string,object> parser ) {
         moveRange = ParserUtil.getUInt32FromDict( parser, "moveRange", moveRange );
         moral = ParserUtil.getUInt32FromDict( parser, "moral", moral );
+        attack = ParserUtil.getUInt32FromDict( parser, "attack", attack );
+        defense = ParserUtil.getUInt32FromDict( parser, "defense", defense );
         regionId = ParserUtil.getRegionIdFromDict( parser, "regionId", regionId );
         // The fallback is the regionId read on the line above, so a missing "evadeRegionId" makes
         // the unit evade to its own region. Keep regionId parsed first.
