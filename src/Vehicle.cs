@@ -55,9 +55,9 @@ public class Vehicle : Unit
 			return;
 		}
 		
-		// Copying into an ArrayList accepts a null array as well as an empty one, so the first add
+		// A null array is copied as an empty one, so the first add
 		// works before any list exists.
-		ArrayList tmp = new ArrayList(pTransportedUnits);
+		ArrayList tmp = new ArrayList(pTransportedUnits ?? new int[0]);
 		
 		// Ids are kept unique, so adding a unit that is already carried leaves the list unchanged.
 		if(tmp.Contains(unitId))
@@ -80,7 +80,7 @@ public class Vehicle : Unit
 		}
 		
 		// When the unit is not carried, the method returns before the array is reassigned.
-		ArrayList tmp = new ArrayList(pTransportedUnits);
+		ArrayList tmp = new ArrayList(pTransportedUnits ?? new int[0]);
 		
 		if(tmp.Contains(unitId))
 		{
