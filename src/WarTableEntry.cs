@@ -59,8 +59,12 @@ public class WarTableEntry : MonoBehaviour {
             }
           
 
-            // More major enemies than nationVsFlag slots would run past the end of the array.
+            // Major enemies beyond the nationVsFlag slots are not shown.
+            if(j >= nationVsFlag.Length) {
+                break;
+            }
             nationVsFlag[j].gameObject.SetActive(true);
+            nationVsDeclarationOfWarYearLabels[j].gameObject.SetActive(true);
             nationVsFlag[j].spriteName = ResourceManager.flagNameForNation(enemiesIds[i].toNation()) + "_Normal";
             int declarationOfWarTurn = nation.relationTurnWithNation(enemiesIds[i]);
             declarationOfWarTurn = MonoSingleton<GameController>.Instance.scenario.turn2Year(declarationOfWarTurn);
