@@ -294,7 +294,7 @@ public class ZipUtils
 		using (StreamReader streamReader = new StreamReader(stream))
 		{
 			string fileName = entry.Name;
-			if (fileName.Contains("/"))
+			if (fileName.Contains("/") || fileName.Contains("\\"))
 			{
 				fileName = Path.GetFileName(fileName);
 			}
@@ -302,9 +302,11 @@ public class ZipUtils
 			// IO errors while creating the file or reading the entry are logged here, not thrown.
 			try
 			{
-				using (System.IO.File.CreateText(Application.persistentDataPath + "/" + fileName))
+				using (StreamWriter writer = System.IO.File.CreateText(Application.persistentDataPath + "/" + fileName))
 				{
-					builder.AppendLine(streamReader.ReadToEnd());
+					string content = streamReader.ReadToEnd();
+					writer.Write(content);
+					builder.AppendLine(content);
 				}
 			}
 			catch(System.IO.IOException e)
@@ -335,7 +337,7 @@ public class ZipUtils
 				{
 					if (zipEntry.IsFile)
 					{
-						if (!ExtractFile(zipFile.GetInputStream(zipEntry), zipEntry, targetDir)&& !silent_)
+						if (zipEntry.Name == fileToExtract && !ExtractFile(zipFile.GetInputStream(zipEntry), zipEntry, targetDir)&& !silent_)
 						{
 							Debug.LogWarning("Extraction failed " + zipEntry.Name);
 						}
