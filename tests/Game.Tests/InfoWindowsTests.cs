@@ -121,6 +121,12 @@ public class InfoWindowsTests
 		click("DefenseTab");
 		Dictionary<PlayerId, RegionId[]> defended = StatisticsManager.Instance.defendedRegionId(turn, human.id);
 		Assert.Equal(defended == null ? 0 : defended.Values.Sum(r => r.Length), rows<WarReportEntryDefense>("Defenses").Length);
+
+		// the nation's infos: each side's losses and kills in its battle
+		click("Close");
+		click("Nation" + human.nationId.toNation().alias + "Selected");
+		Assert.Equal(LocalizeManager.formatLocalNumber(battle.totalDefenderUnitLost(UnitType.Army)), find("ArmyLossesDefense").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizeManager.formatLocalNumber(battle.totalAttackerUnitLost(UnitType.Army)), find("ArmyKillsDefense").GetComponent<UILabel>().text);
 		Assert.Empty(Engine.exceptions);
 	}
 

@@ -105,6 +105,10 @@ public class JobsScreensAndConsoleTests
 		Assert.Contains("Move from Northmarch to Kingsport Army : 1", type("move 0 Northmarch Kingsport 1"));
 		Assert.Equal(9u, game.regions.regionWithName("Kingsport", true).unitLifePointsForType(UnitType.Army));
 		Assert.Contains("Score history for Player ID 0", type("statScoreHistory 0"));
+		// each path search starts afresh, however many came before it
+		Assert.Contains("Northmarch -> Greywater -> Valmont", type("pathToRegionSameContinent Northmarch Valmont"));
+		type("pathToRegionSameContinent Kronwald Dunes_of_Amar");
+		Assert.Contains("Northmarch -> Kingsport", type("pathToRegionSameContinent Northmarch Kingsport"));
 		type("alias k region Kingsport");
 		Assert.Contains("Region Kingsport has Victory Points : 5", type("!k"));
 		// the commands that succeeded (the region and statistics ones answer as warnings)

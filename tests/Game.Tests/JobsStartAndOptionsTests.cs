@@ -309,6 +309,13 @@ public class JobsStartAndOptionsTests
 		press(KeyCode.Escape);
 		Assert.False(shown(SceneUtil.guiLanguageBox));
 		Assert.True(shown(SceneUtil.mainMenu));
+
+		// a window asked for twice while it loads, then another: the other one loads too
+		game.showGUILanguageBox();
+		game.showGUILanguageBox();
+		game.showRules();
+		TestGame.frames(30);
+		Assert.True(shown(SceneUtil.rules));
 	}
 
 	[Fact]
