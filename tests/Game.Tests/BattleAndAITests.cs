@@ -1,5 +1,5 @@
-// A battle fought at the end of the turn and counted in the statistics (jobs 4 and 10), and a
-// computer player's turn (job 6), on the small game of SmallGame (OrdersTests.cs).
+// A battle fought at the end of the turn and counted in the statistics, and a
+// computer player's turn, on the small game of SmallGame (OrdersTests.cs).
 using System.Linq;
 using Xunit;
 

@@ -1,5 +1,5 @@
-// Flash infos saved and loaded with the game (job 12) and achievements checked on a validated move
-// (job 11), on the small game of SmallGame (OrdersTests.cs).
+// Flash infos saved and loaded with the game and achievements checked on a validated move,
+// on the small game of SmallGame (OrdersTests.cs).
 using System.Collections.Generic;
 using System.IO;
 using Xunit;

@@ -1,4 +1,4 @@
-// The host (issue 9) played by the README's example session: a new game on Narrows, a move, the
+// The host played by the README's example session: a new game on Narrows, a move, the
 // next player, the turn's end, a save and a load.
 using System;
 using System.Collections.Generic;

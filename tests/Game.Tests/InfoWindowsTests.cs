@@ -1,4 +1,4 @@
-// The information windows as the host builds them (issue 15): the war table, the war report and its
+// The information windows as the host builds them: the war table, the war report and its
 // details, the save window's alerts, and the options' achievements, scores and statistics pages.
 // Expected figures are read from the running game.
 using System;

@@ -1,4 +1,4 @@
-// The order windows (issue 14) as the host program builds them: each opened from the game scene's
+// The order windows as the host program builds them: each opened from the game scene's
 // command on a region found in the running game, its order given by its Validate button, its
 // effect seen; and the alert of a treasury short of the order's cost. The move window, opened from
 // the map, is in MapTests.

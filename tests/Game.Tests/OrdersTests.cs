@@ -1,4 +1,4 @@
-// The orders of a player (job 5) on the shipped Narrows scenario: each kind given, costed, executed
+// The orders of a player on the shipped Narrows scenario: each kind given, costed, executed
 // and refused; the small game they are played on is shared by the battle, AI, flash-info and
 // achievement tests.
 using System;
@@ -162,23 +162,23 @@ public class OrdersTests : SmallGame
 		Assert.Throws<UnvalidRegionException>(() => new BuildOrder(id, noRegion, UnitType.Army, 1));
 		Assert.Throws<UnvalidRegionException>(() => new MoveOrder(id, 1u, noRegion, 1, 0));
 		Assert.Throws<UnvalidRegionException>(() => new FortifyOrder(id, noRegion));
-		Assert.Throws<UnvalidRegionException>(() => new EconomicHelpOrder(id, noRegion, 100));
+		Assert.Throws<UnvalidRegionException>(() => new EconomicHelpOrder(id, noRegion, PreferencesManager.economicHelpLoanStep));
 		Assert.Throws<UnvalidRegionException>(() => new SpyOrder(id, noRegion, 1850));
-		Assert.Throws<UnvalidRegionException>(() => new SubversionOrder(id, noRegion, 500));
+		Assert.Throws<UnvalidRegionException>(() => new SubversionOrder(id, noRegion, PreferencesManager.subversionAmountStep));
 
 		Assert.Throws<UnvalidPlayerException>(() => new BuildOrder(noPlayer, 1u, UnitType.Army, 1));
 		Assert.Throws<UnvalidPlayerException>(() => new MoveOrder(noPlayer, 1u, 0u, 1, 0));
 		Assert.Throws<UnvalidPlayerException>(() => new FortifyOrder(noPlayer, 0u));
-		Assert.Throws<UnvalidPlayerException>(() => new EconomicHelpOrder(noPlayer, 3u, 100));
+		Assert.Throws<UnvalidPlayerException>(() => new EconomicHelpOrder(noPlayer, 3u, PreferencesManager.economicHelpLoanStep));
 		Assert.Throws<UnvalidPlayerException>(() => new SpyOrder(noPlayer, 7u, 1850));
-		Assert.Throws<UnvalidPlayerException>(() => new SubversionOrder(noPlayer, 8u, 500));
+		Assert.Throws<UnvalidPlayerException>(() => new SubversionOrder(noPlayer, 8u, PreferencesManager.subversionAmountStep));
 
 		nation(england).treasury = 99;
 		Assert.Throws<NotEnoughTreasuryException>(() => new BuildOrder(id, 1u, UnitType.Army, 1));
 		Assert.Throws<NotEnoughTreasuryException>(() => new FortifyOrder(id, 0u));
-		Assert.Throws<NotEnoughTreasuryException>(() => new EconomicHelpOrder(id, 3u, 100));
+		Assert.Throws<NotEnoughTreasuryException>(() => new EconomicHelpOrder(id, 3u, PreferencesManager.economicHelpLoanStep));
 		Assert.Throws<NotEnoughTreasuryException>(() => new SpyOrder(id, 8u, 1850));
-		Assert.Throws<NotEnoughTreasuryException>(() => new SubversionOrder(id, 8u, 500));
+		Assert.Throws<NotEnoughTreasuryException>(() => new SubversionOrder(id, 8u, PreferencesManager.subversionAmountStep));
 		Assert.Equal(99ul, nation(england).treasury);
 
 		for (int i = 0; i < 3; i++)

@@ -1,4 +1,4 @@
-// Issue 16 in a running game as the host program joins it: the tooltip that the pointer brings
+// In a running game as the host program joins it: the tooltip that the pointer brings
 // up, the score of the regions held at a turn's end, and the joins of a game's first turn, of a
 // loaded game and of the new game's scenario list.
 using System;
@@ -12,7 +12,7 @@ public class TooltipsAndJoinsTests
 {
 	static GameController game { get { return GameController.Instance; } }
 
-	static int frames(float seconds) { return (int)Math.Ceiling(seconds / Engine.frameTime) + 1; }
+	static int framesFor(float seconds) { return (int)Math.Ceiling(seconds / Engine.frameTime) + 1; }
 
 	// The program's start and the main menu's New Game screen.
 	static void newGameScreen()
@@ -31,10 +31,10 @@ public class TooltipsAndJoinsTests
 		UICamera.hoveredObject = find("Move");
 		TestGame.frames(1);
 		Assert.Empty(tooltip);
-		TestGame.frames(frames(PreferencesManager.tooltipSimpleDisplayDelay));
+		TestGame.frames(framesFor(PreferencesManager.tooltipSimpleDisplayDelay));
 		string title = str(LocalizedStrCode.GameScene_TT_Command_MoveForces);
 		Assert.Equal(title, tooltip);
-		TestGame.frames(frames(PreferencesManager.tooltipAdvancedDisplayDelay));
+		TestGame.frames(framesFor(PreferencesManager.tooltipAdvancedDisplayDelay));
 		Assert.Equal(title + "\n" + str(LocalizedStrCode.GameScene_TT_Command_MoveForces_Desc), tooltip);
 		UICamera.hoveredObject = null;
 		TestGame.frames(1);
@@ -42,10 +42,10 @@ public class TooltipsAndJoinsTests
 
 		// left before its advanced text is due, the command shows nothing more
 		UICamera.hoveredObject = find("Infos");
-		TestGame.frames(frames(PreferencesManager.tooltipSimpleDisplayDelay));
+		TestGame.frames(framesFor(PreferencesManager.tooltipSimpleDisplayDelay));
 		Assert.Equal(str(LocalizedStrCode.GameScene_TT_Command_Infos), tooltip);
 		UICamera.hoveredObject = null;
-		TestGame.frames(frames(PreferencesManager.tooltipAdvancedDisplayDelay));
+		TestGame.frames(framesFor(PreferencesManager.tooltipAdvancedDisplayDelay));
 		Assert.Empty(tooltip);
 
 		// a flash info of the HUD (a random event of the definitions) shows its title, and hides it when the pointer leaves

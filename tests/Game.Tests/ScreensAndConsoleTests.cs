@@ -1,13 +1,13 @@
-// Jobs 8, 14, 17 and 18 in a running game as the host program joins it: the information screens,
-// the debug console, tooltips and message boxes, the rating row and the screen-fitting and
-// diagnostic components; each followed by the faults found in the rules it rests on.
+// The information screens, the debug console, tooltips and message boxes, the rating row and the
+// screen-fitting and diagnostic components in a running game as the host program joins them; each
+// followed by the faults found in the rules it rests on.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
-public class JobsScreensAndConsoleTests
+public class ScreensAndConsoleTests
 {
 	static GameController game { get { return GameController.Instance; } }
 

@@ -1,4 +1,4 @@
-// Tests of the start, scene navigation, options, sound and localization jobs, played through the
+// Tests of the start, scene navigation, options, sound and localization, played through the
 // host's scenes and prefabs as the program joins them, clicking and pressing keys as a person would.
 using System.Collections.Generic;
 using System.IO;
@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-public class JobsStartAndOptionsTests
+public class StartAndOptionsTests
 {
 	// A click on the object at that path ("scene root/child"), then a second of frames.
 	static void click(string path)
@@ -278,7 +278,7 @@ public class JobsStartAndOptionsTests
 		}
 	}
 
-	// The rules that these jobs rest on.
+	// The rules that the tests above rest on.
 
 	[Fact]
 	public void showingAndClosingTheOptionsKeepsTheVolumesOfTheProfile()
