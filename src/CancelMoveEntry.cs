@@ -49,8 +49,8 @@ public class CancelMoveEntry : MonoBehaviour {
 			);
 		if( defenseRegionName != null ) defenseRegionName.text = _regionDestination != null ? _regionDestination.name : string.Empty;
 		
-		if( attackTheaterName != null ) attackTheaterName.text = MonoSingleton<LocalizeManager>.Instance.rmSpace( _regionOrigin != null ? _regionOrigin.theater : null );
-		if( defenseTheaterName != null ) defenseTheaterName.text = MonoSingleton<LocalizeManager>.Instance.rmSpace( _regionDestination != null ? _regionDestination.theater : null );
+		if( attackTheaterName != null ) attackTheaterName.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces( _regionOrigin != null ? _regionOrigin.theater : null );
+		if( defenseTheaterName != null ) defenseTheaterName.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces( _regionDestination != null ? _regionDestination.theater : null );
 		
 		// A region without a valid nation passes null, so the flag name comes from the no-nation
 		// case, with "_Normal" appended.

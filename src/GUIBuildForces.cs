@@ -75,7 +75,7 @@ public class GUIBuildForces : MonoBehaviour {
         }
 
         if (regionTheaterValue != null && regionDestination != null) {
-            regionTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(regionDestination.theater);
+            regionTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(regionDestination.theater);
         }
 
         if (playerTreasury != null) {

@@ -81,7 +81,7 @@ public class GUIMoveForces : MonoBehaviour {
         }
 
         if(regionOriginTheaterValue != null && regionOrigin != null) {
-            regionOriginTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(regionOrigin.theater);
+            regionOriginTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(regionOrigin.theater);
         }
 
         if(regionDestinationNameValue != null && regionDestination != null) {
@@ -89,7 +89,7 @@ public class GUIMoveForces : MonoBehaviour {
         }
 
         if(regionDestinationTheaterValue != null && regionDestination != null) {
-            regionDestinationTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(regionDestination.theater);
+            regionDestinationTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(regionDestination.theater);
         }
 
         setFlag(regionOriginNationFlag, regionOrigin);

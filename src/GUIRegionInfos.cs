@@ -177,7 +177,7 @@ public class GUIRegionInfos : MonoBehaviour {
         if(regionTheater != null)
         {
 
-            regionTheater.text = LocalizeManager.Instance.rmSpace(region.theater);
+            regionTheater.text = LocalizeManager.Instance.underscoresToSpaces(region.theater);
 
         }
 

@@ -52,7 +52,7 @@ public class GUISpy : MonoBehaviour {
         }
 
         if(regionTheaterValue != null && regionDestination != null) {
-            regionTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(regionDestination.theater);
+            regionTheaterValue.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(regionDestination.theater);
         }
 
         if(regionNationFlag != null && regionDestination != null && regionDestination.nationId.valid() && regionNationFlag.atlas.name != string.Empty) {

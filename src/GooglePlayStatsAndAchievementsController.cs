@@ -57,7 +57,7 @@ public class GooglePlayStatsAndAchievementsController : TalleNorStatAndAchieveme
 	/// </summary>
 	public override void activate()
 	{
-		launchGameCenterInit();
+		launchGooglePlayInit();
 	}
 	#endregion
 
@@ -76,7 +76,7 @@ public class GooglePlayStatsAndAchievementsController : TalleNorStatAndAchieveme
 		}
 	}
 	
-	private void launchGameCenterInit()
+	private void launchGooglePlayInit()
 	{
 		// Skips the request when the user is already signed in or a request is still pending.
 		if (initialized || mAuthenticating)
@@ -102,7 +102,7 @@ public class GooglePlayStatsAndAchievementsController : TalleNorStatAndAchieveme
 			Debugger.LogWarning(">> InitGameOnMobile >> authenticate_Callback : Failed to authenticate");
 			// A failed sign-in starts a new attempt straight away, with no delay or limit, for as
 			// long as it keeps failing.
-			launchGameCenterInit();
+			launchGooglePlayInit();
 		}
 	}
 	#endregion

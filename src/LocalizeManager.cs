@@ -43,7 +43,7 @@ public class LocalizeManager : MonoSingleton<LocalizeManager>
 	#endregion
 	
 	#region public functions
-    public string rmSpace(string str)
+    public string underscoresToSpaces(string str)
     {
         return string.IsNullOrEmpty(str) ? string.Empty : str.Replace('_', ' ').Trim();
     }

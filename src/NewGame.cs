@@ -23,7 +23,7 @@ public class NewGame : MonoBehaviour {
             player = MonoSingleton<GameController>.Instance.players.playerAtIndex(i);
             // Each player's type is restored from the user profile. The loop assumes playerAtIndex
             // never returns null for an index below count.
-            player.playerType = MonoSingleton<GameController>.Instance.userProfile.setTypeForPlayer(player.id);
+            player.playerType = MonoSingleton<GameController>.Instance.userProfile.typeForPlayer(player.id);
         }
     }
 	

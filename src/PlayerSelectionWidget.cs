@@ -24,7 +24,7 @@ public class PlayerSelectionWidget : MonoBehaviour {
 		}
 		// The stored profile decides the starting type, so the button reflects what the user last
 		// chose for this player id.
-		player.playerType = GameController.Instance.userProfile.setTypeForPlayer(player.id);
+		player.playerType = GameController.Instance.userProfile.typeForPlayer(player.id);
 		
 		pPlayerID = player.id;
 		

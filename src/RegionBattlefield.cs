@@ -358,7 +358,7 @@ public class RegionBattlefield
 	/// Current, HasFought or Waiting come first. Eliminated or Settler then override, and
 	/// Demoralised overrides last.
 	/// </summary>
-	protected UnitOffenseGroup nextValidOffenseGroupIndex(PlayerId playerId, UnitOffenseGroup current, bool? naval = null)
+	protected UnitOffenseGroup nextValidOffenseGroup(PlayerId playerId, UnitOffenseGroup current, bool? naval = null)
     {
 		Region lCurrentRegion = this.homeRegionId.toRegion();
 		if(lCurrentRegion == null) {
@@ -515,7 +515,7 @@ public class RegionBattlefield
 		// A new group is chosen when there is none, when it is demoralised at sea or on land, when
 		// it cannot fight, or when it was told to pass after an empty naval battle.
 		if(this.pBattlefieldProps[playerId].currentUOG == null || this.pBattlefieldProps[playerId].currentUOG.demoralised(UnitType.Army) || this.pBattlefieldProps[playerId].currentUOG.demoralised(UnitType.Navy) || !this.pBattlefieldProps[playerId].currentUOG.canStillFight() || this.pBattlefieldProps[playerId].currentUOG.shouldPass) {
-			this.pBattlefieldProps[playerId].currentUOG = this.nextValidOffenseGroupIndex(playerId, this.pBattlefieldProps[playerId].currentUOG);
+			this.pBattlefieldProps[playerId].currentUOG = this.nextValidOffenseGroup(playerId, this.pBattlefieldProps[playerId].currentUOG);
 			if(this.pBattlefieldProps[playerId].currentUOG == null) {
 				Debugger.Log("Aucun groupe d'unites actif sur le champ de bataille pour le round " + round + ". Fin du combat.", Debugger.ColorLogType.silver);
 				return;
@@ -617,7 +617,7 @@ public class RegionBattlefield
 			// same round.
 			if(this.pBattlefieldProps[playerId].currentUOG != null && !this.pBattlefieldProps[playerId].currentUOG.canStillFight()) {
 				this.logToFile("Recherche d'un groupe d'unites attaquante en attente sur le champ de bataille.");
-				this.pBattlefieldProps[playerId].currentUOG = this.nextValidOffenseGroupIndex(playerId, this.pBattlefieldProps[playerId].currentUOG);
+				this.pBattlefieldProps[playerId].currentUOG = this.nextValidOffenseGroup(playerId, this.pBattlefieldProps[playerId].currentUOG);
 				if(this.pBattlefieldProps[playerId].currentUOG != null) {
 					this.pBattlefieldProps[playerId].stats[this.currentRound].newUnitOffenseGroupInBattle(this.pBattlefieldProps[playerId].currentUOG.id);
 				}
@@ -811,7 +811,7 @@ public class RegionBattlefield
 					int lOffensiveGroupUnitId = this.pBattlefieldProps[atkPlayerId].currentUOG.id;
 					// When the current group is wiped out, the next valid group takes over and the
 					// remaining shots go on against it.
-					this.pBattlefieldProps[atkPlayerId].currentUOG = this.nextValidOffenseGroupIndex(atkPlayerId, this.pBattlefieldProps[atkPlayerId].currentUOG, winnerForNavalCombat);
+					this.pBattlefieldProps[atkPlayerId].currentUOG = this.nextValidOffenseGroup(atkPlayerId, this.pBattlefieldProps[atkPlayerId].currentUOG, winnerForNavalCombat);
 					if(this.pBattlefieldProps[atkPlayerId].currentUOG == null) {
 						// Setting the counter to the limit ends the shot loop after continue. The
 						// defender has won, and the region is set burning.

@@ -1944,11 +1944,11 @@ public class RegionList
 			return null;
 		}
 
-		// m_Limit counts the calls of one outer search and is cleared when that search returns,
-		// so after 100 calls within a search every later call returns its partial path straight
-		// away.
-		bool outerCall = m_Limit == 0;
-		m_Limit ++;
+		// pSearchCallCount counts the calls of one outer search and is cleared when that search
+		// returns, so after 100 calls within a search every later call returns its partial path
+		// straight away.
+		bool outerCall = pSearchCallCount == 0;
+		pSearchCallCount ++;
 		if(previous == null) {
 			previous = new Dictionary<int, RegionId>();
 		} 
@@ -1957,7 +1957,7 @@ public class RegionList
 
 		// Returning the unfinished path here makes the caller see a last entry that is not toId,
 		// so it drops that step and treats the branch as a dead end.
-		if(m_Limit > 100) {
+		if(pSearchCallCount > 100) {
 			Debugger.Log("------------- Limit > 10");
 			return previous;
 		}
@@ -1967,7 +1967,7 @@ public class RegionList
 		if(fromRegion.canMoveTo(toId, RegionType.Ground)) {
 			previous[previous.Count] = toId;
 			Debugger.Log(fromRegion.name + " canMoveTo(toId, RegionType.Ground)");
-			if(outerCall) { m_Limit = 0; }
+			if(outerCall) { pSearchCallCount = 0; }
 			return previous;
 		}
 
@@ -2020,7 +2020,7 @@ public class RegionList
 			}
 		}
 		
-		if(outerCall) { m_Limit = 0; }
+		if(outerCall) { pSearchCallCount = 0; }
 		return result;
 	}
 
@@ -2521,6 +2521,6 @@ public class RegionList
 		return b.ToString ();
 	}
 
-	int m_Limit;
+	int pSearchCallCount;
 
 }

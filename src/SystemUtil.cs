@@ -170,7 +170,7 @@ public static class SystemUtil
 	/// <summary>
 	/// Whether the game runs on a hand-held device (phone or tablet).
 	/// </summary>
-	public static bool isOnHandledDevice()
+	public static bool isOnHandheldDevice()
 	{
 		return false;
 	}

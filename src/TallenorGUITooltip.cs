@@ -21,7 +21,7 @@ public class TallenorGUITooltip : MonoBehaviour {
 	/// one runs.
 	/// </summary>
 	public virtual void OnTooltip( bool show ) {
-		if ( SystemUtil.isOnHandledDevice() ) return;
+		if ( SystemUtil.isOnHandheldDevice() ) return;
 		
 		if( show == true && string.IsNullOrEmpty( text ) == false ) {
 			//normal tooltip

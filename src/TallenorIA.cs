@@ -1763,7 +1763,7 @@ public partial class TallenorIA
 
 			if ((this.pPeaceDeclarationTotalCost + tmpCost) > this.treasury(sController))
 			{
-				this.logToFile("\t => NOT enough treasury to pay for peace. TOTAL cost " + this.p(this.pPeaceDeclarationTotalCost) + " / Treasury " + this.p(this.treasury(sController)));
+				this.logToFile("\t => NOT enough treasury to pay for peace. TOTAL cost " + this.formatPrice(this.pPeaceDeclarationTotalCost) + " / Treasury " + this.formatPrice(this.treasury(sController)));
 				//- AI never declare peace ?!
 				i = enemyCount; //- Exit for loop.
 			}
@@ -3241,7 +3241,7 @@ public partial class TallenorIA
         return false;
     }
 
-    protected string p(ulong price)
+    protected string formatPrice(ulong price)
     {
         return LocalizeManager.formatLocalDevise(price);
     }
@@ -4004,7 +4004,7 @@ public partial class TallenorIA
 			{	return;	}
 		
 			totalNationIncome += tmpReg.income;
-			this.logToFile(string.Format("+ Income {0, -20} -> {1, 12} ( Bonus +{2, 12} / Malus -{3, 12} )", tmpReg.name, this.p(tmpReg.income), this.p((ulong)tmpReg.bonuses.addBonusValues(BonusType.Income, false)), this.p((ulong)tmpReg.bonuses.addMalusValues(BonusType.Income))));
+			this.logToFile(string.Format("+ Income {0, -20} -> {1, 12} ( Bonus +{2, 12} / Malus -{3, 12} )", tmpReg.name, this.formatPrice(tmpReg.income), this.formatPrice((ulong)tmpReg.bonuses.addBonusValues(BonusType.Income, false)), this.formatPrice((ulong)tmpReg.bonuses.addMalusValues(BonusType.Income))));
 		}
 
 		fullTheaters = sController.regions.theatersFullForNation(currNation.id);
@@ -4018,12 +4018,12 @@ public partial class TallenorIA
 		newTreasury = totalNationIncome + (ulong)thCount * PreferencesManager.theaterFullIncomeBonus + (ulong)extraIncomeNotATheaterBonus + currNation.treasury;
 
 		this.logToFile("----------");
-		this.logToFile(string.Format("TOTAL Income -> {0}", p(totalNationIncome)));
-		this.logToFile(string.Format("\n+ Bonus Theater  -> {0, 12}", p((ulong)thCount * PreferencesManager.theaterFullIncomeBonus)));
-		this.logToFile(string.Format("+ Bonus Other    -> {0, 12}", p((ulong)extraIncomeNotATheaterBonus)));
-		this.logToFile(string.Format("+ Old Treasury   -> {0, 12}", p(newTreasury-(totalNationIncome + (ulong)extraIncomeNotATheaterBonus + (ulong)thCount * PreferencesManager.theaterFullIncomeBonus))));
+		this.logToFile(string.Format("TOTAL Income -> {0}", formatPrice(totalNationIncome)));
+		this.logToFile(string.Format("\n+ Bonus Theater  -> {0, 12}", formatPrice((ulong)thCount * PreferencesManager.theaterFullIncomeBonus)));
+		this.logToFile(string.Format("+ Bonus Other    -> {0, 12}", formatPrice((ulong)extraIncomeNotATheaterBonus)));
+		this.logToFile(string.Format("+ Old Treasury   -> {0, 12}", formatPrice(newTreasury-(totalNationIncome + (ulong)extraIncomeNotATheaterBonus + (ulong)thCount * PreferencesManager.theaterFullIncomeBonus))));
 		this.logToFile("----------");
-		this.logToFile(string.Format("TOTAL -> {0}", p(newTreasury)));
+		this.logToFile(string.Format("TOTAL -> {0}", formatPrice(newTreasury)));
 
 		this.logToFile("************ END TREASURY COMPUTATION ************");
 	}

@@ -30,7 +30,7 @@ public partial class TallenorIA
 		ulong startTreasury = this.treasury(sController);
 
 		this.logToFile("\n ********** BUDGET **********");
-		this.logToFile("Treasury : " + this.p(startTreasury));
+		this.logToFile("Treasury : " + this.formatPrice(startTreasury));
 
 		List<IABudgetComponent> components = new List<IABudgetComponent>(6);
 
@@ -65,15 +65,15 @@ public partial class TallenorIA
 
 			if (component.singlePrice == 0)
 			{
-				this.logToFile(string.Format("\n - {0, -14} budget {1} : no unit price, skipped.", lineName, this.p(budget)));
+				this.logToFile(string.Format("\n - {0, -14} budget {1} : no unit price, skipped.", lineName, this.formatPrice(budget)));
 				continue;
 			}
 
 			ulong count = budget / component.singlePrice;
 
 			this.logToFile(string.Format("\n - {0, -14} key {1:0.##} % + carry -> budget {2} / price {3} = {4} (threshold {5} = {6})",
-			                             lineName, component.distKey * 100, this.p(budget), this.p(component.singlePrice),
-			                             count, component.threshold, this.p(component.thresholdPrice())));
+			                             lineName, component.distKey * 100, this.formatPrice(budget), this.formatPrice(component.singlePrice),
+			                             count, component.threshold, this.formatPrice(component.thresholdPrice())));
 
 			if (count == 0 || count < component.threshold)
 			{
@@ -111,10 +111,10 @@ public partial class TallenorIA
 
 			carry = (spent >= budget ? 0 : budget - spent);
 
-			this.logToFile("\tSpent " + this.p(spent) + ", " + this.p(carry) + " goes to the next line.");
+			this.logToFile("\tSpent " + this.formatPrice(spent) + ", " + this.formatPrice(carry) + " goes to the next line.");
 		}
 
-		this.logToFile("\nUnspent budget : " + this.p(carry) + " - Treasury left : " + this.p(this.treasury(sController)));
+		this.logToFile("\nUnspent budget : " + this.formatPrice(carry) + " - Treasury left : " + this.formatPrice(this.treasury(sController)));
 		this.logToFile("\n ********** END BUDGET **********\n");
 	}
 }

@@ -48,7 +48,7 @@ public class TallenorStatAndAchievementManager : MonoSingleton<TallenorStatAndAc
 		{
 			pController = gameObject.AddComponent<GooglePlayStatsAndAchievementsController>();
 		}
-		else if (SystemUtil.isOnHandledDevice() && !SystemUtil.isOnAndroidDevice())
+		else if (SystemUtil.isOnHandheldDevice() && !SystemUtil.isOnAndroidDevice())
 		{
 			pController = gameObject.AddComponent<GameCenterStatsAndAchievementsController>();
 		}

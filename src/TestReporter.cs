@@ -14,7 +14,7 @@ public class TestReporter : MonoBehaviour
 	void Start() 
 	{
 		// Both checks must hold, so desktop and editor runs never unpack anything.
-		if (SystemUtil.isOnHandledDevice() && SystemUtil.isOnAndroidDevice())
+		if (SystemUtil.isOnHandheldDevice() && SystemUtil.isOnAndroidDevice())
 		{
 			PrepareAndroidDataFiles();
 		}

@@ -354,10 +354,9 @@ public class UserProfile
 	}
 
 	/// Renvoie le type interne pour le joueur
-	public PlayerType setTypeForPlayer(PlayerId playerId)
+	public PlayerType typeForPlayer(PlayerId playerId)
 	{
-		// Despite its name, this overload only reads. A player with no stored type reports
-		// Computer.
+		// A player with no stored type reports Computer.
 		if(pPlayersType == null || ! pPlayersType.ContainsKey(playerId))
 		{
 			return PlayerType.Computer;

@@ -37,7 +37,7 @@ public class WarReportDetails : MonoBehaviour {
 		}
 		
 		if(destRegionTheater != null){
-			destRegionTheater.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(r.theater);
+			destRegionTheater.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(r.theater);
 		}
 	}
 

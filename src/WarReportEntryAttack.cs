@@ -36,7 +36,7 @@ public class WarReportEntryAttack : MonoBehaviour {
 		regionId = attackedRegion.id;
 
 		if(attackedRegionTheaterName != null){
-			attackedRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(attackedRegion.theater);
+			attackedRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(attackedRegion.theater);
 		}
 
 		if(attackedRegionName != null){

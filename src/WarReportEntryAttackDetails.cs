@@ -56,7 +56,7 @@ public class WarReportEntryAttackDetails : MonoBehaviour {
 		}
 		
 		if(originRegionTheater != null && fromRegion != null){
-			originRegionTheater.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(fromRegion.theater);
+			originRegionTheater.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(fromRegion.theater);
 		}
 
 		if(background != null){

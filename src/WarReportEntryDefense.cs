@@ -29,7 +29,7 @@ public class WarReportEntryDefense : MonoBehaviour {
         }
 
         if(defendedRegionTheaterName != null) {
-            defendedRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(defendedRegion.theater);
+            defendedRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(defendedRegion.theater);
         }
 
         if(defendedRegionName != null) {

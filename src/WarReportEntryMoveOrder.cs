@@ -31,7 +31,7 @@ public class WarReportEntryMoveOrder : MonoBehaviour {
         }
 
         if (origin != null && originRegionTheaterName != null) {
-            originRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(origin.theater);
+            originRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(origin.theater);
         }
 
         if (destination != null && destRegionName != null) {
@@ -39,7 +39,7 @@ public class WarReportEntryMoveOrder : MonoBehaviour {
         }
 
         if (destination != null && destRegionTheaterName != null) {
-            destRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.rmSpace(destination.theater);
+            destRegionTheaterName.text = MonoSingleton<LocalizeManager>.Instance.underscoresToSpaces(destination.theater);
         }
 
         if(armyMovedCount != null) {         

@@ -32,7 +32,7 @@ public abstract class SmallGame
 		game = new ScenarioController();
 		controller.scenario = game;
 		foreach (Player player in game.players.list)
-			player.playerType = controller.userProfile.setTypeForPlayer(player.id);
+			player.playerType = controller.userProfile.typeForPlayer(player.id);
 		game.scenarioBaseDirPath = Path.Combine(PreferencesManager.pathToGameMapsDir, "Narrows");
 		Assert.True(game.load(true));
 		foreach (Player player in game.players.list)
