@@ -988,14 +988,13 @@ public class DebugCommand : MonoBehaviour
 					return false;
 				}
 
-				Unit o;
+				Unit newUnit;
 				if (type == UnitType.Navy)
-					o	= MonoSingleton<GameController>.Instance.units.addUnit<Navy>(lp, region.nationId);
+					newUnit	= MonoSingleton<GameController>.Instance.units.addUnit<Navy>(lp, region.nationId);
 				else
-					o	= MonoSingleton<GameController>.Instance.units.addUnit<Army>(lp, region.nationId);
+					newUnit	= MonoSingleton<GameController>.Instance.units.addUnit<Army>(lp, region.nationId);
 
-				Unit item	= o;
-				region.addUnit(item);
+				region.addUnit(newUnit);
 			}
 
 			// Refreshes the map display so the changed unit count is visible without waiting for
@@ -1586,41 +1585,41 @@ public class DebugCommand : MonoBehaviour
 
 		// When no branch matches or the selected collection is null, an empty output is logged and
 		// the command still reports success.
-		string json	= string.Empty;
+		string logText	= string.Empty;
 
 		if (parameters[0].Equals("logRegions"))
 		{
 			if (MonoSingleton<GameController>.Instance.regions != null)
-				json	= MonoSingleton<GameController>.Instance.regions.log();
+				logText	= MonoSingleton<GameController>.Instance.regions.log();
 		}
 		else if (parameters[0].Equals("logNations"))
 		{
 			if (MonoSingleton<GameController>.Instance.nations != null)
-				json	= MonoSingleton<GameController>.Instance.nations.log();
+				logText	= MonoSingleton<GameController>.Instance.nations.log();
 		}
 		else if (parameters[0].Equals("logOrders"))
 		{
 			if (MonoSingleton<GameController>.Instance.orders != null)
-				json	= MonoSingleton<GameController>.Instance.orders.log();
+				logText	= MonoSingleton<GameController>.Instance.orders.log();
 		}
 		else if (parameters[0].Equals("logPlayers"))
 		{
 			if (MonoSingleton<GameController>.Instance.players != null)
-				json	= MonoSingleton<GameController>.Instance.players.log();
+				logText	= MonoSingleton<GameController>.Instance.players.log();
 		}
 		else if (parameters[0].Equals("logUserProfile"))
 		{
 			if (MonoSingleton<GameController>.Instance.userProfile != null)
-				json	= MonoSingleton<GameController>.Instance.userProfile.log();
+				logText	= MonoSingleton<GameController>.Instance.userProfile.log();
 		}
 		else if (parameters[0].Equals("logScenario"))
 		{
 			if (MonoSingleton<GameController>.Instance.scenario != null && MonoSingleton<GameController>.Instance.scenario.current != null)
-				json	= MonoSingleton<GameController>.Instance.scenario.current.log();
+				logText	= MonoSingleton<GameController>.Instance.scenario.current.log();
 		}
 
 
-		log("Log : ", LogType.Log, json);
+		log("Log : ", LogType.Log, logText);
 
 		return true;
 	}

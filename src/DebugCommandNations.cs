@@ -421,7 +421,7 @@ public static class DebugCommandNations {
 			}
 		}	
 		// The stored turn is turned into a year for display.
-		int relationTurn = MonoSingleton<GameController>.Instance.scenario.turn2Year(relation.turn);
-		return new DebugCommandDefs.CommandResult("Relation for Nations "+nationA.nameAdjF+" and "+nationB.nameAdjF+" is "+relation.type.ToString()+" since "+relationTurn, LogType.Log, string.Empty);
+		int relationYear = MonoSingleton<GameController>.Instance.scenario.turn2Year(relation.turn);
+		return new DebugCommandDefs.CommandResult("Relation for Nations "+nationA.nameAdjF+" and "+nationB.nameAdjF+" is "+relation.type.ToString()+" since "+relationYear, LogType.Log, string.Empty);
 	}
 }

@@ -180,17 +180,17 @@ public static class DebugCommandPlayers
 
         StringBuilder regionsStr = new StringBuilder();
         // For each regions attacked by Player i ...
-        foreach (KeyValuePair<PlayerId, RegionId[]> defenedBy in defendedRegions)
+        foreach (KeyValuePair<PlayerId, RegionId[]> attackerRegions in defendedRegions)
         {
-            count = defenedBy.Value == null ? 0 : defenedBy.Value.Length;
+            count = attackerRegions.Value == null ? 0 : attackerRegions.Value.Length;
             if (count == 0)
                 continue;
 
-            regionsStr.AppendFormat("\nAttacked by Player {0} :", defenedBy.Key.toPlayer().name);
+            regionsStr.AppendFormat("\nAttacked by Player {0} :", attackerRegions.Key.toPlayer().name);
 
             for (int i = 0; i < count; ++i)
             {                
-                region = defenedBy.Value[i].toRegion();
+                region = attackerRegions.Value[i].toRegion();
                 if (region == null)
                     continue;
 

@@ -38,7 +38,7 @@ public static class DebugCommandPreferences
 					// uint.Parse rejects negatives, decimals, empty text and anything above
 					// uint.MaxValue; all of these reach the catch below. Tokens after the first
 					// argument are ignored.
-					lastPointRemMove = (uint)(uint.Parse(parameters[1]));
+					lastPointRemMove = uint.Parse(parameters[1]);
 				}
 				catch
 				{
@@ -76,7 +76,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					subvInterval = (uint)(uint.Parse(parameters[1]));
+					subvInterval = uint.Parse(parameters[1]);
 				}
 				catch
 				{
@@ -110,7 +110,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					fortify = (uint)(uint.Parse(parameters[1]));
+					fortify = uint.Parse(parameters[1]);
 				}
 				catch
 				{
@@ -144,7 +144,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					Loan = (uint)(uint.Parse(parameters[1]));
+					Loan = uint.Parse(parameters[1]);
 				}
 				catch
 				{
@@ -178,7 +178,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					Loan = (uint)(uint.Parse(parameters[1]));
+					Loan = uint.Parse(parameters[1]);
 				}
 				catch
 				{
@@ -248,7 +248,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					points = (uint)(uint.Parse(parameters[1]));
+					points = uint.Parse(parameters[1]);
 				}
 				catch
 				{
@@ -408,20 +408,20 @@ public static class DebugCommandPreferences
 		else
 		{
 			// Query-or-set of a uint multiplier. Zero is accepted as given.
-			uint points = PreferencesManager.aiProvisionCenterGarrisonMultiplier; // points are defense point not life point
+			uint multiplier = PreferencesManager.aiProvisionCenterGarrisonMultiplier;
 			if (parameters.Length > 1)
 			{
 				try
 				{
-					points = (uint)(uint.Parse(parameters[1]));
+					multiplier = uint.Parse(parameters[1]);
 				}
 				catch
 				{
 					return new DebugCommandDefs.CommandResult (DebugCommandDefs.wrongFormatError);
 				}
 			}
-			PreferencesManager.aiProvisionCenterGarrisonMultiplier = points; // points are defense point not life point
-			return new DebugCommandDefs.CommandResult (@"Provision center garrison multiplier is " + points.ToString (), LogType.Log);
+			PreferencesManager.aiProvisionCenterGarrisonMultiplier = multiplier;
+			return new DebugCommandDefs.CommandResult (@"Provision center garrison multiplier is " + multiplier.ToString (), LogType.Log);
 		}
 	}
 
@@ -578,7 +578,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					count = (uint)uint.Parse (parameters [1]);
+					count = uint.Parse (parameters [1]);
 				}
 				catch
 				{
@@ -611,7 +611,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					value = (uint)uint.Parse (parameters [1]);
+					value = uint.Parse (parameters [1]);
 				}
 				catch
 				{
@@ -645,7 +645,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					value = (uint)uint.Parse (parameters [1]);
+					value = uint.Parse (parameters [1]);
 				}
 				catch
 				{
@@ -946,7 +946,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					value = (uint)uint.Parse (parameters [1]);
+					value = uint.Parse (parameters [1]);
 				}
 				catch
 				{
@@ -979,7 +979,7 @@ public static class DebugCommandPreferences
 			{
 				try
 				{
-					value = (uint)uint.Parse (parameters [1]);
+					value = uint.Parse (parameters [1]);
 				}
 				catch
 				{

@@ -318,16 +318,16 @@ public static class DebugCommandRegions
 
         if(parameters.Length > 2)
         {
-            short supply;
+            short seaport;
             try
             {
-                supply = short.Parse(parameters[2]);
+                seaport = short.Parse(parameters[2]);
             }
             catch
             {
                 return new DebugCommandDefs.CommandResult(DebugCommandDefs.wrongFormatError, LogType.Log, string.Empty);
             }
-            region.seaPort = supply > 0;
+            region.seaPort = seaport > 0;
         }
 
         return new DebugCommandDefs.CommandResult("Region " + region.name + " Seaport " + (region.seaPort ? "YES" : "NO"), LogType.Warning, string.Empty);
@@ -731,7 +731,7 @@ public static class DebugCommandRegions
         string th = region.theater;
         if (parameters.Length > 2)
         {
-            region.theater = th = (parameters[2] as string).ToString();
+            region.theater = th = parameters[2];
         }
 
         return new DebugCommandDefs.CommandResult("Region's theater is " + th, LogType.Warning, string.Empty);
@@ -770,7 +770,7 @@ public static class DebugCommandRegions
         {
             try
             {
-                nid = NationId.parse(parameters[2].ToString());
+                nid = NationId.parse(parameters[2]);
             }
             catch
             {
@@ -864,13 +864,13 @@ public static class DebugCommandRegions
         StringBuilder sb    = new StringBuilder();
 
         if ((region.unitTypeAllowed & UnitType.Army) == UnitType.Army)
-            sb.Append(((UnitType)UnitType.Army).ToString() + " ");
+            sb.Append(UnitType.Army.ToString() + " ");
         
         if ((region.unitTypeAllowed & UnitType.Navy) == UnitType.Navy)
-            sb.Append(((UnitType)UnitType.Navy).ToString() + " ");
+            sb.Append(UnitType.Navy.ToString() + " ");
         
         if ((region.unitTypeAllowed & UnitType.None) == UnitType.None)
-            sb.Append(((UnitType)UnitType.None).ToString() + " ");
+            sb.Append(UnitType.None.ToString() + " ");
 
         return new DebugCommandDefs.CommandResult("Allowed unit type(s) for region " + (region == null ? "?" : region.name) + " : " + sb, LogType.Warning, string.Empty);
     }
@@ -1217,7 +1217,7 @@ public static class DebugCommandRegions
         NationId nid = fromRegion.nationId;
         try
         {
-            nid = NationId.parse(parameters[2].ToString());
+            nid = NationId.parse(parameters[2]);
         }
         catch
         {
@@ -1261,7 +1261,7 @@ public static class DebugCommandRegions
         NationId nid = TallenorId.noID;
         try
         {
-            nid = NationId.parse(parameters[1].ToString());
+            nid = NationId.parse(parameters[1]);
         }
         catch
         {
@@ -1273,7 +1273,7 @@ public static class DebugCommandRegions
             return new DebugCommandDefs.CommandResult("Nation ID is not valid", LogType.Log, string.Empty);
         }
 
-        string theater = parameters[2].ToString();
+        string theater = parameters[2];
         RegionId[] regions = MonoSingleton<GameController>.Instance.regions.regionsForNationAndTheater(nid, theater);
 
         StringBuilder   sb      = new StringBuilder();
@@ -1311,7 +1311,7 @@ public static class DebugCommandRegions
         NationId nid = TallenorId.noID;
         try
         {
-            nid = NationId.parse(parameters[2].ToString());
+            nid = NationId.parse(parameters[2]);
         }
         catch
         {

@@ -287,13 +287,13 @@ public static class DebugCommandStats
 			return new DebugCommandDefs.CommandResult ("No attack order found.", LogType.Error, string.Empty);
 		}
 		int								count = ids.Length;
-		int								remain = 0;
-		int								remainInDetail = 0;
+		int								roundCount = 0;
+		int								itemCount = 0;
 		Region							targetReg = null;
-		BattleStats						beForReg = null;
-		BattlefieldRoundStats			beForReg_Round = null;
+		BattleStats						battleStats = null;
+		BattlefieldRoundStats			roundStats = null;
 		int[]							combatRounds = null;
-		UnitOffenseGroupInfos[]			regStatsForRound = null;
+		UnitOffenseGroupInfos[]			roundGroups = null;
 		StringBuilder					sb = new StringBuilder();
 		sb.AppendFormat("Region attacked found : {0}", count);
 		for (int i = 0; i < count; ++i)
@@ -310,8 +310,8 @@ public static class DebugCommandStats
 			sb.AppendFormat("\nRegion Attacked {0}/{1} - {2}", i + 1, count, targetReg.name);
 			// Per-region stats are used without a null check, unlike the round and group lookups
 			// below.
-			beForReg = StatisticsManager.Instance.statsForAttackedRegion(turn, playerId, targetReg.id);
-			combatRounds = beForReg.combatRounds;
+			battleStats = StatisticsManager.Instance.statsForAttackedRegion(turn, playerId, targetReg.id);
+			combatRounds = battleStats.combatRounds;
 			if (combatRounds == null)
 			{
 				sb.Append("\nError, no rounds found.");
@@ -319,43 +319,43 @@ public static class DebugCommandStats
 			}
 			// combatRounds holds round numbers, not indexes. The per-round lookups below are all
 			// keyed by those numbers.
-			remain = combatRounds.Length;
-			sb.AppendFormat("\nCombat rounds ({0}) :", remain);
-			for (int j = 0; j < remain; ++j)
+			roundCount = combatRounds.Length;
+			sb.AppendFormat("\nCombat rounds ({0}) :", roundCount);
+			for (int j = 0; j < roundCount; ++j)
 			{
 				sb.AppendFormat(" {0}", combatRounds[j]);
 			}
 			
 			sb.AppendFormat("\n\nTOTAL Unit Losses Attacker Army {0} / Navy {1} - Defender Army {2} / Navy {3}",
-			                	beForReg.totalAttackerUnitLost(UnitType.Army), beForReg.totalAttackerUnitLost(UnitType.Navy),
-			                		beForReg.totalDefenderUnitLost(UnitType.Army), beForReg.totalDefenderUnitLost(UnitType.Navy));
+			                	battleStats.totalAttackerUnitLost(UnitType.Army), battleStats.totalAttackerUnitLost(UnitType.Navy),
+			                		battleStats.totalDefenderUnitLost(UnitType.Army), battleStats.totalDefenderUnitLost(UnitType.Navy));
 			
 			sb.AppendFormat("\nTOTAL Moral Losses Attacker Army {0} / Navy {1} - Defender Army {2} / Navy {3}",
-			                	beForReg.totalAttackerMoralLost(UnitType.Army), beForReg.totalAttackerMoralLost(UnitType.Navy),
-			                		beForReg.totalDefenderMoralLost(UnitType.Army), beForReg.totalDefenderMoralLost(UnitType.Navy));
+			                	battleStats.totalAttackerMoralLost(UnitType.Army), battleStats.totalAttackerMoralLost(UnitType.Navy),
+			                		battleStats.totalDefenderMoralLost(UnitType.Army), battleStats.totalDefenderMoralLost(UnitType.Navy));
 
 			// Each round prints initial strength, losses, victory points and then the offense
 			// groups.
-			for (int j = 0; j < remain; ++j)
+			for (int j = 0; j < roundCount; ++j)
 			{
 				sb.AppendFormat("\n\nFOR ROUND {0}", combatRounds[j]);
-				beForReg_Round = beForReg.battlefieldRoundStatsForRound(combatRounds[j]);
+				roundStats = battleStats.battlefieldRoundStatsForRound(combatRounds[j]);
 				sb.AppendFormat("\n\nInitial Attacker Army {0} / Moral {1} - Navy {2} / Moral {3}",
-				                	beForReg.initialAttackerUnitForRound(UnitType.Army, combatRounds[j]), beForReg.initialAttackerMoralForRound(UnitType.Army, combatRounds[j]),
-				                		beForReg.initialAttackerUnitForRound(UnitType.Navy, combatRounds[j]), beForReg.initialAttackerMoralForRound(UnitType.Navy, combatRounds[j]));
+				                	battleStats.initialAttackerUnitForRound(UnitType.Army, combatRounds[j]), battleStats.initialAttackerMoralForRound(UnitType.Army, combatRounds[j]),
+				                		battleStats.initialAttackerUnitForRound(UnitType.Navy, combatRounds[j]), battleStats.initialAttackerMoralForRound(UnitType.Navy, combatRounds[j]));
 				sb.AppendFormat("\nInitial Defender Army {0} / Moral {1} - Navy {2} / Moral {3}",
-				                	beForReg.initialDefenderUnitForRound(UnitType.Army, combatRounds[j]), beForReg.initialDefenderMoralForRound(UnitType.Army, combatRounds[j]),
-				                		beForReg.initialDefenderUnitForRound(UnitType.Navy, combatRounds[j]), beForReg.initialDefenderMoralForRound(UnitType.Navy, combatRounds[j]));
+				                	battleStats.initialDefenderUnitForRound(UnitType.Army, combatRounds[j]), battleStats.initialDefenderMoralForRound(UnitType.Army, combatRounds[j]),
+				                		battleStats.initialDefenderUnitForRound(UnitType.Navy, combatRounds[j]), battleStats.initialDefenderMoralForRound(UnitType.Navy, combatRounds[j]));
 
 				sb.AppendFormat("\n\nAttacker Lost Army {0} - Navy {1} / Defender Lost Army {2} - Navy {3}",
-				                	beForReg.attackerUnitLostForRound(UnitType.Army, combatRounds[j]),
-				                		beForReg.attackerUnitLostForRound(UnitType.Navy, combatRounds[j]),
-				                	beForReg.defenderUnitLostForRound(UnitType.Army, combatRounds[j]),
-				                		beForReg.defenderUnitLostForRound(UnitType.Navy, combatRounds[j]));
+				                	battleStats.attackerUnitLostForRound(UnitType.Army, combatRounds[j]),
+				                		battleStats.attackerUnitLostForRound(UnitType.Navy, combatRounds[j]),
+				                	battleStats.defenderUnitLostForRound(UnitType.Army, combatRounds[j]),
+				                		battleStats.defenderUnitLostForRound(UnitType.Navy, combatRounds[j]));
 
-				if (beForReg_Round != null)
+				if (roundStats != null)
 				{
-					sb.AppendFormat("\n\nAttacker VP {0} / Defender VP {1}", beForReg_Round.attackerVP, beForReg_Round.defenderVP);
+					sb.AppendFormat("\n\nAttacker VP {0} / Defender VP {1}", roundStats.attackerVP, roundStats.defenderVP);
 				}
 				else
 				{
@@ -363,68 +363,68 @@ public static class DebugCommandStats
 					sb.AppendFormat("No battlefieldRoundStats for round {0}", combatRounds[j]);
 				}
 
-				regStatsForRound = beForReg.unitOffenseGroupForRound(combatRounds[j]);
-				if (regStatsForRound == null)
+				roundGroups = battleStats.unitOffenseGroupForRound(combatRounds[j]);
+				if (roundGroups == null)
 				{
 					sb.Append("\nError, no Unit Offense Group found.");
 					// Skipping here also skips the won-rounds sections for this round.
 					continue;
 				}
-				remainInDetail = regStatsForRound.Length;
-				sb.AppendFormat("\n\nUnit Offense Group used in combat ({0}):", remainInDetail);
-				for (int k = 0; k < remainInDetail; ++k)
+				itemCount = roundGroups.Length;
+				sb.AppendFormat("\n\nUnit Offense Group used in combat ({0}):", itemCount);
+				for (int k = 0; k < itemCount; ++k)
 				{
-					sb.AppendFormat("\n\n Group {0} - ID {1}", k, regStatsForRound[k].id);
+					sb.AppendFormat("\n\n Group {0} - ID {1}", k, roundGroups[k].id);
 					sb.AppendFormat("\n ........ Initial Army {0} / Moral {1} - Navy {2} / Moral {3}",
-                                    regStatsForRound[k].lifepointsInitial(UnitType.Army), regStatsForRound[k].moralInitial(UnitType.Army),
-									    regStatsForRound[k].lifepointsInitial(UnitType.Navy), regStatsForRound[k].moralInitial(UnitType.Navy));
+                                    roundGroups[k].lifepointsInitial(UnitType.Army), roundGroups[k].moralInitial(UnitType.Army),
+									    roundGroups[k].lifepointsInitial(UnitType.Navy), roundGroups[k].moralInitial(UnitType.Navy));
 					sb.AppendFormat("\n ........ TOTAL Lost Army {0} / Moral {1} - Navy {2} / Moral {3}",
-                                    regStatsForRound[k].lifepointsLost(UnitType.Army), regStatsForRound[k].moralLost(UnitType.Army),
-                                        regStatsForRound[k].lifepointsLost(UnitType.Navy), regStatsForRound[k].moralLost(UnitType.Navy));
+                                    roundGroups[k].lifepointsLost(UnitType.Army), roundGroups[k].moralLost(UnitType.Army),
+                                        roundGroups[k].lifepointsLost(UnitType.Navy), roundGroups[k].moralLost(UnitType.Navy));
 					sb.AppendFormat("\n ................ Lost In Attack Army {0} - Navy {1}",
-                            		regStatsForRound[k].lifepointsLostInAttack(UnitType.Army), regStatsForRound[k].lifepointsLostInAttack(UnitType.Navy));
+                            		roundGroups[k].lifepointsLostInAttack(UnitType.Army), roundGroups[k].lifepointsLostInAttack(UnitType.Navy));
 					sb.AppendFormat("\n ................ Lost In Defense Army {0} - Navy {1}",
-                            		regStatsForRound[k].lifepointsLostInDefense(UnitType.Army), regStatsForRound[k].lifepointsLostInDefense(UnitType.Navy));
+                            		roundGroups[k].lifepointsLostInDefense(UnitType.Army), roundGroups[k].lifepointsLostInDefense(UnitType.Navy));
 					sb.AppendFormat("\n ........ TOTAL Killed by Army {0} - Navy {1}",
-                            		regStatsForRound[k].unitKilled(UnitType.Army), regStatsForRound[k].unitKilled(UnitType.Navy));
+                            		roundGroups[k].unitKilled(UnitType.Army), roundGroups[k].unitKilled(UnitType.Navy));
 					sb.AppendFormat("\n ................ Killed In Attack by Army {0} - Navy {1}",
-                            		regStatsForRound[k].unitKilledInAttack(UnitType.Army), regStatsForRound[k].unitKilledInAttack(UnitType.Navy));
+                            		roundGroups[k].unitKilledInAttack(UnitType.Army), roundGroups[k].unitKilledInAttack(UnitType.Navy));
 					sb.AppendFormat("\n ................ Killed In Defense by Army {0} - Navy {1}",
-                            		regStatsForRound[k].unitKilledInDefense(UnitType.Army), regStatsForRound[k].unitKilledInDefense(UnitType.Navy));
+                            		roundGroups[k].unitKilledInDefense(UnitType.Army), roundGroups[k].unitKilledInDefense(UnitType.Navy));
 					sb.AppendFormat("\n ........ Retreated Army {0} - Navy {1}",
-                            		regStatsForRound[k].lifepointsRetreated(UnitType.Army), regStatsForRound[k].lifepointsRetreated(UnitType.Navy));
+                            		roundGroups[k].lifepointsRetreated(UnitType.Army), roundGroups[k].lifepointsRetreated(UnitType.Navy));
 					sb.AppendFormat("\n ........ Colony Army {0} - Navy {1}",
-                            		regStatsForRound[k].lifepointsInColony(UnitType.Army), regStatsForRound[k].lifepointsInColony(UnitType.Navy));
+                            		roundGroups[k].lifepointsInColony(UnitType.Army), roundGroups[k].lifepointsInColony(UnitType.Navy));
 					sb.AppendFormat("\n ........ MIA Army {0} - Navy {1}",
-                            		regStatsForRound[k].lifepointsLostMIA(UnitType.Army), regStatsForRound[k].lifepointsLostMIA(UnitType.Navy));
+                            		roundGroups[k].lifepointsLostMIA(UnitType.Army), roundGroups[k].lifepointsLostMIA(UnitType.Navy));
 				}
 				
 				// Attacker victory
-				int[]	attackerWonRounds = beForReg.roundsAttackerWon();
+				int[]	attackerWonRounds = battleStats.roundsAttackerWon();
 				if (attackerWonRounds != null)
 				{
-					remainInDetail = attackerWonRounds.Length;
+					itemCount = attackerWonRounds.Length;
 					sb.AppendFormat("\n\n ATTACKER WON (rounds) :");
-					for (int k = 0; k < remainInDetail; ++k)
+					for (int k = 0; k < itemCount; ++k)
 					{
 						sb.AppendFormat(" {0}", attackerWonRounds[k]);
 					}
-					attackerWonRounds = beForReg.attackerWinGround();
+					attackerWonRounds = battleStats.attackerWinGround();
 					if (attackerWonRounds != null)
 					{
-						remainInDetail = attackerWonRounds.Length;
+						itemCount = attackerWonRounds.Length;
 						sb.AppendFormat("\n ............ Ground Victory (rounds) :");
-						for (int k = 0; k < remainInDetail; ++k)
+						for (int k = 0; k < itemCount; ++k)
 						{
 							sb.AppendFormat(" {0}", attackerWonRounds[k]);
 						}
 					}
-					attackerWonRounds = beForReg.attackerWinNaval();
+					attackerWonRounds = battleStats.attackerWinNaval();
 					if (attackerWonRounds != null)
 					{
-						remainInDetail = attackerWonRounds.Length;
+						itemCount = attackerWonRounds.Length;
 						sb.AppendFormat("\n ............ Naval Victory (rounds) :");
-						for (int k = 0; k < remainInDetail; ++k)
+						for (int k = 0; k < itemCount; ++k)
 						{
 							sb.AppendFormat(" {0}", attackerWonRounds[k]);
 						}
@@ -432,31 +432,31 @@ public static class DebugCommandStats
 				}
 				
 				// Defender victory
-				int[]	defenderWonRounds = beForReg.roundsDefenderWon();
+				int[]	defenderWonRounds = battleStats.roundsDefenderWon();
 				if (defenderWonRounds != null)
 				{
-					remainInDetail = defenderWonRounds.Length;
+					itemCount = defenderWonRounds.Length;
 					sb.AppendFormat("\n\n DEFENDER WON on rounds (rounds) :");
-					for (int k = 0; k < remainInDetail; ++k)
+					for (int k = 0; k < itemCount; ++k)
 					{
 						sb.AppendFormat(" {0}", defenderWonRounds[k]);
 					}
-					defenderWonRounds = beForReg.defenderWinGround();
+					defenderWonRounds = battleStats.defenderWinGround();
 					if (defenderWonRounds != null)
 					{
-						remainInDetail = defenderWonRounds.Length;
+						itemCount = defenderWonRounds.Length;
 						sb.AppendFormat("\n ............ Ground Victory (rounds) :");
-						for (int k = 0; k < remainInDetail; ++k)
+						for (int k = 0; k < itemCount; ++k)
 						{
 							sb.AppendFormat(" {0}", defenderWonRounds[k]);
 						}
 					}
-					defenderWonRounds = beForReg.defenderWinNaval();
+					defenderWonRounds = battleStats.defenderWinNaval();
 					if (defenderWonRounds != null)
 					{
-						remainInDetail = defenderWonRounds.Length;
+						itemCount = defenderWonRounds.Length;
 						sb.AppendFormat("\n ............ Naval Victory (rounds) :");
-						for (int k = 0; k < remainInDetail; ++k)
+						for (int k = 0; k < itemCount; ++k)
 						{
 							sb.AppendFormat(" {0}", defenderWonRounds[k]);
 						}
