@@ -92,14 +92,14 @@ public class BattleStats
 	{
 		if (pBRoundStats==null || !pBRoundStats.ContainsKey(round))
 			return null;
-		UnitOffenseGroupInfos[] rounds = unitOffenseGroupForRound(round);
-		int l = rounds==null?0:rounds.Length;
+		UnitOffenseGroupInfos[] groups = unitOffenseGroupForRound(round);
+		int l = groups==null?0:groups.Length;
 		BetterList<RegionId> res = null;
 		for(int i=0 ; i<l ; ++i)
 		{
 			if (res == null)
 				res = new BetterList<RegionId>();
-			res.Add(rounds[i].fromRegionId);
+			res.Add(groups[i].fromRegionId);
 		}
 		return res==null?null:res.ToArray();
 	}
@@ -108,14 +108,14 @@ public class BattleStats
 	{
 		if (pBRoundStats==null || !pBRoundStats.ContainsKey(round))
 			return null;
-		UnitOffenseGroupInfos[] rounds = unitOffenseGroupForRound(round);
-		int l = rounds==null?0:rounds.Length;
+		UnitOffenseGroupInfos[] groups = unitOffenseGroupForRound(round);
+		int l = groups==null?0:groups.Length;
 		BetterList<NationId> res = null;
 		for(int i=0 ; i<l ; ++i)
 		{
 			if (res == null)
 				res = new BetterList<NationId>();
-			res.Add(rounds[i].fromNationId);
+			res.Add(groups[i].fromNationId);
 		}
 		return res==null?null:res.ToArray();
 	}
@@ -980,9 +980,9 @@ public class BattleStats
 			res.AppendFormat(" {0}", attackerorigin[i].toRegion().name);
 		}
 		res.Append("\ndefenderRegionNation ...........");
-		Dictionary<int, NationId> region = defenderRegionNation();
-		if (region != null)
-		foreach(KeyValuePair<int, NationId> pair in region)
+		Dictionary<int, NationId> defenderNationByRound = defenderRegionNation();
+		if (defenderNationByRound != null)
+		foreach(KeyValuePair<int, NationId> pair in defenderNationByRound)
 		{
 			res.AppendFormat("Round {0} -> Nation {1}", pair.Key, pair.Value.toNation().nameAdjF);
 		}

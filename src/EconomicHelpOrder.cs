@@ -69,22 +69,22 @@ public class EconomicHelpOrder : Order
 		else
 		{
 			Player ennemyPlayer = MonoSingleton<GameController>.Instance.players.playerForNation(nationDest.id);
-			Player nationDestPlayer = playerId.toPlayer();
-			if (ennemyPlayer == null || nationDestPlayer == null)
+			Player donorPlayer = playerId.toPlayer();
+			if (ennemyPlayer == null || donorPlayer == null)
 				return;
 			if (ennemyPlayer.playerType == PlayerType.Computer && ennemyPlayer.computerIA != null)
 			{
-				NationRelation relation = MonoSingleton<GameController>.Instance.nations.nationRelation(nationDestPlayer.nationId, ennemyPlayer.nationId);
+				NationRelation relation = MonoSingleton<GameController>.Instance.nations.nationRelation(donorPlayer.nationId, ennemyPlayer.nationId);
 				if (relation.type == NationRelationType.Enemy)
 				{
-					UInt64 loan = loanAIEndWar(relation, nationDestPlayer, ennemyPlayer);
+					UInt64 loan = loanAIEndWar(relation, donorPlayer, ennemyPlayer);
 					// Peace is bought only when the help reaches the computed loan; otherwise the
 					// money is still transferred.
 					if (amount >= loan)
 					{
-						ennemyPlayer.computerIA.setPeace(nationDestPlayer.nationId, PreferencesManager.aiStandardPeaceTurnDuration);
+						ennemyPlayer.computerIA.setPeace(donorPlayer.nationId, PreferencesManager.aiStandardPeaceTurnDuration);
 						relation = new NationRelation(NationRelationType.Neutral, MonoSingleton<GameController>.Instance.scenario.turnCount);
-						MonoSingleton<GameController>.Instance.nations.setRelation(nationDestPlayer.nationId, ennemyPlayer.nationId, relation);
+						MonoSingleton<GameController>.Instance.nations.setRelation(donorPlayer.nationId, ennemyPlayer.nationId, relation);
 						Player[] players = MonoSingleton<GameController>.Instance.players.humanPlayerList;
 						int playersCount = players != null ? players.Length : 0;
 						// Every human player still in the game is told about the treaty.
@@ -93,7 +93,7 @@ public class EconomicHelpOrder : Order
 							if (!players[i].eliminated)
 							{
 								TallenorFlashInfoPeaceTreaty flashInfo = new TallenorFlashInfoPeaceTreaty(MonoSingleton<GameController>.Instance.scenario.turnCount);
-								flashInfo.nationA = nationDestPlayer.nationId;
+								flashInfo.nationA = donorPlayer.nationId;
 								flashInfo.nationB = ennemyPlayer.nationId;
 								MonoSingleton<TallenorFlashInfoManager>.Instance.addFlashInfo(players[i].id, flashInfo);
 							}

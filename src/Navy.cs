@@ -149,10 +149,9 @@ public class Navy : Unit
 			{
 				while (enumerator.MoveNext())
 				{
-					object obj = enumerator.Current;
 					// Goes through addUnit, so duplicates and invalid ids in saved data are
 					// dropped.
-					this.addUnit((UnitId)obj);
+					this.addUnit((UnitId)enumerator.Current);
 				}
 			}
 		}

@@ -358,7 +358,7 @@ public class Player
                 // key inside the catch would still throw.
                 try
                 {
-                    pUnitOrderCount[LocalTypes.str2UnitType(pair.Key)] = (uint)Convert.ToUInt32(pair.Value);
+                    pUnitOrderCount[LocalTypes.str2UnitType(pair.Key)] = Convert.ToUInt32(pair.Value);
                 }
                 catch
                 {
@@ -378,9 +378,9 @@ public class Player
             foreach(var pair in spyDatas)
             {
                 spyData = (pair.Value as Dictionary<string, object>);
-                data = new SpyData((uint)spyData.getUInt32FromDict("playerSpyDatasEcoVal", 0)
-                        , (uint)spyData.getUInt32FromDict("playerSpyDatasArmyCnt", 0)
-                        , (uint)spyData.getUInt32FromDict("playerSpyDatasNavyCnt", 0)
+                data = new SpyData(spyData.getUInt32FromDict("playerSpyDatasEcoVal", 0)
+                        , spyData.getUInt32FromDict("playerSpyDatasArmyCnt", 0)
+                        , spyData.getUInt32FromDict("playerSpyDatasNavyCnt", 0)
                         , spyData.getFloatFromDict("playerSpyDatasEcoCoef", 0)
                         , spyData.getFloatFromDict("playerSpyDatasArmyCoef", 0)
                         , spyData.getFloatFromDict("playerSpyDatasNavyCoef", 0)

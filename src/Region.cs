@@ -1393,8 +1393,8 @@ public class Region {
 				}
 				if(nbAnchorType(RegionAnchorType.EcoHelped) == 0) {
 					anchor = anchorForType(RegionAnchorType.EcoHelped);
-					RegionAnchor[] newlyAcquiredAnchor = getAnchorsForType(RegionAnchorType.Fortification);
-					anchor.position = newlyAcquiredAnchor != null && newlyAcquiredAnchor.Length > 0 ? newlyAcquiredAnchor[0].position : Vector3.zero;
+					RegionAnchor[] fortificationAnchors = getAnchorsForType(RegionAnchorType.Fortification);
+					anchor.position = fortificationAnchors != null && fortificationAnchors.Length > 0 ? fortificationAnchors[0].position : Vector3.zero;
 					addAnchor(anchor);
 				}
 			}
@@ -1430,11 +1430,11 @@ public class Region {
 						nation = nationId.toNation();
 						if(nation != null) {
 
-							uint AI_UNIT_FACTOR = (uint) nation.unitProperties(unit.type).offensiveFactor;
+							uint OFF_FACTOR = (uint) nation.unitProperties(unit.type).offensiveFactor;
 							uint DEF_FACTOR = (uint) nation.unitProperties(unit.type).defensiveFactor;
 							uint MOR_FACTOR = (uint) nation.unitProperties(unit.type).moral;
 							
-							unit.setAttack(AI_UNIT_FACTOR);
+							unit.setAttack(OFF_FACTOR);
 							unit.setDefense(DEF_FACTOR);
 							unit.setMoral(MOR_FACTOR);							
 							

@@ -637,8 +637,8 @@ public class RegionBattlefield
 		}
 		this.closeLogFile();
 
-		int[] aa = this.pBattlefieldProps[playerId].stats[this.currentRound].unitOffenseGroupFoughtList();
-		Debugger.Log("Fought : " + (aa != null ? aa.Length : 0), Debugger.ColorLogType.cyan);
+		int[] foughtGroupIds = this.pBattlefieldProps[playerId].stats[this.currentRound].unitOffenseGroupFoughtList();
+		Debugger.Log("Fought : " + (foughtGroupIds != null ? foughtGroupIds.Length : 0), Debugger.ColorLogType.cyan);
 	}
 
 	/// <summary>
@@ -652,23 +652,23 @@ public class RegionBattlefield
 
 		Nation lAtkNation = atkPlayerId.valid() ? atkPlayerId.toPlayer().nationId.toNation() : null;
 
-		// Despite its name, this flag is true when the battle is naval.
-		bool winnerForNavalCombat = defenderUnit is Navy;
+		// True when the battle is naval.
+		bool navalBattle = defenderUnit is Navy;
 
 		if(this.pBattlefieldProps[atkPlayerId].currentUOG == null) {
 			this.logToFile("Unite d'attaque inexistante. Annulation du combat. La defense gagne ! ");
-			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !winnerForNavalCombat;
-			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = winnerForNavalCombat;
+			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !navalBattle;
+			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = navalBattle;
 			return;
 		}
 		// An absent or empty defender means no dice are rolled. On land the region falls at once.
 		// At sea a plain group is told to pass, and an invasion group lands.
 		if(defenderUnit == null || defenderUnit.lifePoints == 0) {
 			if(!this.pBattlefieldProps[atkPlayerId].currentUOG.invasion) {
-				this.logToFile("Unite de defense inexistante. " + (winnerForNavalCombat ? "Retour au port." : "Region conquise !"));
-				this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].attackerWinGround = !winnerForNavalCombat;
-				this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].attackerWinNaval = winnerForNavalCombat;
-				if(!winnerForNavalCombat) {
+				this.logToFile("Unite de defense inexistante. " + (navalBattle ? "Retour au port." : "Region conquise !"));
+				this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].attackerWinGround = !navalBattle;
+				this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].attackerWinNaval = navalBattle;
+				if(!navalBattle) {
 					int lOffensiveGroupUnitId = this.pBattlefieldProps[atkPlayerId].currentUOG.id;
 					this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addAttackerVP(lOffensiveGroupUnitId, PreferencesManager.pvAmountWinBattle);
 					this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addAttackerVP(lOffensiveGroupUnitId, (int)lRegion.pvValue);
@@ -703,7 +703,7 @@ public class RegionBattlefield
 				return;
 			}
 			else {
-				if(winnerForNavalCombat) {
+				if(navalBattle) {
 					this.logToFile("Unite de defense NAVALE inexistante. Debarquement.");
 					this.pBattlefieldProps[atkPlayerId].currentUOG.landed = true;
 					return;
@@ -736,26 +736,26 @@ public class RegionBattlefield
 			}
 		}
 
-		this.logToFile("\nExecution de la bataille " + (winnerForNavalCombat ? " NAVALE" : " TERRESTRE"));
+		this.logToFile("\nExecution de la bataille " + (navalBattle ? " NAVALE" : " TERRESTRE"));
 
 		// The defender fires one shot per life point. Example: 4 life points with a shot
 		// multiplier of 2 gives 8 shots.
-		uint attackRoundShots = defenderUnit.lifePoints;
-		uint defendUnitAttack = 0;
+		uint defenderShots = defenderUnit.lifePoints;
+		uint attackerShots = 0;
 
 		int attackerModifier = 0;
 		int defenderModifier = 0;
 
-		if(!winnerForNavalCombat) {
+		if(!navalBattle) {
 			// A supply center takes precedence over fortification. Fortification only multiplies
 			// the shots in the first round of this player's battle.
 			if(lRegion.supplyCenter) {
-				attackRoundShots *= PreferencesManager.supplyCenterShotsMultiplier;
-				this.logToFile("Region en defense de type Supply Center, " + PreferencesManager.supplyCenterShotsMultiplier + " Tirs / pt de vie (" + attackRoundShots + ")");
+				defenderShots *= PreferencesManager.supplyCenterShotsMultiplier;
+				this.logToFile("Region en defense de type Supply Center, " + PreferencesManager.supplyCenterShotsMultiplier + " Tirs / pt de vie (" + defenderShots + ")");
 			}
 			else if(lRegion.fortified && this.pBattlefieldProps[atkPlayerId].beginRound == this.currentRound) {
-				attackRoundShots *= PreferencesManager.fortifiedShotsMultiplier;
-				this.logToFile("Region en defense fortifiee, " + PreferencesManager.fortifiedShotsMultiplier + " Tirs / pt de vie (" + attackRoundShots + ") pour ce round");
+				defenderShots *= PreferencesManager.fortifiedShotsMultiplier;
+				this.logToFile("Region en defense fortifiee, " + PreferencesManager.fortifiedShotsMultiplier + " Tirs / pt de vie (" + defenderShots + ") pour ce round");
 			}
 
 			defenderModifier = this.terrainModifier(lRegion.landType, false);
@@ -765,8 +765,8 @@ public class RegionBattlefield
 		int lDiceValue = 0;
 		// pull attack from local region to try to kill defense unit
 		uint defenseFactor = (uint)(defenderUnit.defense + defenderModifier);
-		this.logToFile("\nExecution des Tirs de defense : " + attackRoundShots);
-		for (uint atkShot = 0; atkShot < attackRoundShots; atkShot ++) {
+		this.logToFile("\nExecution des Tirs de defense : " + defenderShots);
+		for (uint atkShot = 0; atkShot < defenderShots; atkShot ++) {
 			lDiceValue = LocalTypes.diceRandomValue(PreferencesManager.diceTypeForCombat);
 			this.logToFile(string.Format(
 				"{0, 2}. Resultat Tirs {1, 2} - Defense {2, 2} ( Attaque de Base {3, 2} / Modificateur de terrain {4, 2} )",
@@ -774,7 +774,7 @@ public class RegionBattlefield
 				lDiceValue,
 				defenseFactor,
 				defenderUnit.defense,
-				(int)defenderModifier),
+				defenderModifier),
 				false
 			);
 
@@ -784,7 +784,7 @@ public class RegionBattlefield
 			if(lDiceValue == LocalTypes.diceType2Int(PreferencesManager.diceTypeForCombat) || lDiceValue > defenseFactor) {
 				// Succes
 				bool lDecimated = false;
-				if(winnerForNavalCombat) {
+				if(navalBattle) {
 					// At sea, troops aboard go down with the ships. Each hit also costs one army
 					// point while the navy has no more points than the army. Example: navy 3, army
 					// 5 means both lose one per hit.
@@ -811,11 +811,11 @@ public class RegionBattlefield
 					int lOffensiveGroupUnitId = this.pBattlefieldProps[atkPlayerId].currentUOG.id;
 					// When the current group is wiped out, the next valid group takes over and the
 					// remaining shots go on against it.
-					this.pBattlefieldProps[atkPlayerId].currentUOG = this.nextValidOffenseGroup(atkPlayerId, this.pBattlefieldProps[atkPlayerId].currentUOG, winnerForNavalCombat);
+					this.pBattlefieldProps[atkPlayerId].currentUOG = this.nextValidOffenseGroup(atkPlayerId, this.pBattlefieldProps[atkPlayerId].currentUOG, navalBattle);
 					if(this.pBattlefieldProps[atkPlayerId].currentUOG == null) {
 						// Setting the counter to the limit ends the shot loop after continue. The
 						// defender has won, and the region is set burning.
-						atkShot = attackRoundShots; // loop end
+						atkShot = defenderShots; // loop end
 						this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].removeAttackerVP(lOffensiveGroupUnitId, PreferencesManager.pvAmountWinBattle);
 						this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addDefenderVP(lOffensiveGroupUnitId, PreferencesManager.pvAmountLoseBattle);
 
@@ -831,8 +831,8 @@ public class RegionBattlefield
 						}
 						this.logToFile("\n++++++++++ Plus aucun groupe attaquant en etat. La defense gagne. ++++++++++\n");
 
-						this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !winnerForNavalCombat;
-						this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = winnerForNavalCombat;
+						this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !navalBattle;
+						this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = navalBattle;
 
 						if(!lRegion.burning) {
 							lRegion.burning = true;
@@ -851,7 +851,7 @@ public class RegionBattlefield
 		if(this.pBattlefieldProps[atkPlayerId].currentUOG != null) {
 			// The attackers fire in turn: the current group first, then every Waiting group. Each
 			// fires one shot per life point of the type in play.
-			List<UnitOffenseGroup> lGroupsToAttack = this.offenseGroupsWithState(atkPlayerId, UnitOffenseGroupState.Waiting, winnerForNavalCombat);
+			List<UnitOffenseGroup> lGroupsToAttack = this.offenseGroupsWithState(atkPlayerId, UnitOffenseGroupState.Waiting, navalBattle);
 			if(lGroupsToAttack == null) {
 				lGroupsToAttack = new List<UnitOffenseGroup>(1);
 			}
@@ -859,13 +859,13 @@ public class RegionBattlefield
 			int lCount = lGroupsToAttack.Count;
 			for(int i = 0; i < lCount; i++) {
 				this.logToFile("\n*** Attaque du groupe attaquant N° " + lGroupsToAttack[i].id + ", Statut " + lGroupsToAttack[i].state);
-				defendUnitAttack = winnerForNavalCombat ? lGroupsToAttack[i].lifepoints(UnitType.Navy) : lGroupsToAttack[i].lifepoints(UnitType.Army);
-				uint lOffenseFactor = winnerForNavalCombat ? lGroupsToAttack[i].attackFactor(UnitType.Navy) : lGroupsToAttack[i].attackFactor(UnitType.Army);
-				this.logToFile("\nExecution des Tirs d'attaque : " + defendUnitAttack);
+				attackerShots = navalBattle ? lGroupsToAttack[i].lifepoints(UnitType.Navy) : lGroupsToAttack[i].lifepoints(UnitType.Army);
+				uint lOffenseFactor = navalBattle ? lGroupsToAttack[i].attackFactor(UnitType.Navy) : lGroupsToAttack[i].attackFactor(UnitType.Army);
+				this.logToFile("\nExecution des Tirs d'attaque : " + attackerShots);
 				// The attacker's attack factor plus terrain modifier is the number the die must
 				// beat to hit the defender, with the same top-face rule.
 				uint lAttackFactor = (uint)(lOffenseFactor + attackerModifier);
-				for(int k = 0; k < defendUnitAttack; k ++) {
+				for(int k = 0; k < attackerShots; k ++) {
 					lDiceValue = LocalTypes.diceRandomValue(PreferencesManager.diceTypeForCombat);
 					this.logToFile(string.Format(
 						"{0, 2}. Resultat Tirs {1, 2} - Attaque {2, 2} ( Attaque de Base {3, 2} / Modificateur de terrain {4, 2} )",
@@ -873,14 +873,14 @@ public class RegionBattlefield
 						lDiceValue,
 						lAttackFactor,
 						lOffenseFactor,
-						(int)attackerModifier),
+						attackerModifier),
 						false
 					);
 
 					if(lDiceValue == LocalTypes.diceType2Int(PreferencesManager.diceTypeForCombat) || lDiceValue > lAttackFactor) {
 						// Succes
 						defenderUnit.removeLifePoints(1);
-						if(winnerForNavalCombat) {
+						if(navalBattle) {
 							lGroupsToAttack[i].unitKilledInAttack(UnitType.Navy, 1);
 							this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addTotalDefenderKilled(UnitType.Navy, 1);
 							this.logToFile(string.Format(" ---> Succes - Defense Flotte(s) restante(s) : {0, 4}", defenderUnit.lifePoints));
@@ -895,7 +895,7 @@ public class RegionBattlefield
 						// in its port is destroyed. At sea an invasion lands, and otherwise the
 						// naval battle is won.
 						if(defenderUnit.lifePoints <= 0) {
-							if(!winnerForNavalCombat) {
+							if(!navalBattle) {
 								int lOffensiveGroupUnitId = lGroupsToAttack[i].id;
 								this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addAttackerVP(lOffensiveGroupUnitId, PreferencesManager.pvAmountWinBattle);
 								this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addAttackerVP(lOffensiveGroupUnitId, (int)lRegion.pvValue);
@@ -957,12 +957,12 @@ public class RegionBattlefield
 		}
 
 		bool lAttackWin;
-		this.logToFile("Fin du combat " + (winnerForNavalCombat ? " NAVALE" : " TERRESTRE"));
+		this.logToFile("Fin du combat " + (navalBattle ? " NAVALE" : " TERRESTRE"));
 		this.logToFile("\n======> Pertes TOTALES :");
 		this.logToFile("\tATTAQUE Armee " + this.totalAttackerUnitLost(atkPlayerId, UnitType.Army) + " - Flotte " + this.totalAttackerUnitLost(atkPlayerId, UnitType.Navy) + "\n" +
 						"\tDEFENSE Armee " + this.totalDefenderUnitLost(atkPlayerId, UnitType.Army) + " - Flotte " + this.totalDefenderUnitLost(atkPlayerId, UnitType.Navy));
 
-		UnitType lT = winnerForNavalCombat ? UnitType.Navy : UnitType.Army;
+		UnitType lT = navalBattle ? UnitType.Navy : UnitType.Army;
 		// Losses are compared as a percentage of each side's starting total for the type in play.
 		// A zero total is divided by 1 instead. Example: the defence loses 3 of 10 (30%) and the
 		// attack 2 of 5 (40%), so the defender wins.
@@ -973,7 +973,7 @@ public class RegionBattlefield
 
 		lAttackWin = defenderUnit.lifePoints == 0 || lDefProp > lAtkProp;
 
-		this.logToFile("\n Comparaisons des pertes " + (winnerForNavalCombat ? "NAVALES" : "TERRESTRES") + ": DEFENSE " + lDefProp + " % | ATTAQUE " + lAtkProp + " %");
+		this.logToFile("\n Comparaisons des pertes " + (navalBattle ? "NAVALES" : "TERRESTRES") + ": DEFENSE " + lDefProp + " % | ATTAQUE " + lAtkProp + " %");
 
 		lAttackWin = lAttackWin ? lAttackWin : defenderUnit.lifePoints == 0;
 
@@ -988,12 +988,12 @@ public class RegionBattlefield
 		if(lAttackWin) {
 			// A losing defender army on land loses morale. At zero morale it retreats, and the
 			// region is won with full victory points.
-			if(!winnerForNavalCombat && defenderUnit.lifePoints > 0) {
+			if(!navalBattle && defenderUnit.lifePoints > 0) {
 				this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].setDefenderMoralLost(defenderUnit.type, PreferencesManager.moralRemovedPerRoundLost);
 				defenderUnit.removeMoral(PreferencesManager.moralRemovedPerRoundLost);
 				this.logToFile("Defense Armee Moral reduit de " + PreferencesManager.moralRemovedPerRoundLost + " - Moral Restant " + defenderUnit.moral + " Total Perdu " + this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].totalDefenderMoralLost(defenderUnit.type));
 				if(defenderUnit.moral == 0) {
-					this.logToFile("\n***** Victoire " + (winnerForNavalCombat ? " NAVALE" : " TERRESTRE") + " au moral, la defense retraite *****");
+					this.logToFile("\n***** Victoire " + (navalBattle ? " NAVALE" : " TERRESTRE") + " au moral, la defense retraite *****");
 
 					int lOffensiveGroupUnitId = this.pBattlefieldProps[atkPlayerId].currentUOG.id;
 					this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].addAttackerVP(lOffensiveGroupUnitId, PreferencesManager.pvAmountWinBattle);
@@ -1027,7 +1027,7 @@ public class RegionBattlefield
 					this.defenseRetreat();
 				}
 			}
-			else if(winnerForNavalCombat) {
+			else if(navalBattle) {
 					this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].setDefenderMoralLost(defenderUnit.type, PreferencesManager.moralRemovedPerRoundLost);
 					defenderUnit.removeMoral(PreferencesManager.moralRemovedPerRoundLost);
 					this.logToFile("Defense Flotte Moral reduit de " + PreferencesManager.moralRemovedPerRoundLost + " - Moral Restant " + defenderUnit.moral + " Total Perdu " + this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].totalDefenderMoralLost(defenderUnit.type));
@@ -1041,14 +1041,14 @@ public class RegionBattlefield
 		}
 		else {
 			// hit on attack
-			lT = winnerForNavalCombat ? UnitType.Navy : UnitType.Army;
+			lT = navalBattle ? UnitType.Navy : UnitType.Army;
 			// A losing attacker loses morale on the current group for the type in play. A
 			// demoralised group is replaced at the next round.
 			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].setAttackerMoralLost(lT, PreferencesManager.moralRemovedPerRoundLost);
 			this.pBattlefieldProps[atkPlayerId].currentUOG.demoralise(lT, PreferencesManager.moralRemovedPerRoundLost);
-			this.logToFile("Attaquant " + (winnerForNavalCombat ? "Flotte" : "Armee") + " Moral reduit de " + PreferencesManager.moralRemovedPerRoundLost + " - Moral Restant " + this.pBattlefieldProps[atkPlayerId].currentUOG.moral(lT) + " Total perdu " + this.pBattlefieldProps[atkPlayerId].currentUOG.moralLost(lT));
-			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !winnerForNavalCombat;
-			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = winnerForNavalCombat;
+			this.logToFile("Attaquant " + (navalBattle ? "Flotte" : "Armee") + " Moral reduit de " + PreferencesManager.moralRemovedPerRoundLost + " - Moral Restant " + this.pBattlefieldProps[atkPlayerId].currentUOG.moral(lT) + " Total perdu " + this.pBattlefieldProps[atkPlayerId].currentUOG.moralLost(lT));
+			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinGround = !navalBattle;
+			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].defenderWinNaval = navalBattle;
 			this.pBattlefieldProps[atkPlayerId].stats[this.currentRound].moralVictory = true;
 		}
 	}

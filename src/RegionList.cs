@@ -1542,7 +1542,7 @@ public class RegionList
 		return regionIdList == null ? null : regionIdList.ToArray ();
 	}
 
-	public RegionId[] adjacentRegionsForNation(RegionId regionId, NationId NationId) {
+	public RegionId[] adjacentRegionsForNation(RegionId regionId, NationId nationId) {
 
 		RegionConnection[] connections = this.regionsConnectionsForID(regionId);
 
@@ -1557,7 +1557,7 @@ public class RegionList
 			
 			region = connection.idRegion.toRegion();
 			
-			if (region == null || connection.connectionType != RegionConnectionType.AdjacentGround || !LocalTypes.isAdjacent(connection.connectionType) || !region.nationId.Equals(NationId))
+			if (region == null || connection.connectionType != RegionConnectionType.AdjacentGround || !LocalTypes.isAdjacent(connection.connectionType) || !region.nationId.Equals(nationId))
 				continue;
 			
 			regionIdList.Add (region.id);
@@ -1653,15 +1653,15 @@ public class RegionList
 		if (viewToRemove == null || viewToRemove.region == null || pRegionViews == null)
 			return;
 		
-		RegionId viewIdKey = viewToRemove.region.id;
+		RegionId regionIdKey = viewToRemove.region.id;
 
 		// The indexer throws if the region has no view entry.
-		List<RegionView> regionViewsList = new List<RegionView>(pRegionViews[viewIdKey]);
+		List<RegionView> regionViewsList = new List<RegionView>(pRegionViews[regionIdKey]);
 
 		// This removes by reference, while registration compares viewId.
 		regionViewsList.Remove (viewToRemove);
 		
-		pRegionViews[viewIdKey] = regionViewsList.ToArray();
+		pRegionViews[regionIdKey] = regionViewsList.ToArray();
 	}
 
 	public void clearRegionViewList() {
@@ -1878,10 +1878,9 @@ public class RegionList
 			}
 
 			// To major regions
-			Nation regionNation = region.nationId.toNation();
-			nation = regionNation;
+			nation = region.nationId.toNation();
 			
-			if(regionNation == null || nation.isMinor) {
+			if(nation == null || nation.isMinor) {
 				continue;
 			}
 			
@@ -2512,9 +2511,9 @@ public class RegionList
 	public String log(String info = null) {
 		StringBuilder b = new StringBuilder ();
 
-		foreach (KeyValuePair<RegionId, RegionView[]> view in pRegionViews) {
-			for (int i = 0; i < view.Value.Length; i ++) {
-				b.Append ("\nRegionId "+view.Key+" <-> View "+view.Value[i].name);
+		foreach (KeyValuePair<RegionId, RegionView[]> pair in pRegionViews) {
+			for (int i = 0; i < pair.Value.Length; i ++) {
+				b.Append ("\nRegionId "+pair.Key+" <-> View "+pair.Value[i].name);
 			}
 		}
 

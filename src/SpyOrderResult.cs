@@ -22,8 +22,7 @@ public class SpyOrderResult : OrderResult
 	// Serialization
 	public override Dictionary<string, System.Object> toDictionary()
 	{
-		Dictionary<string, System.Object> parser = base.toDictionary();
-		return parser;
+		return base.toDictionary();
 	}
 	public override void fromDictionary(Dictionary<string, System.Object> parser)
 	{

@@ -220,7 +220,7 @@ public class StatisticTurn
 			return null;
 		}
 		
-		BetterList<RegionId> _betterList = new BetterList<RegionId>();
+		BetterList<RegionId> defendedRegionIds = new BetterList<RegionId>();
 		RegionId[] _regionAttacked = null;
 		Dictionary<PlayerId, RegionId[]> _tmpRegionDefended = null;
 		int _count = 0;
@@ -259,23 +259,23 @@ public class StatisticTurn
 				{
 					// A region can appear more than once in the attacked list of the same
 					// attacker, so it is kept only once per attacker.
-					if ( ! _betterList.Contains(_regionAttacked[i]) )
+					if ( ! defendedRegionIds.Contains(_regionAttacked[i]) )
 					{
-						_betterList.Add(_regionAttacked[i]);
+						defendedRegionIds.Add(_regionAttacked[i]);
 					}
 				}
 			}
-			if ( _betterList.size != 0 )
+			if ( defendedRegionIds.size != 0 )
 			{
 				if ( _tmpRegionDefended == null )
 				{
 					_tmpRegionDefended = new Dictionary<PlayerId, RegionId[]>();
 				}
-				_tmpRegionDefended[entry.Key] = _betterList.ToArray();
+				_tmpRegionDefended[entry.Key] = defendedRegionIds.ToArray();
 			}
 			// The list is reused for every other player and must be emptied here, otherwise
 			// regions of one attacker would leak into the entry of the next.
-			_betterList.Clear();
+			defendedRegionIds.Clear();
 		}
 		// Stays null when no other player attacked a region of this nation, not an empty
 		// dictionary; callers must check for null.
@@ -558,13 +558,13 @@ public class StatisticTurn
 		// from its own key.
 		PlayerId _playerID = (PlayerId) TallenorId.noID;
 
-		StatisticsPlayer _player = null;
+		StatisticsPlayer playerStats = null;
 
 		foreach ( KeyValuePair<string, object> entry in _dicPlayer)
 		{
 			// A fresh instance per key so that entries never share state; it is built with no
 			// player and filled from the saved data.
-			_player = new StatisticsPlayer(null);
+			playerStats = new StatisticsPlayer(null);
 			try
 			{
 				// Keys are written with PlayerId.ToString() in toDictionary, so parse must accept
@@ -575,8 +575,8 @@ public class StatisticTurn
 			catch{
 				continue;
 			}
-			_player.fromDictionary(entry.Value as Dictionary<string, object>);
-			if ( _player == null )
+			playerStats.fromDictionary(entry.Value as Dictionary<string, object>);
+			if ( playerStats == null )
 			{
 				continue;
 			}
@@ -586,7 +586,7 @@ public class StatisticTurn
 			}
 			// Loaded entries overwrite entries with the same id and are merged with any entries
 			// already present, which are not cleared first.
-			this.pStatPlayers [_playerID] = _player;
+			this.pStatPlayers [_playerID] = playerStats;
 		}
 	}
 	

@@ -25,8 +25,8 @@ public class StatisticsPlayer {
 		
 		// A null player leaves treasuryEarned at 0. The treasury value is cast to ulong, so it
 		// must not be negative.
-		Nation playerCapitol = player == null ? null : player.nationId.toNation();	// get ability to make income
-		treasuryEarned = playerCapitol == null ? 0 : (ulong)playerCapitol.treasury;
+		Nation playerNation = player == null ? null : player.nationId.toNation();	// get ability to make income
+		treasuryEarned = playerNation == null ? 0 : (ulong)playerNation.treasury;
 	}
 
 	public PlayerType playerType {get; protected set;}
@@ -39,8 +39,8 @@ public class StatisticsPlayer {
 		playerType = player == null ? PlayerType.Disabled : player.playerType;
 		pvScore = player == null ? 0 : player.score;
 		
-		Nation playerCapitol = player == null ? null : player.nationId.toNation();	// get ability to make income
-		treasuryEarned = playerCapitol == null ? 0 : (ulong)playerCapitol.treasury;
+		Nation playerNation = player == null ? null : player.nationId.toNation();	// get ability to make income
+		treasuryEarned = playerNation == null ? 0 : (ulong)playerNation.treasury;
 	}
 
 	// Order result
@@ -76,10 +76,10 @@ public class StatisticsPlayer {
 	public int orderResultCount() {
 		if(this.pOrdersResults == null) return 0;
 
-		int lastIndex = this.pOrdersResults.Length;
+		int count = this.pOrdersResults.Length;
 		int result = 0;
 
-		for(int i = 0; i < lastIndex; i++) {
+		for(int i = 0; i < count; i++) {
 			if(this.pOrdersResults[i].done) result += 1;
 		}
 		return result;
@@ -611,7 +611,7 @@ public class StatisticsPlayer {
 			foreach(KeyValuePair<string, object> stat in battleStats) {
 				newBattleStats = new BattleStats();
 				newBattleStats.fromDictionary(stat.Value as Dictionary<string, object>);
-				this.pBattleStats[RegionId.parse(stat.Key.ToString())] = newBattleStats;
+				this.pBattleStats[RegionId.parse(stat.Key)] = newBattleStats;
 			}
 		}
 	}

@@ -335,12 +335,12 @@ public class Unit {
         }
     }
 
-    public void removeDefense( uint attack ) {
-        if ( defense - attack > defense ) {
-            defense = 0;
+    public void removeDefense( uint defense ) {
+        if ( this.defense - defense > this.defense ) {
+            this.defense = 0;
         }
         else {
-            defense -= attack;
+            this.defense -= defense;
         }
     }
 

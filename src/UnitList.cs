@@ -29,14 +29,14 @@ public class UnitList
 	{
 		if (!nationId.valid())
 		{
-			return (T)((object)null);
+			return null;
 		}
-		T t = Activator.CreateInstance<T>();
-		t.id = (UnitId)(uint)this.count();
+		T unit = new T();
+		unit.id = (UnitId)(uint)this.count();
 		// nationChanged runs before the unit is placed in a region, so it returns early and the
 		// defaults from the constructor are kept.
-		t.nationChanged();
-		t.addLifePoints(lifePoints);
+		unit.nationChanged();
+		unit.addLifePoints(lifePoints);
 		List<Unit> list;
 		if (this.pUnits == null)
 		{
@@ -46,9 +46,9 @@ public class UnitList
 		{
 			list = new List<Unit>(this.pUnits);
 		}
-		list.Add(t);
+		list.Add(unit);
 		this.pUnits = list.ToArray();
-		return t;
+		return unit;
 	}
 
 	public void addUnit(Unit unit)
@@ -128,15 +128,15 @@ public class UnitList
 		{
 			return null;
 		}
-		int num = this.pUnits.Length;
-		for (int i = 0; i < num; i++)
+		int matchIndex = this.pUnits.Length;
+		for (int i = 0; i < matchIndex; i++)
 		{
 			if (this.pUnits[i].regionId == regionId && this.pUnits[i].type == type)
 			{
-				num = i;
+				matchIndex = i;
 			}
 		}
-		return (num != this.pUnits.Length) ? this.pUnits[num] : null;
+		return (matchIndex != this.pUnits.Length) ? this.pUnits[matchIndex] : null;
 	}
 
 	/// <summary>
@@ -148,19 +148,19 @@ public class UnitList
 		{
 			return 0u;
 		}
-		int num = this.pUnits.Length;
-		uint num2 = 0u;
-		for (int i = 0; i < num; i++)
+		int unitCount = this.pUnits.Length;
+		uint totalLifePoints = 0u;
+		for (int i = 0; i < unitCount; i++)
 		{
 			if (this.pUnits[i].nationId == nationId)
 			{
 				if (this.pUnits[i].type == type)
 				{
-					num2 += this.pUnits[i].lifePoints;
+					totalLifePoints += this.pUnits[i].lifePoints;
 				}
 			}
 		}
-		return num2;
+		return totalLifePoints;
 	}
 
 	public void clearUnitList()
@@ -239,12 +239,11 @@ public class UnitList
 		{
 			while (enumerator.MoveNext())
 			{
-				object obj = enumerator.Current;
-				Dictionary<string, object> parser2 = (Dictionary<string, object>)obj;
-				UnitType type = LocalTypes.int2UnitType(ParserUtil.getInt32FromDict(parser2, "type", LocalTypes.unitType2Int(UnitType.None)));
-				UnitId id = ParserUtil.getUnitIdFromDict(parser2, "id", (UnitId)TallenorId.noID);
-				uint lifePoints = ParserUtil.getUInt32FromDict(parser2, "lifePoints", 0);
-				NationId nationId = ParserUtil.getNationIdFromDict(parser2, "nationId", (NationId)TallenorId.noID);
+				Dictionary<string, object> unitDict = (Dictionary<string, object>)enumerator.Current;
+				UnitType type = LocalTypes.int2UnitType(ParserUtil.getInt32FromDict(unitDict, "type", LocalTypes.unitType2Int(UnitType.None)));
+				UnitId id = ParserUtil.getUnitIdFromDict(unitDict, "id", (UnitId)TallenorId.noID);
+				uint lifePoints = ParserUtil.getUInt32FromDict(unitDict, "lifePoints", 0);
+				NationId nationId = ParserUtil.getNationIdFromDict(unitDict, "nationId", (NationId)TallenorId.noID);
 				if (type == UnitType.Army)
 				{
 					unit = new Army(id, lifePoints, nationId);
@@ -266,7 +265,7 @@ public class UnitList
 				// Each unit is built from id, life points and nation first, then fromDictionary
 				// fills in its remaining fields.
 				this.addUnit(unit);
-				unit.fromDictionary(parser2);
+				unit.fromDictionary(unitDict);
 			}
 		}
 		return true;

@@ -371,13 +371,13 @@ public class UnitOffenseGroup
 		units[type].removeLifePoints(lp);
 	}
 	
-	protected void lostMoral(UnitType type, uint lp)
+	protected void lostMoral(UnitType type, uint moralPoints)
 	{
 		if(! units.ContainsKey(type))
 		{
 			return;
 		}
 
-		units[type].removeMoral(lp);
+		units[type].removeMoral(moralPoints);
 	}
 }

@@ -19,8 +19,8 @@ public class UnitStats
 		this.unitMoralPointsLost = 0;
 		// A null unit gives zero initial morale and life points, so the record can be built before
 		// a unit exists.
-		this.unitMoralInitial = (uint)((unit != null) ? unit.moral : 0);
-		this.unitLifePointsInitial = (uint)((unit != null) ? unit.lifePoints : 0);
+		this.unitMoralInitial = (unit != null) ? unit.moral : 0;
+		this.unitLifePointsInitial = (unit != null) ? unit.lifePoints : 0;
 		this.unitOpponentLifePointsKilledInAttack = 0;
 		this.unitOpponentLifePointsKilledInDefense = 0;
 	}
