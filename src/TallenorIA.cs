@@ -333,9 +333,9 @@ public partial class TallenorIA
 			return default(AIProperties);
 		}
 
-		Dictionary<string, object> dict3 = iaData["threshold"] as Dictionary<string, object>;
+		Dictionary<string, object> thresholdDict = iaData["threshold"] as Dictionary<string, object>;
 
-		if (dict3 == null)
+		if (thresholdDict == null)
 		{
 			return default(AIProperties);
 		}
@@ -347,12 +347,12 @@ public partial class TallenorIA
 		uint threshSpy = 0;
 		uint threshSubversion = 0;
 
-		threshArmy = ParserUtil.getUInt32FromDict(dict3, "army", threshArmy);
-		threshNavy = ParserUtil.getUInt32FromDict(dict3, "navy", threshNavy);
-		threshFortification = ParserUtil.getUInt32FromDict(dict3, "fortification", threshFortification);
-		threshEcoHelp = ParserUtil.getUInt32FromDict(dict3, "ecoHelp", threshEcoHelp);
-		threshSpy = ParserUtil.getUInt32FromDict(dict3, "spy", threshSpy);
-		threshSubversion = ParserUtil.getUInt32FromDict(dict3, "subversion", threshSubversion);
+		threshArmy = ParserUtil.getUInt32FromDict(thresholdDict, "army", threshArmy);
+		threshNavy = ParserUtil.getUInt32FromDict(thresholdDict, "navy", threshNavy);
+		threshFortification = ParserUtil.getUInt32FromDict(thresholdDict, "fortification", threshFortification);
+		threshEcoHelp = ParserUtil.getUInt32FromDict(thresholdDict, "ecoHelp", threshEcoHelp);
+		threshSpy = ParserUtil.getUInt32FromDict(thresholdDict, "spy", threshSpy);
+		threshSubversion = ParserUtil.getUInt32FromDict(thresholdDict, "subversion", threshSubversion);
 
 		AIThresholdProperties thresholdsProperties = new AIThresholdProperties(threshArmy,
 																			  threshNavy,
@@ -371,9 +371,9 @@ public partial class TallenorIA
 									protectionCoeff);
 		}
 
-		var dict4 = iaData["distKey"] as Dictionary<string, object>;
+		var distKeyDict = iaData["distKey"] as Dictionary<string, object>;
 
-		if (dict4 == null)
+		if (distKeyDict == null)
 		{
 			return new AIProperties(default(AIDistKeyPercentProperties),
 			                        thresholdsProperties,
@@ -388,12 +388,12 @@ public partial class TallenorIA
 		float distKeySpy = 0.0f;
 		float distKeySubversion = 0.0f;
 
-		distKeyArmy = ParserUtil.getFloatFromDict(dict4, "army", distKeyArmy);
-		distKeyNavy = ParserUtil.getFloatFromDict(dict4, "navy", distKeyNavy);
-		distKeyFortify = ParserUtil.getFloatFromDict(dict4, "fortification", distKeyFortify);
-		distKeyEcoHelp = ParserUtil.getFloatFromDict(dict4, "ecoHelp", distKeyEcoHelp);
-		distKeySpy = ParserUtil.getFloatFromDict(dict4, "spy", distKeySpy);
-		distKeySubversion = ParserUtil.getFloatFromDict(dict4, "subversion", distKeySubversion);
+		distKeyArmy = ParserUtil.getFloatFromDict(distKeyDict, "army", distKeyArmy);
+		distKeyNavy = ParserUtil.getFloatFromDict(distKeyDict, "navy", distKeyNavy);
+		distKeyFortify = ParserUtil.getFloatFromDict(distKeyDict, "fortification", distKeyFortify);
+		distKeyEcoHelp = ParserUtil.getFloatFromDict(distKeyDict, "ecoHelp", distKeyEcoHelp);
+		distKeySpy = ParserUtil.getFloatFromDict(distKeyDict, "spy", distKeySpy);
+		distKeySubversion = ParserUtil.getFloatFromDict(distKeyDict, "subversion", distKeySubversion);
 
 		AIDistKeyPercentProperties distKeysProperties = new AIDistKeyPercentProperties(distKeyArmy,
 		                                                                               distKeyNavy,
@@ -402,8 +402,8 @@ public partial class TallenorIA
 		                                                                               distKeySpy,
 		                                                                               distKeySubversion);
 
-		dict4 = null;
-		dict3 = null;
+		distKeyDict = null;
+		thresholdDict = null;
 		iaData = null;
 		
 		return new AIProperties(distKeysProperties,
@@ -468,7 +468,7 @@ public partial class TallenorIA
 			return;
 		}
 
-		Nation player = scenarioController.players.current.nationId.toNation();
+		Nation nation = scenarioController.players.current.nationId.toNation();
 		// Read before the conflict update so the log header shows the center kept from the
 		// previous turn.
 		Region mainSupply = this.pMainBuildSupplyCenter.toRegion();
@@ -478,7 +478,7 @@ public partial class TallenorIA
         this.createLogFile(scenarioController);
         this.logToFile("*** AI file " + this.logFileStr);
         this.logToFile("*** AI for player " + scenarioController.players.current.id);
-        this.logToFile("*** Nation is " + player.nameAdjF);
+        this.logToFile("*** Nation is " + nation.nameAdjF);
 		this.logToFile("*** Difficulty is " + (PreferencesManager.gameDifficultyLevel == DifficultyLevel.Easy ? "Easy" : "Hard"));
         this.logToFile("*** Year is " + scenarioController.year + " ( Turn " + scenarioController.turnCount + " )");
         this.logToFile("*** Season is " + scenarioController.current.season.ToString());
@@ -489,10 +489,10 @@ public partial class TallenorIA
         this.updateConflictState(scenarioController); //- Changez mode conflit en fonction (Paix / Guerre)
         this.updateScenarioEra(scenarioController); //- Changez mode ère en fonction (Imperial, Colonial, Empire)
 		// The return value is not used, so aiProfile keeps the name set earlier.
-		this.pickRandomProfil(player.aiProfils);
+		this.pickRandomProfil(nation.aiProfils);
 
 		//- Find main supply center if not valid
-		if (mainSupply == null || mainSupply.nationId != player.id)
+		if (mainSupply == null || mainSupply.nationId != nation.id)
 		{
 			this.pMainBuildSupplyCenter = this.mainSupplyCenter(scenarioController);
 		}
@@ -955,12 +955,12 @@ public partial class TallenorIA
 
         if (this.conflictStateType != NationConflictStateType.War)
         {
-            RegionId[] cNations = sController.regions.regionsForNation(currentNation.id);
+            RegionId[] ownRegionIds = sController.regions.regionsForNation(currentNation.id);
             Region tmpReg = null;
 
-            for (int i = cNations.Length, j = 0 ; j < i ; j++)
+            for (int i = ownRegionIds.Length, j = 0 ; j < i ; j++)
             {
-                tmpReg = cNations[j].toRegion();
+                tmpReg = ownRegionIds[j].toRegion();
                 if (tmpReg == null)
                 {	continue;	}
 
@@ -968,7 +968,7 @@ public partial class TallenorIA
                 // count as strong. Regions next to them get a higher weight below.
                 if (tmpReg.unitLifePointsForType(UnitType.Army) >= (PreferencesManager.aiGarrisonSpyThreshold * this.pAverageGarrisonPerRegion))
                 {
-                    superiorArmyNeighbors.Add(cNations[j]);
+                    superiorArmyNeighbors.Add(ownRegionIds[j]);
                 }
             }
         }
@@ -1062,13 +1062,13 @@ public partial class TallenorIA
         //- Random regions for spies
         List<RegionId> chosenRegions = new List<RegionId>((int)spyCount);
 
-        int debugCount = (int)spyCount;
+        int spiesLeft = (int)spyCount;
 
         this.logToFile("\nPick " + spyCount + " random territories to spy.");
 
         // Draws until spyCount distinct regions are chosen or the list is empty. Repeated copies
         // of a chosen region are thrown away as they come up.
-        while (debugCount != 0 && finalComputedRegions.size > 0)
+        while (spiesLeft != 0 && finalComputedRegions.size > 0)
         {
             int rIndex = SystemUtil.randomRange(0, finalComputedRegions.size - 1);
 
@@ -1080,7 +1080,7 @@ public partial class TallenorIA
 
             chosenRegions.Add(finalComputedRegions[rIndex]);
             finalComputedRegions.Remove(finalComputedRegions[rIndex]);
-            debugCount--;
+            spiesLeft--;
         }
 
         this.logToFile("\nSpying regions list (" + spyCount + ") : ");
@@ -1465,7 +1465,7 @@ public partial class TallenorIA
 		if (diceResult < enemiesDict[tmpPotentialEnemy])
 		{
 			this.logToFile(string.Format("\nWar declared to nation {0} (Dice result {1}, probability {2} %)", tmpPotentialEnemy.alias, diceResult, enemiesDict[tmpPotentialEnemy]));
-			tmpPotentialEnemy.setRelationWithNation(sController.players.current.nationId, NationRelationType.Enemy, (int)sController.turnCount);
+			tmpPotentialEnemy.setRelationWithNation(sController.players.current.nationId, NationRelationType.Enemy, sController.turnCount);
 		}
 		else
 		{
@@ -1597,7 +1597,7 @@ public partial class TallenorIA
 		if (diceResult < tmpPercent)
 		{
 			this.logToFile(string.Format("\nWar declared to nation {0} (Dice result {1}, probability {2} %)", tmpNationWeakEnemy.alias, diceResult, tmpPercent));
-			tmpNationWeakEnemy.setRelationWithNation(sController.players.current.nationId, NationRelationType.Enemy, (int)sController.turnCount);
+			tmpNationWeakEnemy.setRelationWithNation(sController.players.current.nationId, NationRelationType.Enemy, sController.turnCount);
 		}
 		else
 		{
@@ -1835,7 +1835,7 @@ public partial class TallenorIA
     /// </summary>
     protected float peaceDeclarationDeltaPVRatio(int pvScoreBegin, int pvScoreEnd) //- (A / B) * 100
     {
-        return (float)(pvScoreEnd * 100.0f) / (pvScoreBegin == 0 ? 1 : pvScoreBegin) - 100.0f;
+        return (pvScoreEnd * 100.0f) / (pvScoreBegin == 0 ? 1 : pvScoreBegin) - 100.0f;
     }
 
     protected double peacePriceRatio(double playerRatio, double enemyRatio)
@@ -2215,9 +2215,9 @@ public partial class TallenorIA
                     predilectionTheaters = predilectionTheaters.shuffle<string>();
                     int tvalCount = predilectionTheaters.Length;
 
-                    for (int cinc = 0; cinc < tvalCount; cinc++)
+                    for (int i = 0; i < tvalCount; i++)
                     {
-                        this.logToFile(string.Format("\t- {0}", predilectionTheaters[cinc]));
+                        this.logToFile(string.Format("\t- {0}", predilectionTheaters[i]));
                     }
 
                     //- Look for nearby regions in that theaters
@@ -2414,8 +2414,8 @@ public partial class TallenorIA
 
         BetterList<Region> adjacentTarget = new BetterList<Region>();
         BetterList<Region> regionsNeedSeaAccessToAttack = new BetterList<Region>();
-        BetterList<Region> supplyCenterForAdjacentTarget = new BetterList<Region>();
-        BetterList<Region> supplyCenterForDistantTargetToRemove = new BetterList<Region>();
+        BetterList<Region> usedAttackerRegions = new BetterList<Region>();
+        BetterList<Region> attackedTargets = new BetterList<Region>();
 
         this.logToFile("\n ********** CHOOSE TARGETS **********");
 
@@ -2492,7 +2492,7 @@ public partial class TallenorIA
             {
                 tmpReg = null;
 
-                if (supplyCenterForDistantTargetToRemove.Contains(reg))
+                if (attackedTargets.Contains(reg))
                 {
                     continue;
                 }
@@ -2510,7 +2510,7 @@ public partial class TallenorIA
                     // Keeps the strongest own neighbor, but skips one already used for another
                     // adjacent target this turn.
                     if ((tmpReg == null || tmpReg.unitLifePointsForType(UnitType.Army) < adjReg.unitLifePointsForType(UnitType.Army))
-                        && !supplyCenterForAdjacentTarget.Contains(adjReg))
+                        && !usedAttackerRegions.Contains(adjReg))
                     {
                         tmpReg = adjReg;
                     }
@@ -2519,7 +2519,7 @@ public partial class TallenorIA
                 if (tmpReg == null)
                 {	continue;	}
 
-                supplyCenterForAdjacentTarget.Add(tmpReg);
+                usedAttackerRegions.Add(tmpReg);
 
                 armyNeeded = this.armyNeededToAttack(reg.id);
                 // Only army above the region's garrison target can attack.
@@ -2535,7 +2535,7 @@ public partial class TallenorIA
                     this.logToFile(string.Format("\t\t[  OK  ] Region {0} attacks adjacent Region {1} with {2} army units.", tmpReg.name, reg.name, armyNeeded));
                     if (this.actionMouvement(sController, tmpReg.id, reg.id, armyNeeded, 0))
                     {
-                        supplyCenterForDistantTargetToRemove.Add(reg);
+                        attackedTargets.Add(reg);
                     }
                     else
                     {
@@ -2575,7 +2575,7 @@ public partial class TallenorIA
             this.logToFile(" ----- DISTANT TARGETS\n");
             foreach (Region reg in regionsNeedSeaAccessToAttack)
             {
-                if (supplyCenterForDistantTargetToRemove.Contains(reg))
+                if (attackedTargets.Contains(reg))
                 { continue; }
 
                 if (!reg.port)
@@ -2625,7 +2625,7 @@ public partial class TallenorIA
                         {
                             this.logToFile(string.Format(" ===> ERROR ! Attacking with {0} / {3} units from {1} to {2} impossible !!!", armyNeeded, supplyCenter.name, reg.name, armyNeeded));
                         }
-                        supplyCenterForDistantTargetToRemove.Add(reg);
+                        attackedTargets.Add(reg);
                         // Only the first supply center able to attack sends troops.
                         i = cnt;
                     }
@@ -2634,7 +2634,7 @@ public partial class TallenorIA
             }
         }
 
-        return (supplyCenterForDistantTargetToRemove == null ? null : supplyCenterForDistantTargetToRemove.ToArray());
+        return (attackedTargets == null ? null : attackedTargets.ToArray());
     }
 
     /// <summary>
@@ -2980,7 +2980,7 @@ public partial class TallenorIA
 
 
 		uint totalLeftover = 0;
-		uint tmpVal = 0;
+		uint remainingNeed = 0;
 
 		this.logToFile("\n ----- POPULATE MOVEMENTS : ");
 		// From here on, every remaining need is served from the supply centers in list order until
@@ -2994,7 +2994,7 @@ public partial class TallenorIA
 
 			this.logToFile(string.Format("\n - {0, -20} needs {1, 6} units {2}", reg.name, kvp.Value, (reg.isProvisionCenter ? " - PROVISION CENTER" : string.Empty)));
 
-			tmpVal = kvp.Value;
+			remainingNeed = kvp.Value;
 			for (int i = 0 ; i < scCount ; i++)
 			{
 				tmpSupply = supplyCenters[i].toRegion();
@@ -3009,44 +3009,44 @@ public partial class TallenorIA
 					continue;
 				}
 
-				if (availableArmy >= tmpVal)
+				if (availableArmy >= remainingNeed)
 				{
 					// A land move to an adjacent region is tried first. When it fails, or the
 					// region is not adjacent, a fleet move is tried.
 					if (reg.isAdjacent(tmpSupply.id))
 					{
-						this.logToFile(string.Format("\t[MOVE ALL] Supply {0} move ALL needed {1} army to {2} (Available units in supply : {3})", tmpSupply.name, tmpVal, reg.name, this.armyAvailable(tmpSupply)));
-						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, tmpVal, 0))
+						this.logToFile(string.Format("\t[MOVE ALL] Supply {0} move ALL needed {1} army to {2} (Available units in supply : {3})", tmpSupply.name, remainingNeed, reg.name, this.armyAvailable(tmpSupply)));
+						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, remainingNeed, 0))
 						{
-							tmpVal = 0;
+							remainingNeed = 0;
 							break; //- All is setted !
 						}
-						this.logToFile(string.Format(" ===> ERROR ! Sending {0} units from {1} to {2} impossible !!!", tmpVal, tmpSupply.name, reg.name));
+						this.logToFile(string.Format(" ===> ERROR ! Sending {0} units from {1} to {2} impossible !!!", remainingNeed, tmpSupply.name, reg.name));
 					}
 
 					// A fleet move carries as many army points as navy points, so the fleet must
 					// be at least as large as the army sent.
-					if (tmpSupply.unitLifePointsForType(UnitType.Navy) >= tmpVal)
+					if (tmpSupply.unitLifePointsForType(UnitType.Navy) >= remainingNeed)
 					{
-						this.logToFile(string.Format("\t[MOVE ALL] Supply {0} move ALL needed {1} army by fleet to {2} (Available units/fleets in supply : {3}/{4})", tmpSupply.name, tmpVal, reg.name, this.armyAvailable(tmpSupply), tmpSupply.unitLifePointsForType(UnitType.Navy)));
-						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, tmpVal, tmpVal))
+						this.logToFile(string.Format("\t[MOVE ALL] Supply {0} move ALL needed {1} army by fleet to {2} (Available units/fleets in supply : {3}/{4})", tmpSupply.name, remainingNeed, reg.name, this.armyAvailable(tmpSupply), tmpSupply.unitLifePointsForType(UnitType.Navy)));
+						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, remainingNeed, remainingNeed))
 						{
-							tmpVal = 0;
+							remainingNeed = 0;
 							break; //- All is setted !
 						}
 						else
 						{
-							this.logToFile(string.Format(" ===> ERROR ! Sending {0} / {3} units from {1} to {2} impossible !!!", tmpVal, tmpSupply.name, reg.name, tmpVal));
+							this.logToFile(string.Format(" ===> ERROR ! Sending {0} / {3} units from {1} to {2} impossible !!!", remainingNeed, tmpSupply.name, reg.name, remainingNeed));
 						}
 					}
 					else if (tmpSupply.unitLifePointsForType(UnitType.Navy) > 0)
 					{
 						uint availableNavy = tmpSupply.unitLifePointsForType(UnitType.Navy);
 
-						this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army to {3}, not enough fleets (Still need {4} units, Available units in supply : {5})", tmpSupply.name, availableNavy, tmpVal, reg.name, tmpVal - availableNavy, this.armyAvailable(tmpSupply)));
+						this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army to {3}, not enough fleets (Still need {4} units, Available units in supply : {5})", tmpSupply.name, availableNavy, remainingNeed, reg.name, remainingNeed - availableNavy, this.armyAvailable(tmpSupply)));
 						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, availableNavy, availableNavy))
 						{
-							tmpVal -= availableNavy;
+							remainingNeed -= availableNavy;
 						}
 						else
 						{
@@ -3055,17 +3055,17 @@ public partial class TallenorIA
 					}
 					else
 					{
-						this.logToFile(string.Format("\t[NO FLEET] Supply {0} CANNOT move needed {1} army to {2}, no fleets left.", tmpSupply.name, tmpVal, reg.name));
+						this.logToFile(string.Format("\t[NO FLEET] Supply {0} CANNOT move needed {1} army to {2}, no fleets left.", tmpSupply.name, remainingNeed, reg.name));
 					}
 				}
 				else
 				{
 					if (reg.isAdjacent(tmpSupply.id))
 					{
-						this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army to {3}, not enough army (still need {4} units)", tmpSupply.name, availableArmy, tmpVal, reg.name, tmpVal - availableArmy));
+						this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army to {3}, not enough army (still need {4} units)", tmpSupply.name, availableArmy, remainingNeed, reg.name, remainingNeed - availableArmy));
 						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, availableArmy, 0))
 						{
-							tmpVal -= availableArmy;
+							remainingNeed -= availableArmy;
 							continue;
 						}
 						else
@@ -3076,10 +3076,10 @@ public partial class TallenorIA
 
 					if (tmpSupply.unitLifePointsForType(UnitType.Navy) >= availableArmy)
 					{
-						this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army by fleet to {3}, not enough army (Still need {4} units, Available fleets in supply : {5})", tmpSupply.name, availableArmy, tmpVal, reg.name, tmpVal - availableArmy, tmpSupply.unitLifePointsForType(UnitType.Navy)));
+						this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army by fleet to {3}, not enough army (Still need {4} units, Available fleets in supply : {5})", tmpSupply.name, availableArmy, remainingNeed, reg.name, remainingNeed - availableArmy, tmpSupply.unitLifePointsForType(UnitType.Navy)));
 						if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, availableArmy, availableArmy))
 						{
-							tmpVal -= availableArmy;
+							remainingNeed -= availableArmy;
 						}
 						else
 						{
@@ -3091,10 +3091,10 @@ public partial class TallenorIA
 						if (tmpSupply.unitLifePointsForType(UnitType.Navy) > 0)
 						{
 							uint availableNavy = tmpSupply.unitLifePointsForType(UnitType.Navy);
-							this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army by fleet to {3}, not enough fleets (Still need {4} units,  Available units in supply : {5})", tmpSupply.name, availableNavy, tmpVal, reg.name, tmpVal - availableNavy, tmpSupply.unitLifePointsForType(UnitType.Army)));
+							this.logToFile(string.Format("\t[  PART  ] Supply {0} move PART OF ({1}) needed {2} army by fleet to {3}, not enough fleets (Still need {4} units,  Available units in supply : {5})", tmpSupply.name, availableNavy, remainingNeed, reg.name, remainingNeed - availableNavy, tmpSupply.unitLifePointsForType(UnitType.Army)));
 							if (this.actionMouvement(sController, tmpSupply.id, kvp.Key, availableNavy, availableNavy))
 							{
-								tmpVal -= availableNavy;
+								remainingNeed -= availableNavy;
 							}
 							else
 							{
@@ -3103,14 +3103,14 @@ public partial class TallenorIA
 						}
 						else
 						{
-							this.logToFile(string.Format("\t[NO FLEET] Supply {0} CANNOT move needed {1} army to {2}, no fleets left.", tmpSupply.name, tmpVal, reg.name));
+							this.logToFile(string.Format("\t[NO FLEET] Supply {0} CANNOT move needed {1} army to {2}, no fleets left.", tmpSupply.name, remainingNeed, reg.name));
 						}
 					}
 				}
 			}
 			// Whatever could not be sent is only summed for the log. It is not carried over to the
 			// next turn.
-			totalLeftover += tmpVal;
+			totalLeftover += remainingNeed;
 		}
 		this.logToFile("---------- ");
 		this.logToFile("Still need a total of " + totalLeftover + " Army\n");
@@ -3256,13 +3256,13 @@ public partial class TallenorIA
         if (region == null)
         {	return 0;	}
 
-        uint taux = this.pAverageGarrisonPerRegion;
+        uint garrisonTarget = this.pAverageGarrisonPerRegion;
         if (region.isProvisionCenter)
         {
-            taux *= PreferencesManager.aiProvisionCenterGarrisonMultiplier;
+            garrisonTarget *= PreferencesManager.aiProvisionCenterGarrisonMultiplier;
         }
 
-        return (region.unitLifePointsForType(UnitType.Army) > taux ? region.unitLifePointsForType(UnitType.Army) - taux : 0);
+        return (region.unitLifePointsForType(UnitType.Army) > garrisonTarget ? region.unitLifePointsForType(UnitType.Army) - garrisonTarget : 0);
     }
 
     /// <summary>
@@ -3438,7 +3438,7 @@ public partial class TallenorIA
 			averageValue = this.averageGarrisonForRegion(tmpRegion.id);
 			regUnitValue = tmpRegion.unitLifePointsForType(UnitType.Army); //- Reset UnitLifepoints to get infos only for military Units
 
-            regNeeds = (uint)(regUnitValue >= averageValue ? 0 : averageValue - regUnitValue);
+            regNeeds = (regUnitValue >= averageValue ? 0 : averageValue - regUnitValue);
 
             if (regNeeds != 0)
             {
@@ -3542,7 +3542,7 @@ public partial class TallenorIA
         List<RegionId> needTheaterCenter = new List<RegionId>(regionArray);
 
         BetterList<Region> portRegionList = new BetterList<Region>();
-        BetterList<Region> supplyCenterNoPortList = new BetterList<Region>();
+        BetterList<Region> supplyCenterList = new BetterList<Region>();
         BetterList<Region> thatCannotBeProvisionCenter = null;
 
         for (int j = regionArray.Length, i = 0; i < j; i++)
@@ -3572,17 +3572,17 @@ public partial class TallenorIA
 				}
 				if (thisRegion.supplyCenter)
 				{
-					supplyCenterNoPortList.Add(thisRegion);
+					supplyCenterList.Add(thisRegion);
 				}
 			}
         }
 
-        if (portRegionList.size == 0 && supplyCenterNoPortList.size == 0)
+        if (portRegionList.size == 0 && supplyCenterList.size == 0)
             return;
 
         int prevRegCount = 0;
 
-        int tmpI = 0;
+        int nearRegionCount = 0;
 
         // Each pass makes the port with the most reachable regions a hub. When no port remains,
         // the best supply center is used, and its neighbors join it. Each pass removes at least
@@ -3622,7 +3622,7 @@ public partial class TallenorIA
 
             if (thisRegion == null)
             {
-                foreach (Region r in supplyCenterNoPortList)
+                foreach (Region r in supplyCenterList)
                 {
                     nearRegions = MonoSingleton<GameController>.Instance.regions.moveToRegionsList(r.id, r.nationId, RegionType.Undefined);
                     if (prevRegCount < (nearRegions == null ? 0 : nearRegions.Length))
@@ -3652,13 +3652,13 @@ public partial class TallenorIA
 
             needTheaterCenter.Remove(thisRegion.id);
             portRegionList.Remove(thisRegion);
-            supplyCenterNoPortList.Remove(thisRegion);
+            supplyCenterList.Remove(thisRegion);
 
             nearRegions = MonoSingleton<GameController>.Instance.regions.adjacentRegionsForNation(thisRegion.id, thisRegion.nationId);
 
-            tmpI = (nearRegions == null ? 0 : nearRegions.Length);
+            nearRegionCount = (nearRegions == null ? 0 : nearRegions.Length);
 
-            for (int i = 0; i < tmpI; i++)
+            for (int i = 0; i < nearRegionCount; i++)
 			{
 				tmpReg = nearRegions[i].toRegion();
 
