@@ -30,11 +30,11 @@ public class FontManager : MonoSingleton<FontManager>
 			return font;
 		}
 
-		Object obj = Resources.Load(fontsPath + "/" + fontName);
-		font = obj as UIFont;
-		if (font == null && obj is GameObject)
+		Object resource = Resources.Load(fontsPath + "/" + fontName);
+		font = resource as UIFont;
+		if (font == null && resource is GameObject)
 		{
-			font = ((GameObject)obj).GetComponent<UIFont>();
+			font = ((GameObject)resource).GetComponent<UIFont>();
 		}
 		pFonts[fontName] = font;
 		return font;

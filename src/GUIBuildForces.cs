@@ -86,7 +86,7 @@ public class GUIBuildForces : MonoBehaviour {
             playerNation = MonoSingleton<GameController>.Instance.players.current.nationId.toNation();
             // Treasury stays 0 when there is no player nation or no treasury label, which leaves
             // both sliders off.
-            pTempTreasury = (ulong) (playerNation == null ? 0 : playerNation.treasury);
+            pTempTreasury = playerNation == null ? 0 : playerNation.treasury;
             playerTreasuryValue.text = LocalizeManager.formatLocalDevise(pTempTreasury);
         }
 
@@ -158,7 +158,7 @@ public class GUIBuildForces : MonoBehaviour {
           
             // Fraction of the slider that the treasury left after army spending can still pay for;
             // with treasury 100, cost 10 and army spending 40, the limit is (100-40)/10/10 = 0.6.
-            decimal pressedValue = (decimal)(((decimal)pTempTreasury - (decimal)totalArmyCost) / (decimal)(navyCostPerUnit) / (decimal)maxNavyCountToBuild);
+            decimal pressedValue = ((decimal)pTempTreasury - (decimal)totalArmyCost) / (decimal)(navyCostPerUnit) / (decimal)maxNavyCountToBuild;
 
             float newValue = UIProgressBar.current.value;
 

@@ -414,16 +414,16 @@ public class GUIRegionInfos : MonoBehaviour {
             return 0;
         }
 
-        int num = Mathf.Min(rangeMin, rangeMax);
+        int lowerBound = Mathf.Min(rangeMin, rangeMax);
         // Whichever bound is not the minimum is taken as the maximum. If the two bounds are equal,
         // eachStep is 0 and every approximation rates 1.
-        int range = (num == rangeMin) ? rangeMax : rangeMin;
+        int upperBound = (lowerBound == rangeMin) ? rangeMax : rangeMin;
 
-        float eachStep = ((float)range - (float)num)/(float)nbDesiredLevels;
+        float eachStep = ((float)upperBound - (float)lowerBound)/(float)nbDesiredLevels;
 
         for(int i = 1; i <= nbDesiredLevels; ++i)
         {
-            if((float)(num + (eachStep * i)) > approx )
+            if((float)(lowerBound + (eachStep * i)) > approx )
             {
                 return (nbDesiredLevels + 1 - i);
             }

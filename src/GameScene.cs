@@ -400,9 +400,9 @@ public class GameScene : MonoBehaviour
 			}
 			MonoSingleton<GameController>.Instance.regions.highlightAllRegions(false);
 			MonoSingleton<GameController>.Instance.regions.shadowAllRegions(true);
-			RegionView[] createdViews = MonoSingleton<GameController>.Instance.regions.viewForRegion(pRegionOriginId.toRegion());
+			RegionView[] originViews = MonoSingleton<GameController>.Instance.regions.viewForRegion(pRegionOriginId.toRegion());
 			// This assumes the origin region has at least one view.
-			createdViews[0].setSelected(true);
+			originViews[0].setSelected(true);
 			MonoSingleton<GameController>.Instance.regions.highlightRegionConnections(pRegionOriginId, RegionConnectionType.AdjacentGround);
 			// Regions holding navy can also target ground regions on other continents.
 			if (pRegionOriginId.toRegion().unitTypePresent(UnitType.Navy))
@@ -868,13 +868,13 @@ public class GameScene : MonoBehaviour
 				// si l'utilisateur n'est pas eliminé on affiche un message
 				humanPlayers = MonoSingleton<GameController>.Instance.players.humanPlayerList;
 				n = (humanPlayers == null) ? 0 : humanPlayers.Length;
-				for (int iii = 0; iii < n; ++iii)
+				for (int j = 0; j < n; ++j)
 				{
-					if (humanPlayers[iii] != player && !humanPlayers[iii].eliminated)
+					if (humanPlayers[j] != player && !humanPlayers[j].eliminated)
 					{
 						TallenorFlashInfoNationEliminated f = new TallenorFlashInfoNationEliminated(MonoSingleton<GameController>.Instance.scenario.turnCount);
 						f.nationEliminated = player.nationId;
-						MonoSingleton<TallenorFlashInfoManager>.Instance.addFlashInfo(humanPlayers[iii].id, f);
+						MonoSingleton<TallenorFlashInfoManager>.Instance.addFlashInfo(humanPlayers[j].id, f);
 					}
 				}
 			}
@@ -1086,8 +1086,8 @@ public class GameScene : MonoBehaviour
 		{
 			// After a move is confirmed, the origin stays selected so another move can start from
 			// it, and only the destination is cleared.
-			RegionView[] createdViews = MonoSingleton<GameController>.Instance.regions.viewForRegion(pRegionOriginId.toRegion());
-			MonoSingleton<GameController>.Instance.regions.selectRegion(createdViews[0], true, true);
+			RegionView[] originViews = MonoSingleton<GameController>.Instance.regions.viewForRegion(pRegionOriginId.toRegion());
+			MonoSingleton<GameController>.Instance.regions.selectRegion(originViews[0], true, true);
 			// on reset la destination
 			pRegionDestinationId = TallenorId.noID;
 

@@ -113,20 +113,18 @@ public class GroundMoveView : MoveView {
 				
 				// Caps the arrow at groundMoveArrowMaxLength measured from the start, so long
 				// links keep their start point.
-				endPos2 = Vector3.ClampMagnitude(endPos2 - startPos2, (float)PreferencesManager.groundMoveArrowMaxLength) + startPos2;
+				endPos2 = Vector3.ClampMagnitude(endPos2 - startPos2, PreferencesManager.groundMoveArrowMaxLength) + startPos2;
 				
 				Vector3 middlePoint = new Vector3((endPos2.x - startPos2.x)/2.0f + startPos2.x, (endPos2.y - startPos2.y)/2.0f + startPos2.y, 0);
 	
 				
 				// The unit counter sits off the midpoint on the perpendicular, at a distance
 				// proportional to arrow length times moveArrowHeight.
-				float unitPosOffSet = (float)(endPos2 - startPos2).magnitude * PreferencesManager.moveArrowHeight;
+				float unitPosOffSet = (endPos2 - startPos2).magnitude * PreferencesManager.moveArrowHeight;
 
 				Vector3 p = Vector3.Cross(endPos2 - startPos2, Vector3.forward);
 				p.Normalize();
-				Vector3 offSet =  (unitPosOffSet * p) + middlePoint;
-								
-				Vector3 moveOrderUnitPos = offSet;
+				Vector3 moveOrderUnitPos = (unitPosOffSet * p) + middlePoint;
 	
 				// All three points share arrowDepth so the arrow and counter draw on the same
 				// layer.

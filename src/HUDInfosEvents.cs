@@ -47,28 +47,28 @@ public class HUDInfosEvents : MonoBehaviour{
 			return;
 		}
 		
-		UnityEngine.Object homeInfoPrefab = Resources.Load(PreferencesManager.prefabsInfoEventPath);
-		if(homeInfoPrefab==null){
+		UnityEngine.Object infoEventPrefab = Resources.Load(PreferencesManager.prefabsInfoEventPath);
+		if(infoEventPrefab==null){
 			GameController.Instance.showAlert("ERREUR", string.Format("Prefab for infoEvent invalid : {0}", PreferencesManager.prefabsInfoEventPath), MsBoxType.ERROR);
 			return;
 		}
-		GameObject goInfo = UnityEngine.Object.Instantiate(homeInfoPrefab) as GameObject;
+		GameObject goInfo = UnityEngine.Object.Instantiate(infoEventPrefab) as GameObject;
 		if(goInfo==null){
-			homeInfoPrefab = null;
+			infoEventPrefab = null;
 			return;
 		}
 		
 		goInfo.name = fInfo.title;
 		
-		HUDInfosEvent homeInfoEvent = goInfo.GetComponent<HUDInfosEvent>();
-		if(homeInfoEvent==null)
+		HUDInfosEvent infoEvent = goInfo.GetComponent<HUDInfosEvent>();
+		if(infoEvent==null)
 		{
-			homeInfoPrefab = null;
+			infoEventPrefab = null;
 			return;
 		}
 
-		homeInfoEvent.setInfosEvent(fInfo);
-		homeInfoEvent.onCloseDelegate = onCloseEvent;
+		infoEvent.setInfosEvent(fInfo);
+		infoEvent.onCloseDelegate = onCloseEvent;
 		uiGrid.AddChild(goInfo.transform);
 		// Starts below the list, or above the top slot when refilled from the queue; e.g. with 8
 		// visible the top start is y=710, before Reposition lays it out.
@@ -76,7 +76,7 @@ public class HUDInfosEvents : MonoBehaviour{
 		goInfo.transform.localScale	= Vector3.one;
 		
 		uiGrid.Reposition();
-		homeInfoPrefab = null;
+		infoEventPrefab = null;
 	}
 
 	

@@ -42,13 +42,11 @@ public class InfosEventWindow : MonoBehaviour{
 
 		if(backgroundMainImage!=null && !string.IsNullOrEmpty(fInfo.background)){
 			// Flash infos and random events keep images in different directories.
-			string background = SystemUtil.ressourceFilePath(SystemUtil.combinePath(PreferencesManager.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type)? PreferencesManager.gameFlashInfosDir : PreferencesManager.gameRandomEventsDir, fInfo.backgroundFilename(), string.Empty));
-			sBackgroundMainPath = background;
+			sBackgroundMainPath = SystemUtil.ressourceFilePath(SystemUtil.combinePath(PreferencesManager.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type)? PreferencesManager.gameFlashInfosDir : PreferencesManager.gameRandomEventsDir, fInfo.backgroundFilename(), string.Empty));
 		}
 
 		if(foregroundMainImage!=null && !string.IsNullOrEmpty(fInfo.foreground)){
-			string foreground = SystemUtil.ressourceFilePath(SystemUtil.combinePath(PreferencesManager.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type)? PreferencesManager.gameFlashInfosDir : PreferencesManager.gameRandomEventsDir, fInfo.foreground, string.Empty));
-			sForegroundMainPath = foreground;
+			sForegroundMainPath = SystemUtil.ressourceFilePath(SystemUtil.combinePath(PreferencesManager.pathToGameGraphicsData, TallenorFlashInfoManager.isFlashInfo(fInfo.type)? PreferencesManager.gameFlashInfosDir : PreferencesManager.gameRandomEventsDir, fInfo.foreground, string.Empty));
 		}
 	}
 	

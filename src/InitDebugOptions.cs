@@ -61,8 +61,8 @@ public class InitDebugNationalityList : MonoBehaviour {
 				var nationalities = new List<String>(GameController.Instance.nations.nationsAlias());
 				nationalities.Add(nullNation);
 				nationItemList.items = nationalities;
-				var newNation = GameController.Instance.nations.nationWithId(GameController.Instance.regions.currentSelected.nationId);
-				nationItemList.value = (newNation == null) ? nullNation : newNation.alias;
+				var regionNation = GameController.Instance.nations.nationWithId(GameController.Instance.regions.currentSelected.nationId);
+				nationItemList.value = (regionNation == null) ? nullNation : regionNation.alias;
 				return;
 			}
 			// Reached with a null popup when the component is absent, so the popup is only disabled

@@ -8,10 +8,9 @@ public class InitValidateToggleAutoSaveOption : MonoBehaviour {
 	/// Starts checked when autosave is on.
 	/// </summary>
 	void Start () {
-		var val = true;
 		toggle = GetComponent<UIToggle>();
 		if (toggle != null) {
-			toggle.startsActive = GameController.Instance.userProfile.autoSave == val;
+			toggle.startsActive = GameController.Instance.userProfile.autoSave;
 		}
 	}
 	

@@ -15,23 +15,22 @@ public class InitValidateToggleOption : MonoBehaviour {
 	/// user profile to be loaded already.
 	/// </summary>
 	void Awake () {
-		var val = true;
 		toggle = GetComponent<UIToggle>();
 		if (toggle == null) return;
 		
 		switch(option)
 		{
 			case Option.EnableAnimations:
-				toggle.startsActive = GameController.Instance.userProfile.enableAnimations == val;
+				toggle.startsActive = GameController.Instance.userProfile.enableAnimations;
 				break;
 			case Option.EnableAIAnimations:
-				toggle.startsActive = GameController.Instance.userProfile.enableAIAnimations == val;
+				toggle.startsActive = GameController.Instance.userProfile.enableAIAnimations;
 				break;
 			case Option.EnableAutosave:
-				toggle.startsActive = GameController.Instance.userProfile.autoSave == val;
+				toggle.startsActive = GameController.Instance.userProfile.autoSave;
 				break;
 			case Option.EnableTutorial:
-				toggle.startsActive = GameController.Instance.userProfile.showTutorial == val;
+				toggle.startsActive = GameController.Instance.userProfile.showTutorial;
 				break;
 		}
 	}

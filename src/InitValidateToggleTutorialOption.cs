@@ -8,10 +8,9 @@ public class InitValidateToggleTutorialOption : MonoBehaviour {
 	/// Starts checked when the tutorial is enabled.
 	/// </summary>
 	void Start () {
-		var val = true;
 		toggle = GetComponent<UIToggle>();
 		if (toggle != null) {
-			toggle.startsActive = GameController.Instance.userProfile.showTutorial == val;
+			toggle.startsActive = GameController.Instance.userProfile.showTutorial;
 		}
 	}
 	

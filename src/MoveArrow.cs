@@ -43,13 +43,13 @@ public class MoveArrow : MonoBehaviour{
 
 		// Loaded prefab is only a template; the caller owns the instantiated arrow and must
 		// destroy it.
-		UnityEngine.Object loadArrowPrefabs = Resources.Load(path);
-		if(loadArrowPrefabs==null){
+		UnityEngine.Object arrowPrefab = Resources.Load(path);
+		if(arrowPrefab==null){
 			GameController.Instance.showAlert("ERREUR", string.Format("Prefab for MoveArrow invalid : {0}", path), MsBoxType.ERROR);
 			// Returns null after alerting, so every caller must null-check the result.
 			return null;
 		}
-		GameObject arrowGo = UnityEngine.Object.Instantiate(loadArrowPrefabs) as GameObject;
+		GameObject arrowGo = UnityEngine.Object.Instantiate(arrowPrefab) as GameObject;
 		if(arrowGo==null)return null;
 		arrowGo.transform.parent = parentTransform;
 		
@@ -57,7 +57,7 @@ public class MoveArrow : MonoBehaviour{
 		// parent in that case.
 		MoveArrow moveArrow = arrowGo.GetComponent<MoveArrow>();
 
-		loadArrowPrefabs = null;
+		arrowPrefab = null;
 
 		return moveArrow;
 	}

@@ -16,17 +16,17 @@ public class MoveArrowShadow : MonoBehaviour{
 	public static MoveArrowShadow create(Transform parentTransform){
 		string path = PreferencesManager.prefabsMoveOrderArrowShadowPath;
 
-		UnityEngine.Object loadArrowPrefabs = Resources.Load(path);
-		if(loadArrowPrefabs==null){
+		UnityEngine.Object arrowPrefab = Resources.Load(path);
+		if(arrowPrefab==null){
 			GameController.Instance.showAlert("ERREUR", string.Format("Prefab for MoveArrowShadow invalid : {0}", path), MsBoxType.ERROR);
 			return null;
 		}
-		GameObject arrowGo = UnityEngine.Object.Instantiate(loadArrowPrefabs) as GameObject;
+		GameObject arrowGo = UnityEngine.Object.Instantiate(arrowPrefab) as GameObject;
 		if(arrowGo==null)return null;
 		arrowGo.transform.parent = parentTransform;
 		MoveArrowShadow moveArrowShadow = arrowGo.GetComponent<MoveArrowShadow>();
 		
-		loadArrowPrefabs = null;
+		arrowPrefab = null;
 		
 		return moveArrowShadow;
 	}

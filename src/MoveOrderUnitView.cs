@@ -230,8 +230,8 @@ public class MoveOrderUnitView : MonoBehaviour {
 			return;
 		}
 		
-		RegionView[] regionFortified = MonoSingleton<GameController>.Instance.regions.viewForRegion(region);
-		if(regionFortified == null || regionFortified.Length == 0)
+		RegionView[] regionViews = MonoSingleton<GameController>.Instance.regions.viewForRegion(region);
+		if(regionViews == null || regionViews.Length == 0)
 		{
 			return;	
 		}

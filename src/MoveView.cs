@@ -37,7 +37,7 @@ public class MoveView : RegionConnectionView {
 	/// </summary>
 	public void addOrder(OrderId orderId)
 	{
-		if(orderId == (OrderId)null)
+		if(orderId == null)
 		{
 			return;	
 		}

@@ -489,7 +489,7 @@ public class Nation
 	/// Major means not minor with a flag type ordinal below 7; a non-minor nation with a higher
 	/// flag type is in neither listMajor nor listMinor.
 	/// </summary>
-	public bool isMajor	{ get { return !isMinor && (int)flagType < 7; } }
+	public bool isMajor	{ get { return !isMinor && flagType < NationFlagType.Flag_Ra; } }
 
 	public bool isPredilectionTheater(string theater)
 	{

@@ -128,7 +128,7 @@ public class NationList
 	public void clearNationList()
 	{
 		// An empty array rather than null, so count and the loops read zero nations.
-		pNations = (new System.Collections.ArrayList()).ToArray(typeof(Nation)) as Nation[];
+		pNations = new Nation[0];
 	}
 
     #endregion

@@ -171,7 +171,7 @@ public class PlayerSelectionWidget : MonoBehaviour {
 		if(pPlayerID != null) {
 			Nation n = pPlayerID.toPlayer().nationId.toNation();
 			// The enum's integer value is stored directly as the nation's unit factor.
-			n.aiUnitFactor = (uint) (int) nationAIUnitFactor;
+			n.aiUnitFactor = (uint)nationAIUnitFactor;
 		}
 	}
 

@@ -43,13 +43,13 @@ public class RegionView: MonoBehaviour
     {
 
         string path = PreferencesManager.prefabsRegionConnectionsPath;
-        UnityEngine.Object obj = Resources.Load(path);
-        if (obj == null)
+        UnityEngine.Object prefab = Resources.Load(path);
+        if (prefab == null)
         {
             Debugger.LogError(string.Format("Prefab for RegionConnectionsView invalid : {0}", path));
             return;
         }
-        GameObject go = UnityEngine.Object.Instantiate(obj) as GameObject;
+        GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
         if (go != null)
         {
             // The connection root is parented under the region, which means it moves with the
@@ -57,7 +57,7 @@ public class RegionView: MonoBehaviour
             go.transform.parent = transform;
             pConnectionsViewRoot = go.GetComponent<RegionConnectionsView>();
         }
-        obj = null;
+        prefab = null;
     }
 
     public void Start()
@@ -332,13 +332,13 @@ public class RegionView: MonoBehaviour
         // The prefab is loaded for every anchor. When it is missing, the user sees an alert
         // instead of only a log entry, because anchors are gameplay-visible icons.
         string path = PreferencesManager.prefabsRegionAnchorPath;
-        UnityEngine.Object obj = Resources.Load(path);
-        if (obj == null)
+        UnityEngine.Object prefab = Resources.Load(path);
+        if (prefab == null)
         {
             MonoSingleton<GameController>.Instance.showAlert("ERREUR", string.Format("Prefab for RegionAnchorView invalid : {0}", path), MsBoxType.ERROR);
             return null;
         }
-        GameObject go = UnityEngine.Object.Instantiate(obj) as GameObject;
+        GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
         if (go == null)
         {
             return null;

@@ -51,45 +51,45 @@ public class ScenarioController
 	{
 		if (SystemUtil.isOnAndroidDevice())
 		{
-			string steamingPath = SystemUtil.combinePath(
+			string candidatePath = SystemUtil.combinePath(
 									PreferencesManager.pathToGameGraphicsData,
 									current.name.ToString(),
 									graphicDataName);
-			if (SystemUtil.streamingAssetFileExists(steamingPath))
-				return steamingPath;
-			steamingPath = SystemUtil.combinePath(
+			if (SystemUtil.streamingAssetFileExists(candidatePath))
+				return candidatePath;
+			candidatePath = SystemUtil.combinePath(
 									PreferencesManager.pathToGameGraphicsData,
 									PreferencesManager.gameCommonDir,
 									graphicDataName);
-			if (SystemUtil.streamingAssetFileExists(steamingPath))
-				return steamingPath;
+			if (SystemUtil.streamingAssetFileExists(candidatePath))
+				return candidatePath;
 		}
 		else
 		{
-			string steamingPath = SystemUtil.combinePath(
+			string candidatePath = SystemUtil.combinePath(
 									PreferencesManager.pathToGameUserGraphicsData,
 									current.name.ToString(),
 									graphicDataName);
-			if (SystemUtil.streamingAssetFileExists(steamingPath))
-				return steamingPath;
-			steamingPath = SystemUtil.combinePath(
+			if (SystemUtil.streamingAssetFileExists(candidatePath))
+				return candidatePath;
+			candidatePath = SystemUtil.combinePath(
 									PreferencesManager.pathToGameUserGraphicsData,
 									PreferencesManager.gameCommonDir,
 									graphicDataName);
-			if (SystemUtil.streamingAssetFileExists(steamingPath))
-				return steamingPath;
-			steamingPath = SystemUtil.combinePath(
+			if (SystemUtil.streamingAssetFileExists(candidatePath))
+				return candidatePath;
+			candidatePath = SystemUtil.combinePath(
 									PreferencesManager.pathToGameGraphicsData,
 									current.name.ToString(),
 									graphicDataName);
-			if (SystemUtil.streamingAssetFileExists(steamingPath))
-				return steamingPath;
-			steamingPath = SystemUtil.combinePath(
+			if (SystemUtil.streamingAssetFileExists(candidatePath))
+				return candidatePath;
+			candidatePath = SystemUtil.combinePath(
 									PreferencesManager.pathToGameGraphicsData,
 									PreferencesManager.gameCommonDir,
 									graphicDataName);
-			if (SystemUtil.streamingAssetFileExists(steamingPath))
-				return steamingPath;
+			if (SystemUtil.streamingAssetFileExists(candidatePath))
+				return candidatePath;
 		}
 		return string.Empty;
 	}
@@ -321,7 +321,7 @@ public class ScenarioController
 				// INIT
 				if (ordersForP == null || !ordersForP.ContainsKey(pl.id))
 				{
-					Order[] ords = orders.ordersForPlayer((PlayerId)pl.id.value);
+					Order[] ords = orders.ordersForPlayer(pl.id);
 					if (ords == null || ords.Length == 0)
 						continue;
 	
@@ -605,15 +605,15 @@ public class ScenarioController
 	public void	save(bool force = false)
 	{
 		// DATA
-		string playerDataDirPath 	= SystemUtil.combinePath(scenarioBaseDirPath,
+		string playerDataFilePath 	= SystemUtil.combinePath(scenarioBaseDirPath,
 		                                              PreferencesManager.playersDataFileName);
-		string regionDataDirPath 	= SystemUtil.combinePath(scenarioBaseDirPath,
+		string regionDataFilePath 	= SystemUtil.combinePath(scenarioBaseDirPath,
 		                                              PreferencesManager.regionsDataFilename);
-		string scenarioDataDirPath 	= SystemUtil.combinePath(scenarioBaseDirPath,
+		string scenarioDataFilePath 	= SystemUtil.combinePath(scenarioBaseDirPath,
 		                                              PreferencesManager.scenarioDataFileName);
-		string orderDataDirPath 	= SystemUtil.combinePath(scenarioBaseDirPath,
+		string orderDataFilePath 	= SystemUtil.combinePath(scenarioBaseDirPath,
 		                                              PreferencesManager.ordersDataFileName);
-		string unitDataDirPath		= SystemUtil.combinePath(scenarioBaseDirPath, 
+		string unitDataFilePath		= SystemUtil.combinePath(scenarioBaseDirPath, 
 		                                              PreferencesManager.unitsDataFileName);
 		string natDataFilePath		= SystemUtil.combinePath(scenarioBaseDirPath,
 		                                              PreferencesManager.nationsDataFileName);
@@ -628,20 +628,20 @@ public class ScenarioController
 		// FileExistsException is caught; any other exception aborts the save.
 		try
 		{
-			ParserUtil.save(current.toDictionary(), scenarioDataDirPath, force);
+			ParserUtil.save(current.toDictionary(), scenarioDataFilePath, force);
 		}
 		catch (FileExistsException e)
 		{
-			Debugger.LogWarning("Error while saving " + scenarioDataDirPath);
+			Debugger.LogWarning("Error while saving " + scenarioDataFilePath);
 		}
 		
 		try
 		{
-			ParserUtil.save(regions.toDictionary(), regionDataDirPath, force);
+			ParserUtil.save(regions.toDictionary(), regionDataFilePath, force);
 		}
 		catch (FileExistsException e)
 		{
-			Debugger.LogWarning("Error while saving " + regionDataDirPath);
+			Debugger.LogWarning("Error while saving " + regionDataFilePath);
 		}
 
 		try
@@ -655,29 +655,29 @@ public class ScenarioController
 
 		try
 		{
-			ParserUtil.save(players.toDictionary(), playerDataDirPath, force);
+			ParserUtil.save(players.toDictionary(), playerDataFilePath, force);
 		}
 		catch (FileExistsException e)
 		{
-			Debugger.LogWarning("Error while saving " + playerDataDirPath);
+			Debugger.LogWarning("Error while saving " + playerDataFilePath);
 		}
 
 		try
 		{
-			ParserUtil.save(units.toDictionary(), unitDataDirPath, force);
+			ParserUtil.save(units.toDictionary(), unitDataFilePath, force);
 		}
 		catch (FileExistsException e)
 		{
-			Debugger.LogWarning("Error while saving " + unitDataDirPath);
+			Debugger.LogWarning("Error while saving " + unitDataFilePath);
 		}
 
 		try
 		{
-			ParserUtil.save(orders.toDictionary(), orderDataDirPath, force);
+			ParserUtil.save(orders.toDictionary(), orderDataFilePath, force);
 		}
 		catch (FileExistsException e)
 		{
-			Debugger.LogWarning("Error while saving " + orderDataDirPath);
+			Debugger.LogWarning("Error while saving " + orderDataFilePath);
 		}
 		
 		try

@@ -131,7 +131,7 @@ public class SceneLoaderController
         
 		if (additive) 
 		{
-			Application.LoadLevelAdditive("S_Loading");
+			Application.LoadLevelAdditive(SceneUtil.loading);
 		} else 
 		{
 			// clear all scene loaded in previous loading
@@ -139,7 +139,7 @@ public class SceneLoaderController
 			
 			model.clearScenes();
 			
-			Application.LoadLevel("S_Loading");
+			Application.LoadLevel(SceneUtil.loading);
 		}
         
 		model.pushScene(sceneToShow);

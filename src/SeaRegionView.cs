@@ -137,7 +137,7 @@ public class SeaRegionView : RegionView
         if (AnimationManager.Instance.isPlaying)
             return;
         RegionAnchorView anchorView = null;
-        Region unit = null;
+        Region navyRegion = null;
         Region region = this.region;
         foreach (Transform t in transform)
         {
@@ -182,12 +182,12 @@ public class SeaRegionView : RegionView
                 }
 
                 // get the Region that has the biggest fleet stacks -> nation flag to display --> this is to display a un-enabled port nation flag on the first visit of a sea zone : displays nationality of navy movement
-                unit = MonoSingleton<GameController>.Instance.regions.adjacentMajorRegionWithHighestUnitType(region.id, UnitType.Navy, true);
-                if (unit != null)
+                navyRegion = MonoSingleton<GameController>.Instance.regions.adjacentMajorRegionWithHighestUnitType(region.id, UnitType.Navy, true);
+                if (navyRegion != null)
                 {
-                    if (unit.nationId.valid())
+                    if (navyRegion.nationId.valid())
                     {
-                        pLinkedNationId = unit.nationId;
+                        pLinkedNationId = navyRegion.nationId;
                         anchorView.show(true);
                     }
                     else // if idNation is unvalid -> sea port disabled

@@ -29,17 +29,17 @@ public class SoundManager : MonoSingleton<SoundManager>
 	{
 		if(pSourceMusic == null)
 		{
-			pSourceMusic = base.gameObject.AddComponent<AudioSource>() as AudioSource;
+			pSourceMusic = base.gameObject.AddComponent<AudioSource>();
 		}
 		
 		if(pSourceSFX == null)
 		{
-			pSourceSFX = base.gameObject.AddComponent<AudioSource>() as AudioSource;
+			pSourceSFX = base.gameObject.AddComponent<AudioSource>();
 		}
 		
 		if(pSourceJingle == null)
 		{
-			pSourceJingle = base.gameObject.AddComponent<AudioSource>() as AudioSource;
+			pSourceJingle = base.gameObject.AddComponent<AudioSource>();
 		}
 		
 		//Add compatible types to our list of allowed types
@@ -963,7 +963,7 @@ public class SoundManager : MonoSingleton<SoundManager>
 					continue;
 				}
 				
-				nation = player.nationId.toNation() as Nation;
+				nation = player.nationId.toNation();
 				
 				filters.Add("{" + nation.alias + "}");
 			}

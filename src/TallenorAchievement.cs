@@ -38,9 +38,9 @@ public class TallenorAchievement
         // Hardcoded AI / Human test by nationId
         if (requiredPlayerNationId != -1)
         {
-            bool isHuman = isRequiredPlayerNationId(sController, requiredPlayerNationId);
+            bool isRequiredNation = isRequiredPlayerNationId(sController, requiredPlayerNationId);
 
-            if (!isHuman)
+            if (!isRequiredNation)
                 return false;
         }
 
@@ -77,8 +77,6 @@ public class TallenorAchievement
 
         NationId otherNationId = (NationId)(uint)requiredPlayerNationId;
         NationId currentPlayerNationId = sController.players.current.nationId;
-        bool res = currentPlayerNationId == otherNationId;
-
-        return res;
+        return currentPlayerNationId == otherNationId;
     }
 }

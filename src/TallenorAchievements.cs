@@ -27,8 +27,8 @@ public class AchievementsCollectionAchievement : TallenorAchievement
 
     public override bool testAchievement(ScenarioController sController)
     {
-        bool range = achievementsAllAchieved(sController);
-        if (!range)
+        bool allAchieved = achievementsAllAchieved(sController);
+        if (!allAchieved)
             return false;
 
         return true;
@@ -103,8 +103,7 @@ public class BerlinBlockadeAchievement : TallenorAchievement
 
     public override string log()
     {
-        string tallenorLog = base.log();
-        return tallenorLog;
+        return base.log();
     }
 }
 

@@ -44,7 +44,6 @@ public class TallenorGUITooltip : MonoBehaviour {
 	/// Shows the normal text and the advanced text on separate lines.
 	/// </summary>
 	public virtual void showAdvancedToolTip() {
-		string advTextTmp = string.Format( "{0}\n{1}", text, advText );
-		UITooltip.Show( advTextTmp );
+		UITooltip.Show( string.Format( "{0}\n{1}", text, advText ) );
 	}
 }

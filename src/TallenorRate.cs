@@ -78,17 +78,17 @@ public class TallenorRate : MonoBehaviour {
 			modelSprite.enabled = false;
 			spriteWidth = modelSprite.width;
 		}
-		UIGrid g = this.GetComponent<UIGrid>();
-		if( g == null ) {
+		UIGrid grid = this.GetComponent<UIGrid>();
+		if( grid == null ) {
 			Debugger.LogWarning( "UIGrid must be enabled !" );
 			return;
 		}
 		// Cells are 10% wider than the sprite, with integer maths: a width of 32 gives 32 + 3 =
 		// 35.
-		g.cellWidth = spriteWidth + ( spriteWidth * 10 ) / 100;//10% between them
-		g.pivot = UIWidget.Pivot.Center;
-		g.hideInactive = true;
-		g.Reposition ();
+		grid.cellWidth = spriteWidth + ( spriteWidth * 10 ) / 100;//10% between them
+		grid.pivot = UIWidget.Pivot.Center;
+		grid.hideInactive = true;
+		grid.Reposition ();
 	}
 	#endregion
 

@@ -11,20 +11,20 @@ public class TestMouseUpDown : MonoBehaviour
 
 	public Camera camera3D;
 
-	private Vector3	boxPos1 = new Vector3(0.0f, 0.0f, 0.0f);
+	private Vector3	boxTopLeftWorld = new Vector3(0.0f, 0.0f, 0.0f);
 	/// <summary>
-	/// Corner opposite boxPos1; its viewport projection is shown as the BR line of the overlay.
+	/// Corner opposite boxTopLeftWorld; its viewport projection is shown as the BR line of the overlay.
 	/// </summary>
-	private Vector3	boxPos2 = new Vector3(6792.0f, 3072.0f, 0.0f);
+	private Vector3	boxBottomRightWorld = new Vector3(6792.0f, 3072.0f, 0.0f);
 
-	private Vector3	boxPos3;
-	private Vector3	boxPos5;
-	private Vector3	boxPos6;
-	private Vector3	boxPos7;
-	private Vector3 boxPos8;
+	private Vector3	mouseWorld;
+	private Vector3	boxTopLeftViewport;
+	private Vector3	boxBottomRightViewport;
+	private Vector3	mouseViewport;
+	private Vector3 centerViewport;
 
-	private Vector3	boxPos4;
-	private Vector3	boxPos9;
+	private Vector3	mouseViewportToWorld;
+	private Vector3	centerScreen;
 	
 	void Start() 
 	{
@@ -43,13 +43,13 @@ public class TestMouseUpDown : MonoBehaviour
 		// MyString
 		string myString = 	
 						"Mouse ( " + MousePos.x.ToString("F2") + ", " + MousePos.y.ToString("F2") +" )\n" +
-						"Scr -> W  ( " + boxPos3.x.ToString("F2") + ", " + boxPos3.y.ToString("F2") +" )\n" +
-						"Scr -> VP  ( " + boxPos7.x.ToString("F2") + ", " + boxPos7.y.ToString("F2") +" )\n" +
-						"VP -> W  ( " + boxPos4.x.ToString("F2") + ", " + boxPos4.y.ToString("F2") +" )\n" +
-						"TL ( " + boxPos5.x.ToString("F2") + ", " + boxPos5.y.ToString("F2") +" )\n" +
-						"BR  ( " + boxPos6.x.ToString("F2") + ", " + boxPos6.y.ToString("F2") +" )\n" +
-						"Center W -> VP ( " + boxPos8.x.ToString("F2") + ", " + boxPos8.y.ToString("F2") +" )\n" +
-						"Center W -> Scr  ( " + boxPos9.x.ToString("F2") + ", " + boxPos9.y.ToString("F2") +" )\n" +
+						"Scr -> W  ( " + mouseWorld.x.ToString("F2") + ", " + mouseWorld.y.ToString("F2") +" )\n" +
+						"Scr -> VP  ( " + mouseViewport.x.ToString("F2") + ", " + mouseViewport.y.ToString("F2") +" )\n" +
+						"VP -> W  ( " + mouseViewportToWorld.x.ToString("F2") + ", " + mouseViewportToWorld.y.ToString("F2") +" )\n" +
+						"TL ( " + boxTopLeftViewport.x.ToString("F2") + ", " + boxTopLeftViewport.y.ToString("F2") +" )\n" +
+						"BR  ( " + boxBottomRightViewport.x.ToString("F2") + ", " + boxBottomRightViewport.y.ToString("F2") +" )\n" +
+						"Center W -> VP ( " + centerViewport.x.ToString("F2") + ", " + centerViewport.y.ToString("F2") +" )\n" +
+						"Center W -> Scr  ( " + centerScreen.x.ToString("F2") + ", " + centerScreen.y.ToString("F2") +" )\n" +
 						"Center Pos ( " + transform.position.x.ToString("F2") + ", " + transform.position.y.ToString("F2") +" )\n" +
 						"Center LPos ( " + transform.localPosition.x.ToString("F2") + ", " + transform.localPosition.y.ToString("F2") +" )";
 
@@ -70,25 +70,25 @@ public class TestMouseUpDown : MonoBehaviour
 		MousePos.y = Input.mousePosition.y;
 
 		// ScreenToWorldPoint ...
-		boxPos3 = camera3D.ScreenToWorldPoint(MousePos);		
+		mouseWorld = camera3D.ScreenToWorldPoint(MousePos);		
 
 		// WorldToViewportPoint ...
-		boxPos5 = camera3D.WorldToViewportPoint(boxPos1);
+		boxTopLeftViewport = camera3D.WorldToViewportPoint(boxTopLeftWorld);
 		// Viewport values run from 0 to 1 only while the point is inside the view; outside, they
 		// fall below 0 or above 1.
-		boxPos6 = camera3D.WorldToViewportPoint(boxPos2);
+		boxBottomRightViewport = camera3D.WorldToViewportPoint(boxBottomRightWorld);
 
 		// ScreenToViewportPoint
-		boxPos7 = camera3D.ScreenToViewportPoint(MousePos);
+		mouseViewport = camera3D.ScreenToViewportPoint(MousePos);
 
 		// WorldToViewportPoint 
-		boxPos8 = camera3D.WorldToViewportPoint(new Vector3(3396, 1536, 0));
+		centerViewport = camera3D.WorldToViewportPoint(new Vector3(3396, 1536, 0));
 
 		// ViewportToWorldPoint
-		boxPos4 = camera3D.ViewportToWorldPoint(boxPos7);
+		mouseViewportToWorld = camera3D.ViewportToWorldPoint(mouseViewport);
 
 		// WorldToScreenPoint
-		boxPos9 = camera3D.WorldToScreenPoint(new Vector3(3396, 1536, 0));
+		centerScreen = camera3D.WorldToScreenPoint(new Vector3(3396, 1536, 0));
 
 		if (Input.GetMouseButtonDown(0))
 		{
@@ -119,7 +119,7 @@ public class TestMouseUpDown : MonoBehaviour
 	{
 		// Uses a Camera on this same GameObject, not camera3D, so this object must carry a Camera
 		// or the drag throws.
-		Vector3 newPos = GetComponent<Camera>().ScreenToWorldPoint((Vector3) Input.mousePosition);
+		Vector3 newPos = GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
 		
 		// The world X and Z are written into localPosition; they match only while the dragged
 		// object's parent has an identity transform.

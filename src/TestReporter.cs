@@ -27,12 +27,12 @@ public class TestReporter : MonoBehaviour
 	{
 		// De decompression des archives zip (standard) presentes dans l'archive principale sur le sdcard du peripherique.
 		const string inArchiveDirectoryPath = "assets/Data/Config"; 		// Chemin dans le zip
-		const string inArchiveDirectoryPath2 = "assets/Data/Scenarios"; 	// Chemin dans le zip
-		const string inArchiveDirectoryPath3 = "assets/ColonialConquestData"; 	// Chemin dans le zip
+		const string inArchiveScenariosPath = "assets/Data/Scenarios"; 	// Chemin dans le zip
+		const string inArchiveGameDataPath = "assets/ColonialConquestData"; 	// Chemin dans le zip
 
 		// Each folder is given as a path inside the application archive, and the list's order is
 		// the order handed to the unpacking call.
-		string[] outArchiveDirectoryPath = {inArchiveDirectoryPath, inArchiveDirectoryPath2, inArchiveDirectoryPath3};
+		string[] directoriesToExtract = {inArchiveDirectoryPath, inArchiveScenariosPath, inArchiveGameDataPath};
 
 		// Datapath (normalement c'est le chemin du jar depuis le sdcard. 
 		string dataPath =  Application.dataPath; 
@@ -42,7 +42,7 @@ public class TestReporter : MonoBehaviour
 
 		// Unpacking runs before the paths are logged, so the log shows the state after the copy
 		// into the writable directory.
-		ZipUtils.DecompressArchiveDirectories(dataPath, outArchiveDirectoryPath, writablePath);
+		ZipUtils.DecompressArchiveDirectories(dataPath, directoriesToExtract, writablePath);
 
 		// Affichage des variables d'environnement
 		StringBuilder sBuilder = new StringBuilder();

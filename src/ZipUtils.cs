@@ -215,11 +215,11 @@ public class ZipUtils
 	/// A directory counts as present if any entry name begins with it plus "/". So "data" matches
 	/// "data/a.txt" but not "database/x", and no explicit directory entry is needed.
 	/// </summary>
-	static public bool FindDirectoryInZip(ZipFile zipFile, string fileToSearch)
+	static public bool FindDirectoryInZip(ZipFile zipFile, string directoryToSearch)
 	{
 		foreach (ZipEntry item in zipFile)
 		{
-			if (item.Name.StartsWith(fileToSearch + "/")) 
+			if (item.Name.StartsWith(directoryToSearch + "/")) 
 			{
 				return true;
 			}					
