@@ -51,4 +51,19 @@ public class BattleAndAITests : SmallGame
 		uint standing = (uint)game.regions.list.Where(r => r.nationId == germany.nationId).Sum(r => r.unitLifePointsForType(UnitType.Army));
 		Assert.Equal(14 + built, standing + moving);
 	}
+
+	[Fact]
+	public void aComputerAtWarThatHasSpiedNoRegionAttacksAnEnemyRegionInReach()
+	{
+		// Easy: targets come from the spied regions, and Germany has spied none. Hafenmark can carry
+		// enough armies by sea to Kingsport.
+		PreferencesManager.gameDifficultyLevel = DifficultyLevel.Easy;
+		nation(germany).setRelationWithNation(england.nationId, NationRelationType.Enemy, game.turnCount);
+		region(6).unitIdForType(UnitType.Army).toUnit().addLifePoints(40);
+		region(6).unitIdForType(UnitType.Navy).toUnit().addLifePoints(40);
+		game.players.current = germany;
+		germany.playIA(game);
+
+		Assert.Contains(game.orders.ordersForPlayer(germany.id), order => order.type == OrderType.Attack && order.regionDestinationId.toRegion().nationId == england.nationId);
+	}
 }
