@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -89,6 +90,25 @@ public class GUINationInfos : MonoBehaviour {
             thisNation = GameController.Instance.players.current.nationId.valid() ? GameController.Instance.players.current.nationId.toNation() : null;
         }
 
+        // The defence figures: the battles that each other player fought against this player's
+        // regions, as the war report's Defence tab reads them from the attackers' statistics.
+        uint armyLossesDefense = 0, navyLossesDefense = 0, armyKillsDefense = 0, navyKillsDefense = 0;
+        Dictionary<PlayerId, RegionId[]> defended = StatisticsManager.Instance.defendedRegionId(turn_index, thisPlayerId);
+        if(defended != null)
+        {
+            foreach(KeyValuePair<PlayerId, RegionId[]> attacker in defended)
+            {
+                for(int i = 0; i < attacker.Value.Length; i++)
+                {
+                    BattleStats battle = StatisticsManager.Instance.statsForAttackedRegion(turn_index, attacker.Key, attacker.Value[i]);
+                    armyLossesDefense += battle.totalDefenderUnitLost(UnitType.Army);
+                    navyLossesDefense += battle.totalDefenderUnitLost(UnitType.Navy);
+                    armyKillsDefense += battle.totalAttackerUnitLost(UnitType.Army);
+                    navyKillsDefense += battle.totalAttackerUnitLost(UnitType.Navy);
+                }
+            }
+        }
+
         if (treasurySpentValue != null)
         {
             if ( thisNation != null )
@@ -172,7 +192,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if ( thisNation != null )
             {
-                armyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.defenderLifePointsLost(turn_index, thisPlayerId, UnitType.Army));
+                armyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(armyLossesDefense);
             }
             else
             {
@@ -196,7 +216,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if ( thisNation != null )
             {
-                navyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.defenderLifePointsLost(turn_index, thisPlayerId, UnitType.Navy));
+                navyLossesDefenseValue.text = LocalizeManager.formatLocalNumber(navyLossesDefense);
             }
             else
             {
@@ -220,7 +240,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if ( thisNation != null )
             {
-                armyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.attackerLifePointsLost(turn_index, thisPlayerId, UnitType.Army));
+                armyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(armyKillsDefense);
             }
             else
             {
@@ -244,7 +264,7 @@ public class GUINationInfos : MonoBehaviour {
         {
             if (thisNation != null)
             {
-                navyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(StatisticsManager.Instance.attackerLifePointsLost(turn_index, thisPlayerId, UnitType.Navy));
+                navyKillsDefenseValue.text = LocalizeManager.formatLocalNumber(navyKillsDefense);
             }
             else
             {

@@ -69,6 +69,17 @@ public class InfoWindowsTests
 		Assert.Empty(Engine.exceptions);
 	}
 
+	// The player's nation infos: its defence rows, summed over the battles that defendedRegionId lists.
+	static void assertDefenceRows(int turn, Player player)
+	{
+		click("Nation" + player.nationId.toNation().alias + "Selected");
+		Dictionary<PlayerId, RegionId[]> battles = StatisticsManager.Instance.defendedRegionId(turn, player.id) ?? new Dictionary<PlayerId, RegionId[]>();
+		BattleStats[] stats = battles.SelectMany(b => b.Value.Select(r => StatisticsManager.Instance.statsForAttackedRegion(turn, b.Key, r))).ToArray();
+		Assert.Equal(LocalizeManager.formatLocalNumber((uint)stats.Sum(b => (long)b.totalDefenderUnitLost(UnitType.Army))), find("ArmyLossesDefense").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizeManager.formatLocalNumber((uint)stats.Sum(b => (long)b.totalAttackerUnitLost(UnitType.Army))), find("ArmyKillsDefense").GetComponent<UILabel>().text);
+		click("Close");
+	}
+
 	[Fact]
 	public void theWarReportShowsTheLastTurnsAttackItsGroupsAndMoveOrders()
 	{
@@ -85,6 +96,7 @@ public class InfoWindowsTests
 				target = other.toRegion();
 			}
 		}
+		Player defender = game.players.playerForNation(target.nationId);
 		new BuildOrder(human.id, from.id, UnitType.Army, 20).execute(human.id);
 		uint armies = from.unitLifePointsForType(UnitType.Army);
 		game.orders.addOrderForPlayer(new MoveOrder(human.id, from.id, target.id, armies, 0), human.id);
@@ -122,11 +134,16 @@ public class InfoWindowsTests
 		Dictionary<PlayerId, RegionId[]> defended = StatisticsManager.Instance.defendedRegionId(turn, human.id);
 		Assert.Equal(defended == null ? 0 : defended.Values.Sum(r => r.Length), rows<WarReportEntryDefense>("Defenses").Length);
 
-		// the nation's infos: each side's losses and kills in its battle
+		// the nation's infos: the defence rows sum the battles fought against the nation's regions
 		click("Close");
-		click("Nation" + human.nationId.toNation().alias + "Selected");
-		Assert.Equal(LocalizeManager.formatLocalNumber(battle.totalDefenderUnitLost(UnitType.Army)), find("ArmyLossesDefense").GetComponent<UILabel>().text);
-		Assert.Equal(LocalizeManager.formatLocalNumber(battle.totalAttackerUnitLost(UnitType.Army)), find("ArmyKillsDefense").GetComponent<UILabel>().text);
+		assertDefenceRows(turn, human);
+		// the attacked nation, played by a person from now on, shows this battle at its turn
+		Assert.Contains(target.id, StatisticsManager.Instance.defendedRegionId(turn, defender.id)[human.id]);
+		defender.playerType = PlayerType.Human;
+		click("EndTurn");
+		click("OK");
+		playUntil(() => game.players.current == defender);
+		assertDefenceRows(turn, defender);
 		Assert.Empty(Engine.exceptions);
 	}
 
