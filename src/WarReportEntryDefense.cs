@@ -90,10 +90,9 @@ public class WarReportEntryDefense : MonoBehaviour {
             Nation defenderNation = battleStats.defenderRegionNationForRound(battleStats.lastBattleRound()).toNation();
             if(defenderNation != null) {
                 if(defensePV != null) {
-                    // When the defender nation resolves, this replaces the defender total set
-                    // above with the attacker score for this region and nation; the gain or loss
-                    // color stays.
-                    defensePV.text = battleStats.attackerVP(defendedRegion.id, defenderNation.id).ToString();
+                    // The row shows the defender's points, as set above, not the attacker's score
+                    // against this nation; the gain or loss color stays.
+                    defensePV.text = battleStats.totalDefenderVP().ToString();
                 }
 
                 var sprites                     = attackedNationFlag.atlas.GetListOfSprites();

@@ -144,6 +144,12 @@ public class InfoWindowsTests
 		click("OK");
 		playUntil(() => game.players.current == defender);
 		assertDefenceRows(turn, defender);
+		// its war report's defence row: the defender's points in that battle, not the attacker's
+		playUntil(() => shown(SceneUtil.guiWarReport));
+		TestGame.frames(30);
+		click("DefenseTab");
+		WarReportEntryDefense defence = rows<WarReportEntryDefense>("Defenses").Single(r => label(r, "Region") == target.name);
+		Assert.Equal(battle.totalDefenderVP().ToString(), label(defence, "VP"));
 		Assert.Empty(Engine.exceptions);
 	}
 
