@@ -227,15 +227,15 @@ public class StatisticsManager : MonoSingleton<StatisticsManager>
     {
         uint cash = 0;
 
-        // The region argument does not filter these orders. Every EconomicHelp order of the player
-        // for the turn is summed, whatever region it targeted.
+        // Only the player's EconomicHelp orders of the turn that targeted this region are summed.
         OrderResult[] ordersForHelp = ordersForType(turn, playerId, OrderType.EconomicHelp);
 
         if (ordersForHelp != null && ordersForHelp.Length > 0)
         {
             foreach (var ordre in ordersForHelp)
             {
-                cash += ordre.treasuryCost;
+                if (ordre.destinationRegion == region.id)
+                    cash += ordre.treasuryCost;
             }
         }
 

@@ -91,6 +91,16 @@ public class OrderWindowsTests
 		// the minor nation raises troops with it
 		Assert.True(region.unitLifePointsForType(UnitType.Army) > army);
 		Assert.Equal(amount, lastResult<EconomicHelpOrderResult>(game.scenario.turnCount).treasuryCost);
+
+		// a second region helped in the same turn: the first one's infos show only its own help
+		Region other = game.regions.list.Last(r => r is GroundRegion && r.playable && r.nationId.valid() && r.nationId.toNation().isMinor);
+		clickOn(other);
+		click("EcoHelp");
+		slide("AmountSlider", 0.5f);
+		click("Validate");
+		Assert.True(other.ecoHelped);
+		command(region, "Infos");
+		Assert.Equal(string.Format(str(LocalizedStrCode.GUIRegionInfos_EconomicHelpCashAmount), LocalizeManager.formatLocalDevise(amount)), find("EcoHelpCash").GetComponent<UILabel>().text);
 		Assert.Empty(Engine.exceptions);
 	}
 
