@@ -1072,24 +1072,24 @@ public class DebugCommand : MonoBehaviour
 		DirectoryInfo[] namesFull	= SystemUtil.getAllDirNameFromPath(path);
 		int len						= namesFull == null ? 0 : namesFull.Length;
 		BetterList<string> names	= new BetterList<string>();
+		// Each directory is loaded into a scenario of its own, so the running game's is left as it is.
+		ScenarioController listed	= new ScenarioController();
 
 		for (int i=0; i<len; i++) {
-			// Each directory is loaded into the live scenario object, so after the loop
-			// scenarioBaseDirPath refers to the last directory tried.
-			MonoSingleton<GameController>.Instance.scenario.scenarioBaseDirPath		= SystemUtil.combinePath(PreferencesManager.pathToGameMapsDir, namesFull[i].Name);
+			listed.scenarioBaseDirPath		= SystemUtil.combinePath(path, namesFull[i].Name);
 			// Directories whose base files do not load are skipped silently. The count in the
 			// header still includes them, because it uses len, not names.size.
-			if (!MonoSingleton<GameController>.Instance.scenario.loadBaseScenarioFiles()) {
+			if (!listed.loadBaseScenarioFiles()) {
 				continue;
 			}
 
-			names.Add( string.Format("\n - {0} . Year {1} . Season {2} . Desc {3} ", MonoSingleton<GameController>.Instance.scenario.current.name,
-				MonoSingleton<GameController>.Instance.scenario.current.beginYear, 
-				MonoSingleton<GameController>.Instance.scenario.current.season,
-				MonoSingleton<GameController>.Instance.scenario.current.description) );
+			names.Add( string.Format("\n - {0} . Year {1} . Season {2} . Desc {3} ", listed.current.name,
+				listed.current.beginYear, 
+				listed.current.season,
+				listed.current.description) );
 		}
 
-		log("List scenarios (" + len + ") from " + PreferencesManager.pathToGameMapsDir + " :\n", LogType.Log, string.Join("\n", names.ToArray()));
+		log("List scenarios (" + len + ") from " + path + " :\n", LogType.Log, string.Join("\n", names.ToArray()));
 		return true;
 	}
 	#endregion

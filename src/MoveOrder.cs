@@ -118,12 +118,16 @@ public class MoveOrder : Order
 	protected void executeMoveOrder(PlayerId playerId)
 	{
 		Region regionDestinationVal = this.regionDestinationId.toRegion();
-		// Life points are added only to a unit already at the destination; if none exists the
-		// moved points are not placed anywhere.
+		// Life points join the destination's unit of that type; where there is none, a new unit
+		// of the region's nation holds them.
 		if (this.movedArmyUnitLifePoints > 0 && regionDestinationVal.unitIdForType(UnitType.Army).valid())
 			regionDestinationVal.unitIdForType(UnitType.Army).toUnit().addLifePoints(movedArmyUnitLifePoints);
+		else if (this.movedArmyUnitLifePoints > 0)
+			regionDestinationVal.addUnit(MonoSingleton<GameController>.Instance.units.addUnit<Army>(movedArmyUnitLifePoints, regionDestinationVal.nationId), false);
 		if (this.movedNavyUnitLifePoints > 0 && regionDestinationVal.unitIdForType(UnitType.Navy).valid())
 			regionDestinationVal.unitIdForType(UnitType.Navy).toUnit().addLifePoints(movedNavyUnitLifePoints);
+		else if (this.movedNavyUnitLifePoints > 0)
+			regionDestinationVal.addUnit(MonoSingleton<GameController>.Instance.units.addUnit<Navy>(movedNavyUnitLifePoints, regionDestinationVal.nationId), false);
 		this.result.done = this.done = true;
 	}
 	protected void executeAttackOrder(PlayerId playerId)

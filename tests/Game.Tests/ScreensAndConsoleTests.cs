@@ -139,6 +139,24 @@ public class ScreensAndConsoleTests
 	}
 
 	[Fact]
+	public void theConsoleListsTheSavesLeavingTheGameAsItIsAndAFleetMovedToAnOwnRegionWithoutOneStaysThere()
+	{
+		newGame();
+		Input.PressKey(KeyCode.BackQuote);
+		TestGame.frames(2);
+		type("savegame");
+		string saved = game.scenario.scenarioBaseDirPath;
+		type("treasury 0 5000");
+		Assert.Contains(" - Narrows . Year 1850", type("listScenarios User"));
+		Assert.Contains(" - Narrows . Year 1850", type("listScenarios Game"));
+		Assert.Equal(saved, game.scenario.scenarioBaseDirPath);
+		Assert.Equal(5000ul, game.nations.nationAtIndex(0).treasury);
+
+		type("move 0 Kingsport Ashdale 0 1");
+		Assert.Equal(1u, region("Ashdale").unitLifePointsForType(UnitType.Navy));
+	}
+
+	[Fact]
 	public void theEndOfATurnWithMovesLeftAsksFirstCancelKeepsTheTurnAndOkEndsIt()
 	{
 		newGame();
