@@ -419,12 +419,14 @@ public class NationList
     {
         Dictionary<string, object> ret = new Dictionary<string, object>();
         
-        List<object> data_o = new List<object>();
+        // Keyed by nation id, the form that stringsFromDictionary and the locale files use.
+        Dictionary<string, object> data_o = new Dictionary<string, object>();
         
         int nCount = pNations.Length;
         for(int i=0; i<nCount; i++)
         {
-            data_o.Add(pNations[i].stringsToDictionary());
+            foreach(KeyValuePair<string, object> entry in pNations[i].stringsToDictionary())
+                data_o[entry.Key] = entry.Value;
         }
         
         ret["nations"] = data_o;
@@ -520,9 +522,9 @@ public class NationList
         
         if(parser.ContainsKey("nations"))
         {
-            // The nations entry is expected to be a dictionary keyed by nation id, unlike
-            // stringsToDictionary, which writes a list. When it is not, parser becomes null and
-            // every nation returns false.
+            // The nations entry is expected to be a dictionary keyed by nation id, as
+            // stringsToDictionary writes it. When it is not, parser becomes null and every nation
+            // returns false.
             parser = parser["nations"] as Dictionary<string, object>;
         }
         else

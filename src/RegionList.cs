@@ -606,7 +606,7 @@ public class RegionList
 			// Check the theather
 			for(int t = 0; t < theaterC; ++t)
 			{
-				if(!theaters[t].Equals(region.theater))
+				if(!theaters[t].Equals(region.theater) || matches.Contains(theaters[t]))
 				{
 					continue;
 				}
@@ -2427,10 +2427,12 @@ public class RegionList
 	public Dictionary<string, object> stringsToDictionary()
 	{
 		Dictionary<string, object> result = new Dictionary<string, object>();		
-		List<object> regionDicts          = new List<object>();
+		// Keyed by region id, the form that stringsFromDictionary and the locale files use.
+		Dictionary<string, object> regionDicts = new Dictionary<string, object>();
 		int length                        = this.pRegions.Length;
 		for(int i = 0; i < length; ++i) {
-			regionDicts.Add(this.pRegions[i].stringsToDictionary());
+			foreach(KeyValuePair<string, object> entry in this.pRegions[i].stringsToDictionary())
+				regionDicts[entry.Key] = entry.Value;
 		}
 		result["regions"] = regionDicts;
 		regionDicts       = null;

@@ -66,4 +66,11 @@ public class BattleAndAITests : SmallGame
 
 		Assert.Contains(game.orders.ordersForPlayer(germany.id), order => order.type == OrderType.Attack && order.regionDestinationId.toRegion().nationId == england.nationId);
 	}
+
+	[Fact]
+	public void aComputersPredilectionTheatersWhereItHoldsSeveralRegionsAreNamedOnce()
+	{
+		// England's one predilection theater, the West, holds its three regions
+		Assert.Equal(new[] { "West" }, game.regions.theatersForNationAndPredilected(england.nationId));
+	}
 }

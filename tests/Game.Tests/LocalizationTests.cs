@@ -22,6 +22,15 @@ public class LocalizationTests
 			Assert.Equal(england, ((NationId)0u).toNation().nameM);
 			Assert.Equal(kingsport, GameController.Instance.regions.regionAtIndex(1).name);
 		}
+		// the names as the lists write them read back over another language's
+		var nationNames = GameController.Instance.nations.stringsToDictionary();
+		var regionNames = GameController.Instance.regions.stringsToDictionary();
+		TestGame.click("Language");
+		TestGame.click("French");
+		GameController.Instance.nations.stringsFromDictionary(nationNames);
+		GameController.Instance.regions.stringsFromDictionary(regionNames);
+		Assert.Equal("England", ((NationId)0u).toNation().nameM);
+		Assert.Equal("Kingsport", GameController.Instance.regions.regionAtIndex(1).name);
 		Assert.Empty(Engine.exceptions);
 	}
 
