@@ -19,6 +19,11 @@ public class GooglePlayStatsAndAchievementsController : TalleNorStatAndAchieveme
 	/// meanwhile.
 	/// </summary>
 	private bool mAuthenticating;
+	/// <summary>
+	/// True once a failed sign-in has been tried again, so that a refusal or an offline device
+	/// does not start new requests without end.
+	/// </summary>
+	private bool mAuthenticationRetried;
 
 	public GooglePlayStatsAndAchievementsController()
 	{
@@ -100,9 +105,12 @@ public class GooglePlayStatsAndAchievementsController : TalleNorStatAndAchieveme
 		else
 		{
 			Debugger.LogWarning(">> InitGameOnMobile >> authenticate_Callback : Failed to authenticate");
-			// A failed sign-in starts a new attempt straight away, with no delay or limit, for as
-			// long as it keeps failing.
-			launchGooglePlayInit();
+			// A failed sign-in is tried once more straight away, and not again after that.
+			if (!mAuthenticationRetried)
+			{
+				mAuthenticationRetried = true;
+				launchGooglePlayInit();
+			}
 		}
 	}
 	#endregion

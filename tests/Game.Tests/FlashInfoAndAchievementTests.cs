@@ -1,7 +1,9 @@
-// Flash infos saved and loaded with the game and achievements checked on a validated move,
-// on the small game of SmallGame (OrdersTests.cs).
+// Flash infos saved and loaded with the game, achievements checked on a validated move and the online
+// service's sign-in, on the small game of SmallGame (OrdersTests.cs).
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class FlashInfoAndAchievementTests : SmallGame
@@ -54,5 +56,25 @@ public class FlashInfoAndAchievementTests : SmallGame
 		Assert.False(achievements.isAchievementUnlocked("ACH_CRESUS"));
 		Dictionary<string, object> kept = ParserUtil.load(TallenorStatAndAchievementManager.unlockedAchievementsFilePath);
 		Assert.Contains("ACH_COMMAND_CENTER", (List<object>)kept["achievements"]);
+	}
+
+	[Fact]
+	public void aRefusedSignInToTheOnlineServiceIsTriedOnceMoreAndNotWithoutEnd()
+	{
+		// the stand-in service refuses every sign-in
+		PreferencesManager.enableGooglePlay = true;
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			Assert.IsType<GooglePlayStatsAndAchievementsController>(TallenorStatAndAchievementManager.Instance.controller);
+			TestGame.frames(30);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Equal(2, Regex.Matches(output.ToString(), "Failed to authenticate").Count);
 	}
 }
