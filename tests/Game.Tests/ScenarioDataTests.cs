@@ -44,6 +44,8 @@ public class ScenarioDataTests : GameSessionTest
 		Assert.Equal(5, scenario.regions.list.Where(r => r.type != RegionType.Sea).Select(r => r.theater).Distinct().Count());
 		string first = Path.Combine(user, "first");
 		scenario.scenarioBaseDirPath = first;
+		// a default player count that another scenario's files left: the save keeps this one's
+		PreferencesManager.nbPlayers = 4;
 		scenario.save(true);
 
 		game.scenario = new ScenarioController();
@@ -51,6 +53,7 @@ public class ScenarioDataTests : GameSessionTest
 		Assert.True(game.scenario.load(false));
 		// The names come from the scenario's localization file, copied into the save.
 		Assert.Equal("England", game.nations.nationAtIndex(0).nameM);
+		Assert.Equal(6, game.scenario.current.nbPlayers);
 		string second = Path.Combine(user, "second");
 		game.scenario.scenarioBaseDirPath = second;
 		game.scenario.save(true);
