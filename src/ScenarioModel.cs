@@ -412,8 +412,6 @@ public class ScenarioModel
     dict["moralRemovedPerRoundLost"] = PreferencesManager.moralRemovedPerRoundLost;
     dict["soundVolume"] = PreferencesManager.soundVolume;
     dict["maxSoundVolume"] = PreferencesManager.maxSoundVolume;
-    // The scenario's own count, under the key that on load also sets the global default.
-    dict["nbPlayers"] = this.nbPlayers;
     dict["playingTurnDuration"] = PreferencesManager.playingTurnDuration;
     dict["turnBetweenAutoSave"] = PreferencesManager.turnBetweenAutoSave;
     dict["turnBetweenStatSave"] = PreferencesManager.turnBetweenStatSave;

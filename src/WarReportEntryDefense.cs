@@ -89,12 +89,6 @@ public class WarReportEntryDefense : MonoBehaviour {
             // the owner at the start.
             Nation defenderNation = battleStats.defenderRegionNationForRound(battleStats.lastBattleRound()).toNation();
             if(defenderNation != null) {
-                if(defensePV != null) {
-                    // The row shows the defender's points, as set above, not the attacker's score
-                    // against this nation; the gain or loss color stays.
-                    defensePV.text = battleStats.totalDefenderVP().ToString();
-                }
-
                 var sprites                     = attackedNationFlag.atlas.GetListOfSprites();
                 var flagName                    = ResourceManager.flagRoundedNameForNation(defenderNation);
                 
